@@ -1,0 +1,16 @@
+using System;
+using Boo.Lang;
+using UnityEngine;
+using UnityEngine.UI;
+[Serializable]
+public partial class AndroidImage : MonoBehaviour
+{
+	public Sprite sprite;
+	/// <summary>
+	/// Swaps in the sprite on start; needs an Image on this object.
+	/// </summary>
+	public  void Start()
+	{
+		((Image)this.GetComponent<Image>()).sprite = sprite;
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class IntVector2 {
+	public int x;
+	public int z;
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+[System.Serializable()]
+public class TVOSCamera : MonoBehaviour 
+{
+	public Vector2 viewportPos;
+	
+	public void Start()
+    {
+
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using Boo.Lang;
+using UnityEngine;
+using UnityEngine.UI;
+[Serializable]
+public partial class androidText : MonoBehaviour
+{
+	public string txt = "+100";
+	/// <summary>
+	/// Sets the text on start; needs a Text on this object.
+	/// </summary>
+	public  void Start()
+	{
+		((Text)this.GetComponent<Text>()).text = txt;
+	}
+}

@@ -1,0 +1,15 @@
+using System;
+using Boo.Lang;
+using UnityEngine;
+[Serializable]
+public partial class bossMapColor : MonoBehaviour
+{
+	public Color color;
+	/// <summary>
+	/// Applies the tint to this object's material on start.
+	/// </summary>
+	public  void Start()
+	{
+		((Renderer)this.GetComponent<Renderer>()).material.color = color;
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class followCam : MonoBehaviour {
+	public GameObject cam;
+
+	public void Update () {
+	
+	// Only x tracks the camera; y and z keep their own local values.
+	var x = cam.transform.localPosition.x;
+	var y = transform.localPosition;
+	y.x = x;
+	transform.localPosition = y;
+	
+	}
+}

@@ -1,0 +1,22 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class loaderManager : MonoBehaviour
+{
+	/// <summary>
+	/// Boot scene: sets the 60 fps cap once, then goes straight to the menu.
+	/// </summary>
+	public virtual void Start()
+	{
+		Application.targetFrameRate = (int) 60.0;
+		Debug.Log((object) RuntimeServices.op_Addition("System Language: ", (object) Application.systemLanguage));
+		loadGame();
+	}
+
+	public virtual void loadGame()
+	{
+		Application.LoadLevel("menu");
+	}
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+using System.Collections;
+using System;
+using UnityEngine.UI;
+using Boo.Lang.Runtime;
+
+[Serializable]
+public class questUI : MonoBehaviour {
+	
+	private Text txt;
+	
+	public virtual void  Start ()
+	{
+		txt = GetComponent<Text>();
+	}
+	
+	public virtual void  showQuest ( string  description   )
+	{
+		txt.text = RuntimeServices.op_Addition("New Quest!\n", description);
+		// Overlapping calls each start their own timer, so an earlier timer can hide a newer
+		// message early.
+		StartCoroutine(showText());
+	}
+	
+	public virtual void  showCompleteQuest ()
+	{
+		txt.text = "Quest Complete!";
+		StartCoroutine(showText());
+	}
+	
+	public virtual IEnumerator  showText ()
+	{
+		txt.enabled = true;
+		// Shown for 2.5 seconds of scaled time, so the message stays up while paused.
+		yield return new WaitForSeconds(2.5f);
+		txt.enabled = false;
+	}
+}

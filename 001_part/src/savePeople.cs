@@ -1,0 +1,142 @@
+using System;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class people
+{
+	public GameObject obj;
+
+	public Animator anim;
+}
+
+[Serializable]
+public class savePeople : MonoBehaviour
+{
+	public GameObject helpText;
+
+	public people[] peopleModels;
+
+	public GameObject xpPopup;
+
+	public AudioClip saveSound;
+
+	private bool saved;
+
+	private GameObject target;
+
+	private GameObject activeObj;
+
+	private Animator activeAnim;
+
+	private int soldierNum;
+
+	/// <summary>
+	/// Shows exactly one random model, which an empty array would leave unset.
+	/// </summary>
+	public virtual void Start()
+	{
+		int num = UnityEngine.Random.Range(0, this.peopleModels.Length);
+		for (int i = 0; i < this.peopleModels.Length; i++)
+		{
+			if (i == num)
+			{
+				this.peopleModels[i].obj.SetActive(true);
+				this.activeObj = this.peopleModels[i].obj;
+				this.activeAnim = this.peopleModels[i].anim;
+			}
+			else
+			{
+				this.peopleModels[i].obj.SetActive(false);
+			}
+		}
+		this.target = GameObject.Find("Player");
+		this.setupSoldierId();
+	}
+
+	/// <summary>
+	/// Without a mazeManager, soldierNum stays 0 and the saved state is not loaded.
+	/// </summary>
+	public virtual void setupSoldierId()
+	{
+		GameObject getManager = GameObject.Find("mazeManager");
+		if ((bool)getManager)
+		{
+			this.soldierNum = getManager.GetComponent<mazeManager>().getSoldierId();
+		}
+		else
+		{
+			return;
+		}
+		string key = RuntimeServices.op_Addition("soldierId", this.soldierNum.ToString());
+		// PlayerPrefs value 2 marks this soldier as already saved in an earlier visit; the models
+		// are hidden.
+		if (PlayerPrefs.GetInt(key) == 2)
+		{
+			for (int i = 0; i < this.peopleModels.Length; i++)
+			{
+				this.peopleModels[i].obj.SetActive(false);
+			}
+			this.saved = true;
+		}
+	}
+
+	public virtual void Update()
+	{
+		// A saved soldier disappears once the player faces the same whole-degree yaw as this
+		// object.
+		if (this.saved && Mathf.FloorToInt(this.target.transform.eulerAngles.y) == Mathf.FloorToInt(this.transform.eulerAngles.y))
+		{
+			UnityEngine.Object.Destroy(this.gameObject);
+		}
+	}
+
+	/// <summary>
+	/// Runs once per soldier. It stores the saved state before rewards so the counters cannot be
+	/// raised twice, gives 30 XP and counts toward the achievement.
+	/// </summary>
+	public virtual void callEvent()
+	{
+		if (!this.saved)
+		{
+			if ((bool)this.helpText)
+			{
+				this.helpText.SetActive(false);
+			}
+			PlayerPrefs.SetInt(RuntimeServices.op_Addition("soldierId", this.soldierNum.ToString()), 2);
+			this.GetComponent<AudioSource>().PlayOneShot(this.saveSound);
+			this.transform.parent.transform.BroadcastMessage("activateMapSquare", Color.magenta, SendMessageOptions.DontRequireReceiver);
+			PlayerPrefs.SetInt("familySaved", PlayerPrefs.GetInt("familySaved") + 1);
+			this.saved = true;
+			this.activeAnim.SetBool("saved", true);
+			GameObject target = GameObject.Find("uiManager");
+			target.SendMessage("addExperience", 30, SendMessageOptions.DontRequireReceiver);
+			GameObject xp = (GameObject)UnityEngine.Object.Instantiate(this.xpPopup, this.transform.position + new Vector3(0f, 1f, 0f), Quaternion.Euler(0f, 0f, 0f));
+			xp.SendMessage("getAmount", 30);
+			int num = PlayerPrefs.GetInt("achSoldiersSaved");
+			num++;
+			PlayerPrefs.SetInt("achSoldiersSaved", num);
+			// Submits every time the count is 5 or more, not only when it first reaches 5.
+			if (num >= 5)
+			{
+				GameObject target2 = GameObject.Find("AndroidLeaderboard");
+				target2.SendMessage("submitAchievement", "5soldiers");
+			}
+			this.doQuest();
+		}
+	}
+
+	public virtual void doQuest()
+	{
+		GameObject getManager = GameObject.Find("questManager");
+		if ((bool)getManager)
+		{
+			getManager.BroadcastMessage("checkQuestTask", "soldier");
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+using Boo.Lang;
+using UnityEngine;
+[Serializable]
+public partial class shopMusic : MonoBehaviour
+{
+	/// <summary>
+	/// A nonzero musicOption turns the shop audio off.
+	/// </summary>
+	public  void Start()
+	{
+		int music = PlayerPrefs.GetInt("musicOption");
+		if(music>0)
+		{
+			((AudioSource)this.GetComponent<AudioSource>()).enabled = false;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[System.Serializable]
+public class textClass {
+
+	public string name;
+	public Text text;
+	public RectTransform rect;
+
+}
