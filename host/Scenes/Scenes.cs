@@ -1,0 +1,14 @@
+// Registers every scene builder with the engine stand-in.
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class Scenes
+	{
+		public static void RegisterAll()
+		{
+			Engine.RegisterScene("boot", BuildBoot);
+			Engine.RegisterScene("menu", BuildMenu);
+		}
+	}
+}
