@@ -48,7 +48,7 @@ public class catManager : MonoBehaviour {
 			// dontTouch.
 			PlayerPrefs.SetInt("dailyTime", timeInt);
 			canUse = false;
-			PlayerPrefs.SetInt("coins", (PlayerPrefs.GetInt("coins")+100));
+			GameObject.Find("shopManager").SendMessage("iapAddCoins", 100);
 			doParticle();
 		}else{
 			GetComponent<AudioSource>().PlayOneShot(dontTouch);

@@ -44,7 +44,7 @@ public class seedManager : MonoBehaviour {
 				updateSeed(true);
 			}else{
 				Random.seed = PlayerPrefs.GetInt("lastSeed");
-				Debug.Log("Using Saved Seed: " + seed);
+				Debug.Log("Using Saved Seed: " + PlayerPrefs.GetInt("lastSeed"));
 				usingSavedSeed = false;
 			}
 		}

@@ -359,10 +359,9 @@ public class shopManager : MonoBehaviour {
 	
 	//update items
 	public void clickedItem(int num){
-		// The index uses scrollPos*6, but scrolling moves only itemLength cards per page. If the
-		// page size changes, this offset and itemLength must be changed together.
-		if(num + (scrollPos*6) < shopItems.Length){
-			showItemInfo(shopItems[num + (scrollPos*6)].id);
+		// A page holds itemLength cards, so card num of the page is item num + scrollPos*itemLength.
+		if(num + (scrollPos*(int)itemLength) < shopItems.Length){
+			showItemInfo(shopItems[num + (scrollPos*(int)itemLength)].id);
 		}
 		else{
 			return;
@@ -373,8 +372,8 @@ public class shopManager : MonoBehaviour {
 	public void clickedPurchase(int num){
 		// All three checks must pass: enough saved coins, level reached, and the item not yet
 		// owned (its own key is 0).
-		if(checkPurchase(shopItems[num + (scrollPos*6)].price) && shopItems[num + (scrollPos*6)].requiredLevel <= playerLevel && PlayerPrefs.GetInt(shopItems[num + (scrollPos*6)].id) == 0){
-			purchaseItem(shopItems[num + (scrollPos*6)].id);
+		if(checkPurchase(shopItems[num + (scrollPos*(int)itemLength)].price) && shopItems[num + (scrollPos*(int)itemLength)].requiredLevel <= playerLevel && PlayerPrefs.GetInt(shopItems[num + (scrollPos*(int)itemLength)].id) == 0){
+			purchaseItem(shopItems[num + (scrollPos*(int)itemLength)].id);
 		}
 	}
 

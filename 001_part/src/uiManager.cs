@@ -191,8 +191,9 @@ public class uiManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// levelName stays null for any type not listed. On French, German, Spanish or Italian systems
-	/// that throws when it is indexed; English systems only use type.
+	/// Every biome name mazeManager.showLevel sends has its four translations here; a type not
+	/// listed leaves levelName null, which throws on French, German, Spanish or Italian systems.
+	/// English systems only use type.
 	/// </summary>
 	public virtual void  showLevel ( string type  ){
 		string[] levelName = null;
@@ -205,7 +206,7 @@ public class uiManager : MonoBehaviour {
 		if (type == "Hedge Maze"){
 			levelName = new string[] {"Labyrinthe", "Labyrinth", "Laberinto", "Labirinto"};
 		}
-		if (type == "Corridor"){
+		if (type == "Corridor Z"){
 			levelName = new string[] {"Corridor", "Korridor", "Pasillo", "Corridoio"};
 		}
 		if (type == "Catacombs"){
@@ -222,6 +223,9 @@ public class uiManager : MonoBehaviour {
 		}
 		if (type == "Jungle"){
 			levelName = new string[] {"Jungle", "Jungle", "Jungle", "Jungle"};
+		}
+		if (type == "Tundra"){
+			levelName = new string[] {"Toundra", "Tundra", "Tundra", "Tundra"};
 		}
 		// The stored level is raised by one on every call and saved, so each call moves the stage
 		// number forward even if the same stage is shown again.

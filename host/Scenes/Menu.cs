@@ -66,6 +66,9 @@ namespace Host
 			Add<TextMesh>(bubble, t => t.text = "...");
 			Add<dialogue>(dialogueObj, d => { d.objs = new[] { bubble }; d.delay = 4; d.deactivateOnStart = true; });
 
+			// The backdrop maze: no Player, no HUD, spawn ranges left at 0; not named "mazeManager", which the game's scripts look up.
+			Add<mazeManager>(Obj("menuMaze"), m => { m.isForMenu = true; m.cellTypes = new[] { CellPrefab("menuCell", true, null) }; });
+
 			GameObject menu = Obj("menuManager");
 			Add<AudioSource>(menu);
 			Add<soundEffects>(menu);

@@ -9,6 +9,10 @@ namespace Host
 		{
 			Engine.RegisterScene("boot", BuildBoot);
 			Engine.RegisterScene("menu", BuildMenu);
+			Engine.RegisterScene("game", BuildGame);
+			Engine.RegisterScene("experience", BuildExperience);
+			Engine.RegisterScene("shop", BuildShop);
+			Engine.RegisterScene("options", BuildOptions);
 		}
 	}
 }

@@ -68,10 +68,10 @@ namespace UnityEngine
 		internal virtual float? Hit(Vector3 origin, Vector3 dir, out Vector3 normal)
 		{
 			Transform t = transform;
-			Quaternion inv = Quaternion.Inverse(t.rotation);
-			Vector3 scale = Abs(t.lossyScale);
+			Quaternion rot = t.rotation, inv = Quaternion.Inverse(rot);
+			Vector3 lossy = t.lossyScale, scale = Abs(lossy);
 			Vector3 half = Vector3.Scale(LocalSize, scale) * 0.5f;
-			Vector3 center = t.TransformPoint(LocalCenter);
+			Vector3 center = t.position + rot * Vector3.Scale(lossy, LocalCenter);
 			Vector3 o = inv * (origin - center), d = inv * dir;
 			normal = Vector3.zero;
 			if (Math.Abs(o.x) < half.x && Math.Abs(o.y) < half.y && Math.Abs(o.z) < half.z) return null;
@@ -88,7 +88,7 @@ namespace UnityEngine
 			}
 			if (axis < 0) return null;
 			Vector3 n = Vector3.zero; n[axis] = sign;
-			normal = t.rotation * n;
+			normal = rot * n;
 			return tmin;
 		}
 	}

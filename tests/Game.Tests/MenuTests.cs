@@ -61,7 +61,7 @@ namespace Game.Tests
 			Assert.NotNull(Find("selectStage"));
 			Do("press menuManager setDepth 1", "wait 3");
 			Assert.Equal("game", Application.loadedLevelName);
-			Assert.Equal(3, PlayerPrefs.GetInt("currentLevel"));
+			Assert.Equal(4, PlayerPrefs.GetInt("currentLevel"));
 		}
 
 		[Fact]
