@@ -192,11 +192,9 @@ public class chestManager : MonoBehaviour
 		// The chest is marked opened (2) before it is destroyed, so it stays opened when the maze
 		// is loaded again.
 		PlayerPrefs.SetInt("chestId" + chestNum.ToString(), 2);
-		int getExp = PlayerPrefs.GetInt("experience");
-		PlayerPrefs.SetInt("experience", getExp + 20);
 		GameObject getUI = GameObject.Find("uiManager");
 		if (getUI)
-			getUI.SendMessage("updateExpUI", SendMessageOptions.DontRequireReceiver);
+			getUI.SendMessage("addExperience", 20, SendMessageOptions.DontRequireReceiver);
 		Instantiate(bunny, new Vector3(transform.position.x, 0, transform.position.z), Quaternion.Euler(0f, 0f, 0f));
 		Instantiate(bunnyParticle, transform.position, bunnyParticle.transform.rotation);
 		UnityEngine.Object.Destroy(gameObject);
@@ -210,11 +208,9 @@ public class chestManager : MonoBehaviour
 		GetComponent<AudioSource>().PlayOneShot(rewardSound);
 		if (!bossChest)
 		{
-			int getExp = PlayerPrefs.GetInt("experience");
-			PlayerPrefs.SetInt("experience", getExp + 20);
 			GameObject getUI = GameObject.Find("uiManager");
 			if (getUI)
-				getUI.SendMessage("updateExpUI", SendMessageOptions.DontRequireReceiver);
+				getUI.SendMessage("addExperience", 20, SendMessageOptions.DontRequireReceiver);
 			int randCoins = default(int);
 			int getLoot1 = PlayerPrefs.GetInt("looter1") * 5;
 			int getLoot2 = PlayerPrefs.GetInt("looter2") * 5;

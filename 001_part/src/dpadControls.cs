@@ -975,7 +975,11 @@ public class dpadControls : MonoBehaviour
 		{
 			startAngle = new Vector3(0, 360, 0);
 		}
-		GameObject.Find("toadRoom").BroadcastMessage("getPlayerDir", dir, SendMessageOptions.DontRequireReceiver);
+		string type = GameObject.Find("mazeManager").GetComponent<mazeManager>().getPortalType();
+		if (type == "toad")
+			GameObject.Find("toadRoom").BroadcastMessage("getPlayerDir", dir, SendMessageOptions.DontRequireReceiver);
+		if (type == "survival")
+			GameObject.Find("survivalRoom").BroadcastMessage("getPlayerDir", dir, SendMessageOptions.DontRequireReceiver);
 		this.transform.eulerAngles = startAngle;
 		endAngle = startAngle;
 		start = this.transform.position;

@@ -637,10 +637,8 @@ else
     spawnRewards();
     BroadcastMessage("turnOffShadow",SendMessageOptions.DontRequireReceiver);
     GetComponent<Collider>().enabled = false;
-    // A frozen death adds to enemiesKilled here as well as in addExperience, so it counts twice.
+    // addExperience above has already counted this kill in enemiesKilled.
     int enemyTotal = PlayerPrefs.GetInt("enemiesKilled");
-    enemyTotal++;
-    PlayerPrefs.SetInt("enemiesKilled", enemyTotal);
     if(enemyTotal >= 10)
     {
     	GameObject getAch = GameObject.Find("AndroidLeaderboard");
@@ -648,6 +646,7 @@ else
     }
     yield return new WaitForSeconds(deathSound.length + 0.05f);
     PlayerPrefs.SetInt("enemyId"+enemyNum,2);
+    if(returnTarget)returnTarget.SendMessage("enemyDefeated",SendMessageOptions.DontRequireReceiver);
     Destroy(gameObject);
   }
   

@@ -154,16 +154,11 @@ public class questManager : MonoBehaviour
 		//quest completed sound
 		GetComponent<AudioSource>().PlayOneShot(completedSound);
 		
-		//Add xp
-		int getExp = PlayerPrefs.GetInt("experience");
-		// Each completed quest adds a fixed 30 experience.
-		PlayerPrefs.SetInt("experience", getExp + 30);
-		
-		//Update experience
+		//Add xp: each completed quest adds a fixed 30 experience
 		GameObject getUI = GameObject.Find("uiManager") as GameObject;
 		//Safety block
 		if(getUI)
-		getUI.SendMessage("updateExpUI", SendMessageOptions.DontRequireReceiver);
+		getUI.SendMessage("addExperience", 30, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual IEnumerator startNewQuest ()

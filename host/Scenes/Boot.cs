@@ -29,7 +29,7 @@ namespace Host
 				{
 					new quest { id = "crystals", description = "Find 3 crystals", requiredTaskId = "crystal", quantity = 3, questSound = Clip("questCrystal") },
 					new quest { id = "soldiers", description = "Free 2 soldiers", requiredTaskId = "soldier", quantity = 2, questSound = Clip("questSoldier") },
-					new quest { id = "skeletons", description = "Defeat 3 skeletons", requiredTaskId = "skeleton", quantity = 3, questSound = Clip("questSkeleton") },
+					new quest { id = "skeletons", description = "Defeat the lost skeleton", requiredTaskId = "skeleton", quantity = 1, specialSpawn = true, questSound = Clip("questSkeleton") },
 				};
 			});
 

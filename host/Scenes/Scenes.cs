@@ -13,6 +13,8 @@ namespace Host
 			Engine.RegisterScene("experience", BuildExperience);
 			Engine.RegisterScene("shop", BuildShop);
 			Engine.RegisterScene("options", BuildOptions);
+			Engine.RegisterScene("boss", BuildBoss);
+			Engine.RegisterScene("tutorial", BuildTutorial);
 		}
 	}
 }

@@ -20,7 +20,9 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public static implicit operator bool(Object o) => !IsNull(o);
 		public override bool Equals(object o) => o is Object other ? this == other : o == null && destroyed;
-		public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
+		static int lastId;
+		readonly int id = ++lastId;
+		public override int GetHashCode() => id;
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 		public int GetInstanceID() => GetHashCode();
 

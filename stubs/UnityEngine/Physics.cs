@@ -324,7 +324,7 @@ namespace UnityEngine
 
 		static void Send(Collider to, Collider other, string message, bool trigger)
 		{
-			if (!to.Live) return;
+			if (to.destroyed || !to.gameObject.activeInHierarchy) return;
 			object arg = trigger ? (object)other : new Collision { collider = other, relativeVelocity = (other.attachedRigidbody?.velocity ?? Vector3.zero) - (to.attachedRigidbody?.velocity ?? Vector3.zero) };
 			to.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 		}

@@ -39,7 +39,7 @@ namespace Game.Tests
 			Assert.Contains("Walkable Size:", Log);
 			Assert.NotEmpty(Find("menuMaze").transform.Cast<Transform>());
 			int from = Log.Length;
-			PlayerPrefs.SetInt("lastSeed", 49);
+			PlayerPrefs.SetInt("lastSeed", 72);
 			Find("seedManager").SendMessage("setSavedSeed");
 			Application.LoadLevel("game");
 			Do("wait 4");
@@ -121,7 +121,7 @@ namespace Game.Tests
 		[InlineData(1, 1)]
 		public void J11_WalkingFollowsTheHallsAndStopsAtWalls(int dpadOption, int headbobOption)
 		{
-			Level(31, ("dpadOption", dpadOption), ("headbobOption", headbobOption));
+			Level(2, ("dpadOption", dpadOption), ("headbobOption", headbobOption));
 			Do("key space");
 			if (dpadOption > 0) Do("press dpadUp Enter");
 			float top = Walk(6);
