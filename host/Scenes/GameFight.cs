@@ -165,6 +165,7 @@ namespace Host
 				r.adTextRect = Rect(adText.gameObject); r.adIconRect = Rect(adIcon.gameObject);
 				r.heartIcon = Sprite("heartIcon"); r.cancelIcon = Sprite("cancelIcon"); r.revivePanel = panel;
 			});
+			Add<TVOSRevive>(Ui("TVOSSelector", p), t => { t.reviveManager = revive; t.beepSound = Clip("beep"); });
 		}
 
 		static partial void AddFightPrefabs(MazeParts parts, mazeManager maze, PlayerRig rig)

@@ -113,7 +113,17 @@ namespace Host
 				items[i] = new shopItem { id = id, name = name, description = desc, frenchDesc = "", germanDesc = "", spanishDesc = "", italianDesc = "", price = price, requiredLevel = level, model = model };
 			}
 
+			GameObject music = Obj("shopMusic");
+			Add<AudioSource>(music, a => { a.clip = Clip("shopAmbience", 30); a.loop = true; a.Play(); });
+			Add<shopMusic>(music);
 			GameObject manager = Obj("shopManager");
+			GameObject tvos = Obj("TVOSController");
+			Add<TVOSShop>(tvos, t =>
+			{
+				t.leftArrow = leftArrow.GetComponent<Image>(); t.rightArrow = rightArrow.GetComponent<Image>(); t.shopSelector = Picture("selector", canvas);
+				t.selectorRect = Rect(t.shopSelector.gameObject); t.playText = continueText; t.buyText = buyText; t.buyOutline = buyOutline;
+				t.shopManager = manager; t.beepSound = Clip("beep");
+			});
 			Add<AudioSource>(manager);
 			Add<shopManager>(manager, s =>
 			{
@@ -124,7 +134,7 @@ namespace Host
 				s.continueButton = continueText; s.fader = fader.gameObject; s.shopKeeper = keeper;
 				s.getCoinsObj = panel; s.adText = adText; s.adIcon = adIcon; s.adButton = adButton; s.removeText = removeText; s.removeIcon = removeIcon;
 				s.removeButton = removeButton; s.epicButton = epicButton; s.chestButton = chestButton; s.coinText = coinText; s.rateText = rateText;
-				s.replaceAdIcon = Sprite("freeCoins");
+				s.replaceAdIcon = Sprite("freeCoins"); s.tvosShop = tvos;
 			});
 		}
 	}

@@ -199,7 +199,7 @@ namespace Game.Tests
 			Image[] hearts = Find("uiManager").GetComponent<uiManager>().hearts;
 			void Die() => Do("press Player gotHit", "wait 0.6", "press Player gotHit", "wait 0.6", "press Player gotHit", "wait 1.1");
 			Die();
-			Assert.True(panel.activeSelf);
+			Assert.True(panel.activeSelf && Engine.FindAny("TVOSSelector") == null);
 			Assert.Equal(("100", 1), (Text("priceText"), PlayerPrefs.GetInt("isGameOver")));
 			Assert.Contains("no ad revives found", Log);
 			Do("press reviveManager buyRevive", "wait 1.1");

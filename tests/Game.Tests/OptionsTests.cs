@@ -129,6 +129,9 @@ namespace Game.Tests
 			Assert.Contains("Player Connected Event received", Log);
 			Do("press menuManager loadOptions", "wait 1.1");
 			Assert.Null(Find("TVOSController"));
+			Do("press optionsManager tvosSelect 1", "press optionsManager tvosSelect 6", "wait 2.2", "press menuManager loadShop", "wait 1.1");
+			Assert.Null(Find("TVOSController"));
+			Assert.False(Find("shopMusic").GetComponent<AudioSource>().enabled);
 			foreach (string name in new[] { "AndroidLeaderboard", "adManager", "iapManagerAndroid", "androidPost", "playServices" })
 				Assert.NotNull(Find(name));
 		}
