@@ -25,6 +25,24 @@ namespace Host
 			return go;
 		}
 
+		/// <summary>The scene's "Main Camera" (tagged MainCamera) at <paramref name="at"/>, under <paramref name="parent"/> when given.</summary>
+		public static GameObject MainCamera(Vector3 at, Transform parent = null)
+		{
+			GameObject cam = Obj("Main Camera", parent, at);
+			cam.tag = "MainCamera";
+			Add<Camera>(cam);
+			return cam;
+		}
+
+		/// <summary>The scene's "Canvas" root with its scaler.</summary>
+		public static Transform Canvas()
+		{
+			GameObject canvas = Ui("Canvas", null);
+			Add<Canvas>(canvas);
+			Add<CanvasScaler>(canvas);
+			return canvas.transform;
+		}
+
 		public static T Add<T>(GameObject go, Action<T> init = null) where T : Component
 		{
 			T c = go.AddComponent<T>();

@@ -9,14 +9,9 @@ namespace Host
 	{
 		static void BuildExperience()
 		{
-			GameObject cam = Obj("Main Camera", null, new Vector3(0, 0, -5));
-			cam.tag = "MainCamera";
-			Add<Camera>(cam);
+			GameObject cam = MainCamera(new Vector3(0, 0, -5));
 
-			GameObject canvasObj = Ui("Canvas", null);
-			Add<Canvas>(canvasObj);
-			Add<CanvasScaler>(canvasObj);
-			Transform canvas = canvasObj.transform;
+			Transform canvas = Canvas();
 			Text levelComplete = Label("levelComplete", canvas, "", 0, 700);
 			Text gameOverText = Label("gameOverText", canvas, "GAME OVER", 0, 600);
 			gameOverText.enabled = false;

@@ -9,16 +9,12 @@ namespace Host
 	{
 		static void BuildMenu()
 		{
-			GameObject cam = Obj("Main Camera", null, new Vector3(0, 1, -5));
-			cam.tag = "MainCamera";
-			Add<Camera>(cam);
+			GameObject cam = MainCamera(new Vector3(0, 1, -5));
 			Add<cameraManager>(cam, c => { c.shakeIntensity = 0.1f; c.shakeSpeed = 20; });
 			Add<introShake>(cam, s => s.delay = 1.5f);
 
-			GameObject canvasObj = Ui("Canvas", null);
-			Add<Canvas>(canvasObj);
-			CanvasScaler scaler = Add<CanvasScaler>(canvasObj);
-			Transform canvas = canvasObj.transform;
+			Transform canvas = Canvas();
+			CanvasScaler scaler = canvas.GetComponent<CanvasScaler>();
 			RectTransform title = Rect(Picture("title", canvas, 0, 600).gameObject);
 			GameObject playButton = Picture("playButton", canvas, 0, 0).gameObject;
 			Text readyText = Label("readyText", playButton.transform, "TAP TO PLAY");

@@ -11,14 +11,9 @@ namespace Host
 
 		static void BuildOptions()
 		{
-			GameObject cam = Obj("Main Camera", null, new Vector3(0, 1, -5));
-			cam.tag = "MainCamera";
-			Add<Camera>(cam);
+			GameObject cam = MainCamera(new Vector3(0, 1, -5));
 
-			GameObject canvasObj = Ui("Canvas", null);
-			Add<Canvas>(canvasObj);
-			Add<CanvasScaler>(canvasObj);
-			Transform canvas = canvasObj.transform;
+			Transform canvas = Canvas();
 			Image title = Picture("title", canvas, 0, 800);
 			title.sprite = Sprite("title");
 			Add<localizeSprite>(title.gameObject, l => l.languageSprite = new[]

@@ -83,10 +83,7 @@ namespace Host
 			rig.Weapons = Add<weaponsManager>(player, m => { m.equipSound = Clip("equip"); m.tutorial = tutorial; });
 
 			// Canvas: faders, HUD, d-pad, pause texts, freeze overlay.
-			GameObject canvasObj = Ui("Canvas", null);
-			Add<Canvas>(canvasObj);
-			Add<CanvasScaler>(canvasObj);
-			Transform canvas = rig.Canvas = canvasObj.transform;
+			Transform canvas = rig.Canvas = Canvas();
 			GameObject hud = Ui("uiManager", canvas);
 			Transform h = hud.transform;
 			Image weaponIcon = Bouncing(Picture("weaponIcon", h, -400, -800));

@@ -31,14 +31,9 @@ namespace Host
 
 		static void BuildShop()
 		{
-			GameObject cam = Obj("Main Camera", null, new Vector3(0, 1, -5));
-			cam.tag = "MainCamera";
-			Add<Camera>(cam);
+			GameObject cam = MainCamera(new Vector3(0, 1, -5));
 
-			GameObject canvasObj = Ui("Canvas", null);
-			Add<Canvas>(canvasObj);
-			Add<CanvasScaler>(canvasObj);
-			Transform canvas = canvasObj.transform;
+			Transform canvas = Canvas();
 			Text playerCoins = Label("playerCoins", canvas, "0", 350, 850), description = Label("description", canvas, "", 0, -300);
 			Text beginText = Label("beginText", canvas, "Tap an item to see what it does.", 0, -300);
 			Image buyOutline = Picture("buyButton", canvas, 0, -500);

@@ -9,17 +9,6 @@ namespace Game.Tests
 {
 	public class FightTests : GameTest
 	{
-		/// <summary>Boots, then loads "game" with <paramref name="seed"/> the way the menu's Continue does.</summary>
-		void Level(int seed, params (string, int)[] prefs)
-		{
-			Start(null, prefs);
-			Do("frames 2");
-			PlayerPrefs.SetInt("lastSeed", seed);
-			Find("seedManager").SendMessage("setSavedSeed");
-			Application.LoadLevel("game");
-			Do("wait 1");
-		}
-
 		static Transform Player => Find("Player").transform;
 		static weaponsManager Weapons => Find("Player").GetComponent<weaponsManager>();
 		static cellManager AnyCell => Find("mazeManager").GetComponentInChildren<cellManager>();

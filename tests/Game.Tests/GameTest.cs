@@ -24,6 +24,17 @@ namespace Game.Tests
 			foreach (var (key, value) in prefs) PlayerPrefs.SetInt(key, value);
 		}
 
+		/// <summary>Boots, then loads "game" with <paramref name="seed"/> the way the menu's Continue does.</summary>
+		protected void Level(int seed, params (string, int)[] prefs)
+		{
+			Start(null, prefs);
+			Do("frames 2");
+			PlayerPrefs.SetInt("lastSeed", seed);
+			Find("seedManager").SendMessage("setSavedSeed");
+			Application.LoadLevel("game");
+			Do("wait 1");
+		}
+
 		protected void Do(params string[] commands) { foreach (string c in commands) Session.Execute(c); }
 		protected string Log => log.ToString();
 		protected static GameObject Find(string name) => GameObject.Find(name);

@@ -11,17 +11,6 @@ namespace Game.Tests
 {
 	public class LevelTests : GameTest
 	{
-		/// <summary>Boots, then loads "game" with <paramref name="seed"/> the way the menu's Continue does.</summary>
-		void Level(int seed, params (string, int)[] prefs)
-		{
-			Start(null, prefs);
-			Do("frames 2");
-			PlayerPrefs.SetInt("lastSeed", seed);
-			Find("seedManager").SendMessage("setSavedSeed");
-			Application.LoadLevel("game");
-			Do("wait 1");
-		}
-
 		static GameObject[] Cells() => Find("mazeManager").transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g.activeSelf).ToArray();
 		static GameObject Cell(int x, int z) => Cells().FirstOrDefault(c => c.name == "x" + x + "z" + z);
 		static (int x, int z) Index(GameObject cell) { string[] p = cell.name.Substring(1).Split('z'); return (int.Parse(p[0]), int.Parse(p[1])); }

@@ -9,16 +9,6 @@ namespace Game.Tests
 {
 	public class LootTests : GameTest
 	{
-		void Level(int seed, params (string, int)[] prefs)
-		{
-			Start(null, prefs);
-			Do("frames 2");
-			PlayerPrefs.SetInt("lastSeed", seed);
-			Find("seedManager").SendMessage("setSavedSeed");
-			Application.LoadLevel("game");
-			Do("wait 1");
-		}
-
 		static T[] All<T>() where T : Component => Object.FindObjectsOfType(typeof(T)).Cast<T>().Where(c => c.gameObject.activeInHierarchy).ToArray();
 		static GameObject[] Clones(string name) => All<Transform>().Select(t => t.gameObject).Where(g => g.name == name + "(Clone)").ToArray();
 		static string Text(string name) => Find(name).GetComponent<Text>().text;
