@@ -4,8 +4,8 @@ using System.Globalization;
 
 namespace Boo.Lang
 {
-	/// <summary>Marks the namespace as present; the game only imports it.</summary>
-	internal static class BooNamespace { }
+	/// <summary>Marks the namespace as present: the game imports it.</summary>
+	static class BooNamespace { }
 }
 
 namespace Boo.Lang.Runtime

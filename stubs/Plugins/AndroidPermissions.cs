@@ -5,7 +5,7 @@ using UnityEngine;
 
 public enum AN_ManifestPermission { WRITE_EXTERNAL_STORAGE, CHECK_LICENSE, BILLING }
 
-public enum AN_PermissionState { PERMISSION_GRANTED, PERMISSION_DENIED }
+public enum AN_PermissionState { PERMISSION_GRANTED }
 
 public static class AN_MenifestPermissionMethods
 {

@@ -10,7 +10,6 @@ namespace UnityEngine
 	public enum TextureWrapMode { Repeat, Clamp }
 	public class Sprite : Object { public Texture2D texture; public Rect rect; }
 	public class Mesh : Object { public Vector3[] vertices = new Vector3[0]; public int[] triangles = new int[0]; public Color[] colors = new Color[0]; public Vector2[] uv = new Vector2[0]; }
-	public class Shader : Object { public static Shader Find(string name) => new Shader { name = name }; }
 
 	public class Material : Object
 	{
@@ -18,11 +17,9 @@ namespace UnityEngine
 		public Texture mainTexture;
 		public Vector2 mainTextureOffset;
 		public Vector2 mainTextureScale = Vector2.one;
-		public Shader shader;
 		readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 		public Material() { }
-		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; shader = source.shader; properties = new Dictionary<string, object>(source.properties); name = source.name; }
-		public Material(Shader shader) { this.shader = shader; }
+		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; properties = new Dictionary<string, object>(source.properties); name = source.name; }
 		public void SetColor(string property, Color c) { if (property == "_Color") color = c; else properties[property] = c; }
 		public Color GetColor(string property) => property == "_Color" ? color : properties.TryGetValue(property, out object v) ? (Color)v : Color.clear;
 		public void SetFloat(string property, float v) => properties[property] = v;
@@ -53,10 +50,7 @@ namespace UnityEngine
 	}
 
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
 	public class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; public bool flipX, flipY; }
-	public class LineRenderer : Renderer { }
-	public class TrailRenderer : Renderer { public float time = 5; }
 	public class MeshFilter : Component { public Mesh mesh; public Mesh sharedMesh { get => mesh; set => mesh = value; } }
 
 	public enum LightType { Spot, Directional, Point, Area }
@@ -86,28 +80,8 @@ namespace UnityEngine
 		public int cullingMask = -1;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public RenderTexture targetTexture;
 		public static Camera main { get { GameObject g = GameObject.FindWithTag("MainCamera"); return g != null ? g.GetComponent<Camera>() : null; } }
-
-		/// <summary>A perspective projection of the point onto the portrait screen.</summary>
-		public Vector3 WorldToScreenPoint(Vector3 p)
-		{
-			Vector3 local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-			float h = orthographic ? orthographicSize * 2 : 2 * Math.Max(local.z, 1e-4f) * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-			float w = h * Screen.width / Screen.height;
-			return new Vector3((local.x / w + 0.5f) * Screen.width, (local.y / h + 0.5f) * Screen.height, local.z);
-		}
-
-		public Ray ScreenPointToRay(Vector3 pos)
-		{
-			float h = 2 * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-			float w = h * Screen.width / Screen.height;
-			Vector3 dir = new Vector3((pos.x / Screen.width - 0.5f) * w, (pos.y / Screen.height - 0.5f) * h, 1);
-			return new Ray(transform.position, transform.rotation * dir);
-		}
 	}
-
-	public class RenderTexture : Texture { }
 
 	public static class RenderSettings
 	{
@@ -234,11 +208,9 @@ namespace UnityEngine
 
 	public class Font : Object { }
 
-	public class GUIStyle { }
 	public static class GUI
 	{
 		/// <summary>Nothing is drawn here, so no immediate-mode button is ever clicked.</summary>
 		public static bool Button(Rect position, string text) => false;
-		public static void Label(Rect position, string text) { }
 	}
 }

@@ -281,12 +281,8 @@ namespace UnityEngine
 			if (r is IEnumerator e2) StartCoroutine(b, e2, null);
 		}
 
-		/// <summary>When set, an exception in a script is thrown on instead of logged (the tests use it to see faults).</summary>
-		public static bool ThrowExceptions;
-
 		static void ReportException(Exception e, Component c, string where)
 		{
-			if (ThrowExceptions) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e).Throw();
 			string trace = string.Join(" | ", (e.StackTrace ?? "").Split('\n').Take(3).Select(s => s.Trim()));
 			Debug.LogError(e.GetType().Name + ": " + e.Message + " (in " + c.GetType().Name + "." + where + " on " + c.gameObject?.name + ") " + trace);
 		}

@@ -6,15 +6,6 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
-	public enum CollisionDetectionMode { Discrete = 0, Continuous = 1, ContinuousDynamic = 2 }
-
-	public struct Ray
-	{
-		public Vector3 origin, direction;
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float distance) => origin + direction * distance;
-	}
 
 	public struct RaycastHit
 	{
@@ -41,7 +32,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public PhysicMaterial material;
 		public Rigidbody attachedRigidbody { get { for (Transform t = transform; t != null; t = t.parent) { Rigidbody r = t.GetComponent<Rigidbody>(); if (r != null) return r; } return null; } }
 		internal bool IsBody { get { for (Transform t = transform; t != null; t = t.parent) if (t.GetComponent<Rigidbody>() != null || t.GetComponent<CharacterController>() != null) return true; return false; } }
 		internal bool Live => enabled && !destroyed && gameObject.activeInHierarchy;
@@ -126,21 +116,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f;
-		public float height = 2f;
-		internal override Vector3 LocalCenter => center;
-		internal override Vector3 LocalSize => new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2);
-	}
-
-	public class MeshCollider : Collider
-	{
-		public Mesh sharedMesh;
-		public bool convex;
-	}
-
 	public class CharacterController : Collider
 	{
 		public Vector3 center = Vector3.zero;
@@ -155,8 +130,6 @@ namespace UnityEngine
 
 	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
-	public class PhysicMaterial : Object { }
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity = Vector3.zero;
@@ -167,8 +140,6 @@ namespace UnityEngine
 		public float drag;
 		public float angularDrag = 0.05f;
 		public bool detectCollisions = true;
-		public RigidbodyConstraints constraints;
-		public CollisionDetectionMode collisionDetectionMode;
 		public Vector3 position { get => transform.position; set => transform.position = value; }
 		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
@@ -194,12 +165,6 @@ namespace UnityEngine
 		public void WakeUp() { }
 	}
 
-	public class ContactPoint
-	{
-		public Vector3 point, normal;
-		public Collider thisCollider, otherCollider;
-	}
-
 	public class Collision
 	{
 		public Collider collider { get; internal set; }
@@ -207,7 +172,6 @@ namespace UnityEngine
 		public Transform transform => collider.transform;
 		public Rigidbody rigidbody => collider.attachedRigidbody;
 		public Vector3 relativeVelocity { get; internal set; }
-		public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
 	}
 
 	public static class Physics
@@ -233,8 +197,6 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) => Raycast(origin, direction, out _, maxDistance, layerMask);
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) => Raycast(origin, direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) => Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers);
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray.origin, ray.direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, DefaultRaycastLayers);
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
@@ -254,25 +216,6 @@ namespace UnityEngine
 				}
 			}
 			return found;
-		}
-
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)
-		{
-			Vector3 dir = direction.normalized;
-			List<RaycastHit> hits = new List<RaycastHit>();
-			foreach (Collider c in Engine.colliders.ToArray())
-			{
-				if (!c.Live || c.gameObject.layer == 2) continue;
-				float? d = c.Hit(origin, dir, out Vector3 normal);
-				if (d.HasValue && d.Value <= maxDistance) hits.Add(new RaycastHit { collider = c, distance = d.Value, point = origin + dir * d.Value, normal = normal });
-			}
-			return hits.ToArray();
-		}
-
-		public static Collider[] OverlapSphere(Vector3 position, float radius)
-		{
-			Bounds b = new Bounds(position, Vector3.one * radius * 2);
-			return Engine.colliders.Where(c => c.Live && c.bounds.Intersects(b)).ToArray();
 		}
 
 		/// <summary>One physics step: rigidbodies move, then overlaps send trigger and collision messages.</summary>

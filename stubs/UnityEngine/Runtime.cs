@@ -35,7 +35,6 @@ namespace UnityEngine
 	}
 
 	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor, tvOS }
 
 	public static class Application
 	{
@@ -44,9 +43,6 @@ namespace UnityEngine
 		public static string loadedLevelName { get; private set; } = "";
 		public static int loadedLevel { get; private set; } = -1;
 		public static int targetFrameRate = -1;
-		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static bool isMobilePlatform => true;
-		public static bool isEditor => false;
 
 		public static void LoadLevel(string name) => Engine.RequestLoad(name);
 		public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
@@ -64,10 +60,6 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => Console.WriteLine("Error: " + Text(message));
 		public static void LogError(object message, Object context) => LogError(message);
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 		static string Text(object m) => m == null ? "Null" : Convert.ToString(m, CultureInfo.InvariantCulture);
 	}
 
@@ -75,12 +67,7 @@ namespace UnityEngine
 	{
 		public static int width => 1080;
 		public static int height => 1920;
-		public static float dpi => 420;
-		public static bool fullScreen = true;
-		public static int sleepTimeout;
 	}
-
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
 	public static class PlayerPrefs
 	{

@@ -19,7 +19,7 @@ namespace UnityEngine
 		}
 
 		static bool IsSerializedField(FieldInfo f) =>
-			!f.IsInitOnly && !f.IsLiteral && (f.Attributes & FieldAttributes.NotSerialized) == 0 && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && IsSerializableType(f.FieldType, 0);
+			!f.IsInitOnly && !f.IsLiteral && (f.Attributes & FieldAttributes.NotSerialized) == 0 && f.IsPublic && IsSerializableType(f.FieldType, 0);
 
 		static bool IsSerializableClass(Type t) =>
 			!t.IsAbstract && !t.IsInterface && !typeof(Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false)
@@ -101,8 +101,7 @@ namespace UnityEngine
 		internal static void CopyTransform(Transform from, Transform to)
 		{
 			to.localPosition = from.localPosition; to.localRotation = from.localRotation; to.localScale = from.localScale;
-			if (from is RectTransform rf && to is RectTransform rt)
-			{ rt.sizeDelta = rf.sizeDelta; rt.anchorMin = rf.anchorMin; rt.anchorMax = rf.anchorMax; rt.pivot = rf.pivot; }
+			if (from is RectTransform rf && to is RectTransform rt) rt.sizeDelta = rf.sizeDelta;
 		}
 
 		/// <summary>A copy of an asset (material, clip, mesh): its fields copied.</summary>

@@ -5,7 +5,6 @@ namespace UnityEngine
 {
 	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 	public class Canvas : Behaviour { public RenderMode renderMode; public Camera worldCamera; public int sortingOrder; public float scaleFactor = 1f; }
-	public class CanvasGroup : Component { public float alpha = 1f; public bool interactable = true, blocksRaycasts = true; }
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 }
@@ -51,8 +50,6 @@ namespace UnityEngine.UI
 		public void SetNativeSize() { }
 	}
 
-	public class RawImage : MaskableGraphic { public Texture texture; public Rect uvRect = new Rect(0, 0, 1, 1); }
-
 	public class CanvasScaler : Behaviour
 	{
 		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
@@ -64,9 +61,4 @@ namespace UnityEngine.UI
 		public float scaleFactor = 1f;
 	}
 
-	public class Selectable : Behaviour { public bool interactable = true; }
-	public class Button : Selectable { }
-	public class Mask : Behaviour { public bool showMaskGraphic = true; }
-	public class Outline : Behaviour { public Color effectColor = Color.black; }
-	public class Shadow : Behaviour { public Color effectColor = Color.black; }
 }
