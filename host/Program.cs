@@ -13,7 +13,7 @@ namespace Host
 				if (args[i] == "--prefs") prefs = args[i + 1];
 				else if (args[i] == "--lang") language = args[i + 1];
 			}
-			Session session = new Session(prefs, language);
+			Session session = new Session(prefs, language, Environment.TickCount);
 			Console.WriteLine(Session.Help);
 			session.Execute("frames 2");
 			session.Execute("scene");

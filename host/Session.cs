@@ -11,10 +11,10 @@ namespace Host
 	{
 		public const string Help = "commands: wait SECONDS | frames N | press OBJECT METHOD [ARG] | key KEYCODE | tap X Y | swipe up|down|left|right | prefs [KEY] | show OBJECT | scene | help | quit";
 
-		/// <summary>A fresh engine with every scene registered, the preferences in <paramref name="prefsFile"/> (memory only when null), then "boot" loaded.</summary>
-		public Session(string prefsFile = null, string language = null)
+		/// <summary>A fresh engine with every scene registered, the preferences in <paramref name="prefsFile"/> (memory only when null), Random seeded with <paramref name="seed"/>, then "boot" loaded.</summary>
+		public Session(string prefsFile = null, string language = null, int seed = 0)
 		{
-			Engine.Reset(prefsFile);
+			Engine.Reset(prefsFile, seed);
 			PermissionsManager.ResetDevice();
 			if (language != null) Engine.SystemLanguage = language;
 			Scenes.RegisterAll();

@@ -33,12 +33,12 @@ namespace UnityEngine
 		/// <summary>Makes <paramref name="go"/> a placeholder prefab: kept inactive outside the scene, its copies come out active.</summary>
 		public static GameObject Prefab(GameObject go) { go.prefab = true; go.SetActive(false); return go; }
 
-		/// <summary>Forgets every object, scene, coroutine, input and preference: a fresh player.</summary>
-		public static void Reset(string prefsFile = null)
+		/// <summary>Forgets every object, scene, coroutine and input: a fresh start, the preferences read from <paramref name="prefsFile"/> (none when null), Random seeded with <paramref name="seed"/>.</summary>
+		public static void Reset(string prefsFile = null, int seed = 0)
 		{
 			objects.Clear(); behaviours.Clear(); colliders.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
 			builders.Clear(); sceneOrder.Clear(); deferredAwake = null; pendingLevel = null;
-			Time.ResetClock(); Input.ResetFeed(); PlayerPrefs.ResetStore(prefsFile); Random.InitState(Environment.TickCount);
+			Time.ResetClock(); Input.ResetFeed(); PlayerPrefs.ResetStore(prefsFile); Random.InitState(seed);
 			Physics.ResetContacts(); Application.ResetState();
 		}
 
