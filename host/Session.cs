@@ -43,6 +43,7 @@ namespace Host
 				case "quit": return false;
 				default: Console.WriteLine("unknown command: " + p[0] + "\n" + Help); break;
 			}
+			PlayerPrefs.Save();
 			return true;
 		}
 

@@ -99,13 +99,9 @@ namespace Host
 				Add<MeshRenderer>(broken[i]);
 				broken[i].SetActive(false);
 				Vector3 m = sidePos[i] * 0.5f;
-				mapWalls[i] = Obj("mapWall" + i, t, new Vector3(m.x, -2, m.z));
-				Add<MeshRenderer>(mapWalls[i]);
-				mapWalls[i].SetActive(false);
+				mapWalls[i] = MapPiece("mapWall" + i, t, new Vector3(m.x, -2, m.z), null);
 			}
-			GameObject mapCrystal = Obj("mapCrystal", t, new Vector3(0, -2, 0));
-			Add<MeshRenderer>(mapCrystal, r => r.sharedMaterial = Material("mapSquare"));
-			mapCrystal.SetActive(false);
+			GameObject mapCrystal = MapPiece("mapCrystal", t, new Vector3(0, -2, 0), Material("mapSquare"));
 
 			// The exit's collider is three levels down, so exitManager can reach the cell as parent.parent.parent.
 			GameObject exit = Obj("exit", t);
@@ -160,6 +156,15 @@ namespace Host
 		}
 
 		/// <summary>A plain monster until the fight builder gives real ones: it wanders, shows on the radar, dies to a touch.</summary>
+		/// <summary>A minimap piece under a cell, hidden until the cell's map is shown.</summary>
+		static GameObject MapPiece(string name, Transform cell, Vector3 at, Material material)
+		{
+			GameObject piece = Obj(name, cell, at);
+			Add<MeshRenderer>(piece, r => r.sharedMaterial = material);
+			piece.SetActive(false);
+			return piece;
+		}
+
 		static GameObject PlaceholderMonster()
 		{
 			GameObject monster = Prefab(Obj("monster"));

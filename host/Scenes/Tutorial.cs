@@ -144,13 +144,9 @@ namespace Host
 					walls[i] = new[] { side };
 				}
 				Vector3 m = sidePos[i] * 0.5f;
-				mapWalls[i] = Obj("mapWall" + i, t, new Vector3(m.x, -2, m.z));
-				Add<MeshRenderer>(mapWalls[i]);
-				mapWalls[i].SetActive(false);
+				mapWalls[i] = MapPiece("mapWall" + i, t, new Vector3(m.x, -2, m.z), null);
 			}
-			GameObject mapSquare = Obj("mapCrystal", t, new Vector3(0, -2, 0));
-			Add<MeshRenderer>(mapSquare, r => r.sharedMaterial = Material("mapSquare"));
-			mapSquare.SetActive(false);
+			GameObject mapSquare = MapPiece("mapCrystal", t, new Vector3(0, -2, 0), Material("mapSquare"));
 			Add<cellManager>(cell, c =>
 			{
 				c.leftWalls = walls[0]; c.rightWalls = walls[1]; c.upWalls = walls[2]; c.downWalls = walls[3];

@@ -89,9 +89,9 @@ namespace UnityEngine
 			}
 		}
 
-		public static void SetInt(string key, int value) { store[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { store[key] = value; Save(); }
-		public static void SetString(string key, string value) { store[key] = value ?? ""; Save(); }
+		public static void SetInt(string key, int value) { store[key] = value; }
+		public static void SetFloat(string key, float value) { store[key] = value; }
+		public static void SetString(string key, string value) { store[key] = value ?? ""; }
 		public static int GetInt(string key) => GetInt(key, 0);
 		public static int GetInt(string key, int defaultValue) => store.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
 		public static float GetFloat(string key) => GetFloat(key, 0f);
@@ -99,8 +99,8 @@ namespace UnityEngine
 		public static string GetString(string key) => GetString(key, "");
 		public static string GetString(string key, string defaultValue) => store.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 		public static bool HasKey(string key) => store.ContainsKey(key);
-		public static void DeleteKey(string key) { store.Remove(key); Save(); }
-		public static void DeleteAll() { store.Clear(); Save(); }
+		public static void DeleteKey(string key) { store.Remove(key); }
+		public static void DeleteAll() { store.Clear(); }
 
 		public static void Save()
 		{
