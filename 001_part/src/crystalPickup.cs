@@ -31,6 +31,8 @@ public class crystalPickup : MonoBehaviour {
         SphereCollider getCol = GetComponent<SphereCollider>();
         getCol.enabled = true;
 
+        // Every crystal adds itself to the total before any saved one is counted as found.
+        yield return null;
         setupCrystalId();
     }
 

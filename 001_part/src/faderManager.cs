@@ -231,8 +231,7 @@ public class faderManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Fades out for one second, then back in; fadingOut should reach 1 in that time when starting
-	/// from 0.
+	/// Fades out for one second, then back in; the fade-out ends when the fade-in starts.
 	/// </summary>
 	public virtual IEnumerator fadeInAndOut()
 	{
@@ -240,6 +239,7 @@ public class faderManager : MonoBehaviour
 		{
 			fadingOut = true;
 			yield return (object) new WaitForSeconds(1f);
+			fadingOut = false;
 			fadingIn = true;
 		}
 	}

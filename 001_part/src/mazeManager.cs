@@ -57,8 +57,6 @@ public class mazeManager : MonoBehaviour {
 		if(boss){
 			return;
 		}
-		PlayerPrefs.SetInt("defeatedBoss", 0);
-
 		// The side grows by one cell every three levels and is clamped to 11..15. A saved level of
 		// 7 gives floor(7/3)+11 = 13; a saved level of 12 or more gives 15.
 		int mazeSizeTemp = Mathf.FloorToInt(PlayerPrefs.GetInt("currentLevel") / 3f) + 11;
@@ -74,18 +72,23 @@ public class mazeManager : MonoBehaviour {
 		// currentLevel counts from 1, while the saved value counts from 0.
 		currentLevel = PlayerPrefs.GetInt("currentLevel") + 1;
 
-		if(currentLevel == 10){
-			GameObject lead = GameObject.Find("AndroidLeaderboard");
-			if(lead){
-				lead.SendMessage("submitAchievement", "stage10");
-			}
-		}
+		// The menu's backdrop maze leaves the saved run's keys alone.
+		if(!isForMenu){
+			PlayerPrefs.SetInt("defeatedBoss", 0);
 
-		// This is true at levels 4, 10, 16 and so on: every sixth level, starting at 4.
-		if((currentLevel + 2) % 6 == 0){
-			PlayerPrefs.SetInt("bossNext", 1);
-		}else{
-			PlayerPrefs.SetInt("bossNext", 0);
+			if(currentLevel == 10){
+				GameObject lead = GameObject.Find("AndroidLeaderboard");
+				if(lead){
+					lead.SendMessage("submitAchievement", "stage10");
+				}
+			}
+
+			// This is true at levels 4, 10, 16 and so on: every sixth level, starting at 4.
+			if((currentLevel + 2) % 6 == 0){
+				PlayerPrefs.SetInt("bossNext", 1);
+			}else{
+				PlayerPrefs.SetInt("bossNext", 0);
+			}
 		}
 
 		if(!tutorial){
@@ -113,7 +116,9 @@ public class mazeManager : MonoBehaviour {
 
 			biomeType = Random.Range(0, cellTypes.Length - arrayLimit);
 
-			PlayerPrefs.SetString("lastBiomeType", cellTypes[biomeType].name);
+			if(!isForMenu){
+				PlayerPrefs.SetString("lastBiomeType", cellTypes[biomeType].name);
+			}
 			generateAllCells(cellTypes[biomeType]);
 		}else{
 			// The tutorial builds no maze. Only the width is set, so the map camera still gets a

@@ -415,8 +415,7 @@ public class shopManager : MonoBehaviour {
 
 			Debug.Log("Item Purchased: " +id);
 			for(int i = 0; i < shopItems.Length; i++){
-				// Only the first item with a matching id is bought, and the return skips the
-				// analytics event below. That event is sent only when no id matches.
+				// Only the first item with a matching id is bought.
 				if(id == shopItems[i].id){
 					PlayerPrefs.SetInt(shopItems[i].id,1);
 					StartCoroutine(removeCoins(shopItems[i].price));
@@ -428,7 +427,7 @@ public class shopManager : MonoBehaviour {
 						updateShoppingList(j);
 					}
 					showItemInfo(shopItems[i].id);
-					return;
+					break;
 				}
 			}
 

@@ -334,8 +334,8 @@ public class uiManager : MonoBehaviour {
 	
 	public virtual IEnumerator addHealth ( int amount  ){
 		yield return null;
-		// Expects an active object named "Player" with playerControls; without one this throws.
-		GameObject.Find("Player").GetComponent<playerControls>().addHealth(amount);
+		// Expects an active object named "Player"; whichever control scheme it keeps takes the health.
+		GameObject.Find("Player").SendMessage("addHealth", amount);
 		if (amount > 0){
 			totalExp += (amount * 5);
 		}

@@ -576,6 +576,8 @@ public class weaponsManager : MonoBehaviour
 				}
 			}
 		}
+
+		saveItems();
 	}
 	
 	public virtual void startHammer()

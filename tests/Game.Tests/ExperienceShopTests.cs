@@ -76,6 +76,7 @@ namespace Game.Tests
 			Assert.True(Find("keeper").GetComponent<Animator>().GetBool("happy"));
 			Do("wait 1");
 			Assert.Equal(1, PlayerPrefs.GetInt("looter1"));
+			Assert.Contains("[services] event: buyPerk", Log);
 			Assert.Equal("110", TextOf("playerCoins"));
 			Assert.True(Find("Canvas/shopContainer/looter1/purchased").GetComponent<Text>().enabled);
 			Do("press shopManager clickedPurchase 15", "press Canvas/shopContainer/endure1/icon showInfo");

@@ -38,7 +38,7 @@ namespace Game.Tests
 			GameObject a = Placed(skeleton, 1);
 			Do("key space", "wait 1");
 			Assert.True(a == null);
-			Assert.Equal((1, "2"), (PlayerPrefs.GetInt("enemiesKilled"), Text("weaponQuantity")));
+			Assert.Equal((1, "2", 2), (PlayerPrefs.GetInt("enemiesKilled"), Text("weaponQuantity"), PlayerPrefs.GetInt("maceQuantity")));
 			// A bow: the mace goes to the reserve slot; the arrow kills a monster down the hall, the next one sticks in the wall
 			// and is taken back on walking there.
 			weapons.updateWeaponChoice(5, 3);

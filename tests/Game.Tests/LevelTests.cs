@@ -70,7 +70,7 @@ namespace Game.Tests
 		[Fact]
 		public void J10_ContinueRebuildsTheSameMaze()
 		{
-			Start(null, ("firstTimePlaying", 1), ("currentLevel", 4), ("lastSeed", 777));
+			Start(null, ("firstTimePlaying", 1), ("currentLevel", 4), ("lastSeed", 777), ("crystalId1", 2));
 			string Continue()
 			{
 				Do("wait 1.5", "press menuManager playButtonPressed", "press menuManager loadGameSelected", "wait 4");
@@ -79,6 +79,7 @@ namespace Game.Tests
 			}
 			string first = Continue();
 			Assert.Contains("Using Saved Seed: 777", Log);
+			Assert.NotEqual(Color.green, Child(Exit(), "mapCrystal").GetComponent<Renderer>().material.color);
 			Assert.Equal(4, PlayerPrefs.GetInt("currentLevel"));
 			Do("press pauseManager goToMenu", "frames 1");
 			Assert.Equal(first, Continue());
@@ -131,7 +132,7 @@ namespace Game.Tests
 		[Fact]
 		public void J12_HudFollowsCoinsKeysExperienceAndHealth()
 		{
-			Level(55, ("currentLevel", 2), ("coins", 5), ("keys", 1), ("experience", 100));
+			Level(55, ("currentLevel", 2), ("coins", 5), ("keys", 1), ("experience", 100), ("dpadOption", 1));
 			Assert.StartsWith("Stage 3 - ", Text("levelUI"));
 			Assert.Equal(("5", "1", "100"), (Text("coinQuantity"), Text("keyQuantity"), Text("xpQuantity")));
 			Image[] hearts = Find("uiManager").GetComponent<uiManager>().hearts;

@@ -111,11 +111,12 @@ namespace Game.Tests
 
 			GameObject pipe = Find("portalPipe(Clone)");
 			Vector3 entry = pipe.transform.position;
-			Do("key space");
+			Do("wait 3", "key space");
 			pipe.SendMessage("callEvent");
 			Do("wait 2.1");
 			Assert.True(Player.position.x == 200 && Player.position.z < 1, "in the toad room: " + Player.position);
 			Assert.Contains("Exit Pipe received exit direction", Log);
+			Assert.Equal(0, Find("fader").GetComponent<Image>().color.a);
 			int coins = int.Parse(Text("coinQuantity"));
 			Do("wait 1.5");
 			Assert.Equal(25, Clones("coin").Count(c => c.transform.position.x > 150) + int.Parse(Text("coinQuantity")) - coins);

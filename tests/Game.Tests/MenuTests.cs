@@ -38,6 +38,7 @@ namespace Game.Tests
 		{
 			Start(null, ("firstTimePlaying", 1), ("currentLevel", 3), ("lastSeed", 12345));
 			Do("wait 1.2", "press menuManager playButtonPressed");
+			Assert.False(PlayerPrefs.HasKey("bossNext") || PlayerPrefs.HasKey("lastBiomeType"), "the menu's maze wrote the run's keys");
 			Assert.NotNull(Find("continueButton"));
 			Assert.NotNull(Find("newRunButton"));
 			Do("press menuManager loadGameSelected", "wait 3");
