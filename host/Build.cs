@@ -50,6 +50,14 @@ namespace Host
 			return c;
 		}
 
+		/// <summary>An AudioSource for sound effects, with the game's soundEffects beside it to turn it off with the sounds option.</summary>
+		public static AudioSource SoundEffects(GameObject go, Action<AudioSource> init = null)
+		{
+			AudioSource source = Add<AudioSource>(go, init);
+			Add<soundEffects>(go);
+			return source;
+		}
+
 		public static Text Label(string name, Transform parent, string text = "", float x = 0, float y = 0) =>
 			Add<Text>(Ui(name, parent, x, y), t => t.text = text);
 

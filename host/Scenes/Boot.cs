@@ -21,7 +21,7 @@ namespace Host
 			Add<seedManager>(Obj("seedManager"));
 			Add<settingsManager>(Obj("settingsManager"));
 			GameObject quests = Obj("questManager");
-			Add<AudioSource>(quests);
+			SoundEffects(quests);
 			Add<questManager>(quests, q =>
 			{
 				q.startSound = Clip("questStart"); q.completedSound = Clip("questDone");

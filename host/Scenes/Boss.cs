@@ -50,7 +50,7 @@ namespace Host
 
 			Transform canvas = rig.Canvas;
 			Text bossTextLabel = Label("bossText", canvas, "", 0, 300);
-			Add<AudioSource>(bossTextLabel.gameObject);
+			SoundEffects(bossTextLabel.gameObject);
 			Add<bossText>(bossTextLabel.gameObject, b => b.sound = Clip("bossLetter"));
 			Text levelText = Label("levelText", canvas, "", 0, 500);
 			levelText.color = new Color(1, 1, 1, 0);
@@ -71,10 +71,9 @@ namespace Host
 				s.bosses = roots.Select(b => new bossClass { name = b.name, obj = b }).ToArray();
 				s.levelText = levelText; s.beatBossText = beatBossText;
 			});
-			Add<startTrigger>(start, t => { t.boss = bosses; t.startObjs = new[] { bossTextLabel.gameObject, entrance }; });
-
 			Transform objects = Obj("Objects").transform;
-			BossDoor("exitDoor", objects, new Vector3(0, 0, 9), true);
+			GameObject exitDoor = BossDoor("exitDoor", objects, new Vector3(0, 0, 9), true);
+			Add<startTrigger>(start, t => { t.boss = bosses; t.startObjs = new[] { bossTextLabel.gameObject, entrance, exitDoor }; });
 			GameObject chestPrefab = Prefab(BossChest(rig));
 			GameObject chest = BossChest(rig);
 			chest.transform.SetParent(objects, false);
@@ -86,7 +85,7 @@ namespace Host
 			{
 				GameObject f = Obj("fireworks" + i, objects, new Vector3(i * 2, 3, 9));
 				Add<ParticleSystem>(f, p => p.playOnAwake = false);
-				Add<AudioSource>(f, a => a.clip = Clip("firework"));
+				SoundEffects(f, a => a.clip = Clip("firework"));
 				Add<fireworks>(f, w => w.delay = i * 0.5f);
 			}
 		}
@@ -140,10 +139,10 @@ namespace Host
 			GameObject door = Obj(name, parent, at);
 			door.tag = "Terrain";
 			Box(door, new Vector3(2, 2.4f, 0.1f));
-			Add<AudioSource>(door);
+			SoundEffects(door);
 			GameObject hinge = Obj("doorHinge", door.transform, new Vector3(-1, 0, 0));
 			Add<MeshRenderer>(Obj("door", hinge.transform, new Vector3(1, 0, 0)));
-			Add<bossDoor>(door, d => { d.doorHinge = hinge; d.openSound = Clip("doorOpen"); d.closeSound = Clip("doorClose"); d.exitDoor = exitDoor; d.autoOpen = !exitDoor; });
+			Add<bossDoor>(door, d => { d.doorHinge = hinge; d.openSound = Clip("doorOpen"); d.closeSound = Clip("doorClose"); d.exitDoor = exitDoor; });
 			return door;
 		}
 
@@ -153,7 +152,7 @@ namespace Host
 			GameObject chest = Obj("bossChest");
 			chest.tag = "Event";
 			Box(chest, new Vector3(0.8f, 0.8f, 0.8f)).enabled = false;
-			Add<AudioSource>(chest);
+			SoundEffects(chest);
 			FillChest(chest, rig.Weapons.weapons, c => { c.bossChest = true; c.rewards = new GameObject[0]; c.bunny = c.bunnyParticle = null; });
 			return chest;
 		}
@@ -218,7 +217,7 @@ namespace Host
 			boss.tag = "Boss";
 			Box(boss, new Vector3(1.5f, 2.4f, 1.5f));
 			Add<Rigidbody>(boss, r => { r.isKinematic = true; r.useGravity = false; });
-			Add<AudioSource>(boss);
+			SoundEffects(boss);
 			GameObject model = Obj("model", boss.transform);
 			Material mat = Material(name);
 			Add<MeshRenderer>(model, r => r.material = mat);
@@ -239,7 +238,7 @@ namespace Host
 			GameObject enemy = Obj(name, parent, at);
 			enemy.tag = "Enemy";
 			Box(enemy, new Vector3(0.6f, 2.4f, 0.6f), true);
-			Add<AudioSource>(enemy);
+			SoundEffects(enemy);
 			MeshRenderer model = Add<MeshRenderer>(Obj(name + "Model", enemy.transform));
 			GameObject death = Prefab(Obj(name + "Death"));
 			Add<ParticleSystem>(death);
@@ -320,7 +319,7 @@ namespace Host
 			Add<ParticleSystem>(flame);
 			flame.SetActive(false);
 			GameObject sound = Obj("flameSound", boss.transform);
-			Add<AudioSource>(sound, a => { a.clip = Clip("flame", 2); a.loop = true; });
+			SoundEffects(sound, a => { a.clip = Clip("flame", 2); a.loop = true; });
 			Add<flameSound>(sound);
 			Add<dragonBehaviour>(boss, d =>
 			{
@@ -363,7 +362,7 @@ namespace Host
 				GameObject plate = Obj("pressurePlate" + i, boss.transform, p - BossAt);
 				plate.layer = 2;
 				Box(plate, new Vector3(1.6f, 0.3f, 1.6f), true);
-				Add<AudioSource>(plate);
+				SoundEffects(plate);
 				GameObject spikes = BossHitbox("spikes", plate.transform, new Vector3(0, 0.6f, 0), new Vector3(1.6f, 1.2f, 1.6f));
 				Add<pressurePlate>(plate, s => { s.spikes = spikes.transform; s.spikesCollider = spikes.GetComponent<Collider>(); s.endPos = 0.3f; s.spikeSound = Clip("spikes"); s.plateSound = Clip("plate"); });
 				return plate;

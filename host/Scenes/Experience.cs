@@ -54,7 +54,7 @@ namespace Host
 
 			GameObject manager = Obj("experienceManager");
 			GameObject chestObj = Obj("experienceChest", null, new Vector3(0, 6, 3));
-			Add<AudioSource>(chestObj);
+			SoundEffects(chestObj);
 			GameObject model = Obj("model", chestObj.transform);
 			Transform hinge = Obj("chestHinge", model.transform, new Vector3(0, 0.4f, -0.4f)).transform;
 			experienceChest chest = Add<experienceChest>(chestObj, c =>
@@ -65,7 +65,7 @@ namespace Host
 				c.expManager = manager;
 			});
 
-			Add<AudioSource>(manager, a => a.clip = Clip("xpTick", 1));
+			SoundEffects(manager, a => a.clip = Clip("xpTick", 1));
 			Add<experienceManager>(manager, m =>
 			{
 				m.colors = new[] { new Color(0.5f, 0.5f, 0.5f), new Color(0.3f, 0.6f, 1), new Color(0.3f, 1, 0.4f), new Color(1, 0.3f, 0.3f), new Color(1, 0.8f, 0.2f), new Color(0.8f, 0.4f, 1) };

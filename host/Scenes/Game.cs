@@ -116,13 +116,13 @@ namespace Host
 			GameObject chest = Obj("chest", t, new Vector3(0, 1, 0));
 			chest.tag = "Event";
 			Box(chest, new Vector3(0.8f, 0.8f, 0.8f)).enabled = false;
-			Add<AudioSource>(chest);
+			SoundEffects(chest);
 			chest.SetActive(false);
 
 			GameObject crystal = Obj("crystal", t, new Vector3(0, 1, 0));
 			crystal.tag = "Event";
 			Add<SphereCollider>(crystal, c => { c.radius = 0.35f; c.enabled = false; });
-			Add<AudioSource>(crystal);
+			SoundEffects(crystal);
 			GameObject crystalModel = Obj("crystalModel", crystal.transform);
 			Add<MeshRenderer>(crystalModel);
 			Add<crystalPickup>(crystal, c => { c.crystalModel = crystalModel; c.cell = cell; c.particle = parts?.CrystalParticle; c.crystalSound = Clip("crystal"); });
@@ -170,7 +170,7 @@ namespace Host
 			GameObject monster = Prefab(Obj("monster"));
 			monster.tag = "Enemy";
 			Box(monster, new Vector3(0.6f, 2.4f, 0.6f), true);
-			Add<AudioSource>(monster);
+			SoundEffects(monster);
 			GameObject icon = Obj("mapIcon", monster.transform, new Vector3(0, -2, 0));
 			Add<MeshRenderer>(icon);
 			icon.SetActive(false);
@@ -185,7 +185,7 @@ namespace Host
 		{
 			pipe.tag = "Event";
 			Add<BoxCollider>(pipe, c => { c.size = new Vector3(0.8f, 2.4f, 0.8f); c.center = new Vector3(0, 1, 0); });
-			Add<AudioSource>(pipe);
+			SoundEffects(pipe);
 			Add<MeshRenderer>(pipe);
 			Add<portalPipe>(pipe, p => { p.exitPipe = exitPipe; p.forToad = toad; p.forSurvival = !toad; p.pipeSound = Clip("pipe"); });
 			return pipe;

@@ -68,10 +68,11 @@ namespace Host
 			Transform shotAt = Obj("projectilePosition", rig.Player.transform, new Vector3(0, -0.2f, 0.6f)).transform;
 
 			// Melee weapons: a trigger cube ahead of the player (a cube, since meleeManager sets a fixed world rotation when idle), on
-			// only while a swing lasts; its own kinematic body lets it meet walls.
+			// only while a swing lasts; its own kinematic body lets it meet walls. Like the hammer, out of the player's rays.
 			weapon Melee(string name, int damage, string prefs)
 			{
 				GameObject w = Obj(name, holder, new Vector3(0, 0, 0.5f));
+				w.layer = 2;
 				Add<MeshRenderer>(w, r => r.sharedMaterial = Material(name));
 				Add<Animator>(w);
 				Box(w, new Vector3(0.6f, 0.6f, 0.6f), true).enabled = false;
@@ -118,9 +119,10 @@ namespace Host
 			GameObject fireball = Shot("fireball", new Vector3(0.3f, 0.3f, 0.3f), true, p => { p.fire = true; p.impactParticle = firePatch; });
 
 			GameObject hammer = Obj("Hammer", holder, new Vector3(0, 0, 0.5f));
+			hammer.layer = 2;
 			Box(hammer, new Vector3(0.8f, 0.8f, 0.8f), true).enabled = false;
 			Body(hammer, true, false);
-			AudioSource hammerSound = Add<AudioSource>(hammer, a => a.clip = Clip("hammerTime"));
+			AudioSource hammerSound = SoundEffects(hammer, a => a.clip = Clip("hammerTime"));
 			GameObject hammerModel = Obj("hammerModel", hammer.transform);
 			Add<MeshRenderer>(hammerModel, r => r.sharedMaterial = Material("Hammer"));
 			Add<hammerFlash>(hammerModel);
@@ -192,7 +194,7 @@ namespace Host
 				m.tag = "Enemy";
 				Box(m, new Vector3(0.6f, 2.4f, 0.6f), true);
 				Body(m, true, false);
-				Add<AudioSource>(m);
+				SoundEffects(m);
 				GameObject hinge = Obj("modelHinge", m.transform);
 				Renderer body = Add<MeshRenderer>(Obj("model", hinge.transform, new Vector3(0, -0.5f, 0)), r => r.sharedMaterial = Material(name));
 				GameObject icon = Obj("mapIcon", m.transform, new Vector3(0, -2, 0));
@@ -234,7 +236,7 @@ namespace Host
 			GameObject plate = Obj("plate", spikeTrap.transform, new Vector3(0, -1, 0));
 			plate.transform.localEulerAngles = new Vector3(-90, 0, 0);
 			Box(plate, new Vector3(1.6f, 1.6f, 0.1f), true);
-			Add<AudioSource>(plate);
+			SoundEffects(plate);
 			GameObject spikes = Obj("spikes", plate.transform, new Vector3(0, 0, -0.5f));
 			Add<MeshRenderer>(spikes, r => r.sharedMaterial = Material("spikes"));
 			Collider spikesCollider = Box(spikes, new Vector3(1.6f, 1.6f, 0.6f), true);

@@ -38,7 +38,7 @@ namespace Host
 			GameObject grill = parts.GrillChest = Prefab(Obj("grillChest"));
 			grill.tag = "Event";
 			Box(grill, new Vector3(0.8f, 0.8f, 0.8f)).enabled = false;
-			Add<AudioSource>(grill);
+			SoundEffects(grill);
 			Add<MeshRenderer>(grill);
 			Transform lid = Obj("hinge", grill.transform, new Vector3(0, 0.2f, -0.4f)).transform;
 			GameObject fish = Obj("fish", grill.transform, new Vector3(0, 0.3f, 0));
@@ -53,14 +53,14 @@ namespace Host
 			GameObject pipe = parts.SurvivalPipe = Prefab(Obj("survivalPipe"));
 			pipe.tag = "Event";
 			Add<BoxCollider>(pipe, c => { c.size = new Vector3(0.8f, 2.4f, 0.8f); c.center = new Vector3(0, 1, 0); });
-			Add<AudioSource>(pipe);
+			SoundEffects(pipe);
 			Add<MeshRenderer>(pipe);
 			GameObject keeper = Obj("shopKeeper", pipe.transform, new Vector3(0, 1, 0));
 			Add<MeshRenderer>(keeper);
 			Add<survivalPortal>(pipe, p => { p.forSurvival = true; p.pipeSound = Clip("pipe"); p.shopKeeper = keeper.transform; });
 
 			GameObject banner = Ui("survivalBanner", rig.Canvas, 0, 200);
-			Add<AudioSource>(banner);
+			SoundEffects(banner);
 			Image[] boxes = { Picture("acceptBox", banner.transform, -200, -150), Picture("rejectBox", banner.transform, 200, -150) };
 			Text[] answers = { Label("acceptText", boxes[0].transform, "YES"), Label("rejectText", boxes[1].transform, "NO") };
 			Text title = Label("bannerTitle", banner.transform);
@@ -74,12 +74,12 @@ namespace Host
 			Box(door, new Vector3(6, 2.4f, 0.1f));
 			JailDoor(door);
 			GameObject manager = Obj("survivalManager", room);
-			Add<AudioSource>(manager);
+			SoundEffects(manager);
 			GameObject[] waves = new[] { parts.Enemies, parts.Enemies2, parts.Enemies3 }.Select(l => l.Count > 0 ? l[0] : parts.Enemies[0]).ToArray();
 			GameObject[] spawners = new[] { -2f, 2f }.Select(x =>
 			{
 				GameObject s = Obj("survivalSpawner", room, new Vector3(x, 0, 1));
-				Add<AudioSource>(s);
+				SoundEffects(s);
 				ParticleSystem smoke = Add<ParticleSystem>(Obj("spawnParticle", s.transform));
 				Add<survivalSpawner>(s, sp => { sp.spawnTarget = s.transform; sp.enemies = waves; sp.survivalManager = manager; sp.particle = smoke; sp.spawnSound = Clip("spawn"); sp.startSpawnSound = Clip("startSpawn"); });
 				return s;
@@ -98,11 +98,11 @@ namespace Host
 			Add<enemyProjectile>(dart, p => p.particle = lootParticle);
 			GameObject shooter = Obj("dartSpawner", room, new Vector3(-2.9f, 0, 2));
 			shooter.transform.eulerAngles = new Vector3(0, 90, 0);
-			Add<AudioSource>(shooter);
+			SoundEffects(shooter);
 			Add<dartSpawner>(shooter, d => { d.dartProjectile = dart; d.shotSound = Clip("dart"); });
 			GameObject plate = Obj("pressurePlate", room, new Vector3(0, -1, 2));
 			Box(plate, new Vector3(0.8f, 0.1f, 0.8f), true);
-			Add<AudioSource>(plate);
+			SoundEffects(plate);
 			Add<survivalPressurePlate>(plate, p => { p.plateSound = Clip("plate"); p.dartSpawners = new[] { shooter }; });
 		}
 
@@ -114,7 +114,7 @@ namespace Host
 			GameObject prisoners = t.Find("savePeople").gameObject;
 			prisoners.tag = "Event";
 			Box(prisoners, new Vector3(0.8f, 2.4f, 0.8f));
-			Add<AudioSource>(prisoners);
+			SoundEffects(prisoners);
 			people[] soldiers = Enumerable.Range(0, 2).Select(i =>
 			{
 				GameObject soldier = Obj("soldier" + i, prisoners.transform);
@@ -167,7 +167,7 @@ namespace Host
 		/// <summary>A jail door on a Door-tagged object with its collider: the bars swing on a child hinge.</summary>
 		static void JailDoor(GameObject door)
 		{
-			Add<AudioSource>(door);
+			SoundEffects(door);
 			GameObject bars = Obj("doorHinge", door.transform);
 			Add<MeshRenderer>(bars);
 			Add<jailDoor>(door, d => { d.doorHinge = bars; d.openSound = Clip("doorOpen"); d.lockedSound = Clip("doorLocked"); });
@@ -181,7 +181,7 @@ namespace Host
 			m.tag = tag;
 			Box(m, new Vector3(0.6f, 2.4f, 0.6f), true);
 			Add<Rigidbody>(m, r => { r.isKinematic = true; r.useGravity = false; });
-			Add<AudioSource>(m);
+			SoundEffects(m);
 			GameObject model = Obj(name + "Model", m.transform);
 			MeshRenderer look = Add<MeshRenderer>(model);
 			GameObject icon = Obj("mapIcon", m.transform, new Vector3(0, -2, 0));

@@ -45,8 +45,7 @@ namespace Host
 			Add<menuEye>(menuEyeObj, e => e.animations = new[] { new animClass { name = "look", length = 1.5f }, new animClass { name = "blink", length = 0.5f } });
 
 			GameObject intro = Obj("intro");
-			AudioSource introAudio = Add<AudioSource>(intro, a => a.clip = Clip("footstep", 0.2f));
-			Add<soundEffects>(intro);
+			AudioSource introAudio = SoundEffects(intro, a => a.clip = Clip("footstep", 0.2f));
 			GameObject firstHb = Obj("firstHb", intro.transform, new Vector3(0, 0, 2));
 			Add<characterAnimator>(firstHb, a => { a.startPos = new Vector3(0, 0, 2); a.endPos = new Vector3(0, 0, 0); a.delay = 2; a.totalTime = 2; });
 			GameObject secondHb = Obj("secondHb", intro.transform, new Vector3(1, 0, 2));
@@ -55,7 +54,7 @@ namespace Host
 			GameObject door = Obj("door", intro.transform, new Vector3(0, 0, 4));
 			Add<characterAnimator>(door, a => { a.startRot = Vector3.zero; a.endRot = new Vector3(0, 90, 0); a.totalTime = 0.5f; });
 			GameObject introSounds = Obj("introSounds", intro.transform);
-			AudioSource soundsSource = Add<AudioSource>(introSounds);
+			AudioSource soundsSource = SoundEffects(introSounds);
 			Add<introSound>(introSounds, s => { s.sound = Clip("creak"); s.delay = 1; s.source = soundsSource; });
 			GameObject dialogueObj = Obj("dialogue", intro.transform);
 			GameObject bubble = Obj("bubble", dialogueObj.transform);
@@ -66,10 +65,9 @@ namespace Host
 			Add<mazeManager>(Obj("menuMaze"), m => { m.isForMenu = true; m.cellTypes = new[] { CellPrefab("menuCell", true, null) }; });
 
 			GameObject menu = Obj("menuManager");
-			Add<AudioSource>(menu);
-			Add<soundEffects>(menu);
+			SoundEffects(menu);
 			GameObject tvos = Obj("TVOSController");
-			Add<AudioSource>(tvos);
+			SoundEffects(tvos);
 			Add<TVOSMenu>(tvos, t =>
 			{
 				t.shopSelection = Picture("selected", shopButton).GetComponent<Image>();

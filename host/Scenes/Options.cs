@@ -41,11 +41,10 @@ namespace Host
 			GameObject options = Obj("optionsManager");
 			Add<optionsManager>(options, o => o.fader = fader);
 			GameObject pageObj = Obj("pageManager");
-			Add<AudioSource>(pageObj);
-			Add<soundEffects>(pageObj);
+			SoundEffects(pageObj);
 			Add<pageManager>(pageObj, p => { p.leftArrow = leftArrow; p.rightArrow = rightArrow; p.pageIndex = pageIndex; p.pageCanvas = pages; p.blipSound = Clip("blip"); });
 			GameObject tvos = Obj("TVOSController");
-			Add<AudioSource>(tvos);
+			SoundEffects(tvos);
 			Add<TVOSOptions>(tvos, t => { t.textUI = rows; t.backButton = backButton; t.optionsManager = options; t.beepSound = Clip("beep"); });
 		}
 	}

@@ -50,7 +50,7 @@ namespace Host
 			// Player: a thin tall box (under the cell probes' half-width 0.25, reaching below the enemies' rays at y -1).
 			GameObject player = rig.Player = Obj("Player", null, at);
 			player.tag = "Player";
-			AudioSource sound = Add<AudioSource>(player);
+			AudioSource sound = SoundEffects(player);
 			Box(player, new Vector3(0.3f, 2.4f, 0.3f));
 			Add<Rigidbody>(player, r => { r.isKinematic = true; r.useGravity = false; });
 			Transform p = player.transform;

@@ -80,7 +80,7 @@ namespace Host
 			coinSpawner spawner = Add<coinSpawner>(spawnerObj, s => { s.coinPrefab = coin; s.coinPos = coinPos; });
 
 			GameObject catObj = Obj("cat", null, new Vector3(2, 0, 4));
-			Add<AudioSource>(catObj);
+			SoundEffects(catObj);
 			ParticleSystemRenderer zParticle = Add<ParticleSystemRenderer>(Obj("zParticle", catObj.transform, new Vector3(0, 1, 0)), r => r.sharedMaterial = Material("zParticle"));
 			Add<ParticleSystem>(zParticle.gameObject);
 			Add<catManager>(catObj, c =>
@@ -119,7 +119,7 @@ namespace Host
 				t.selectorRect = Rect(t.shopSelector.gameObject); t.playText = continueText; t.buyText = buyText; t.buyOutline = buyOutline;
 				t.shopManager = manager; t.beepSound = Clip("beep");
 			});
-			Add<AudioSource>(manager);
+			SoundEffects(manager);
 			Add<shopManager>(manager, s =>
 			{
 				s.shopItems = items; s.shopCard = Rect(card); s.shopContainer = container; s.leftArrow = leftArrow; s.rightArrow = rightArrow;

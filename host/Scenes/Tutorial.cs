@@ -39,7 +39,7 @@ namespace Host
 			GameObject crystal = Obj("crystal", cells["x-4z8"].transform, new Vector3(0, 1, 0));
 			crystal.tag = "Event";
 			Add<SphereCollider>(crystal, c => { c.radius = 0.35f; c.enabled = false; });
-			Add<AudioSource>(crystal);
+			SoundEffects(crystal);
 			GameObject crystalModel = Obj("crystalModel", crystal.transform);
 			Add<MeshRenderer>(crystalModel);
 			GameObject sparkle = Prefab(Obj("crystalParticle"));
@@ -53,7 +53,7 @@ namespace Host
 				GameObject chest = Obj("chest", cells[cell].transform, new Vector3(0, 1, 0));
 				chest.tag = "Event";
 				Box(chest, new Vector3(0.8f, 0.8f, 0.8f)).enabled = false;
-				Add<AudioSource>(chest);
+				SoundEffects(chest);
 				FillChest(chest, rig.Weapons.weapons, c => { c.tutorial = !hammer; c.tutorialHammer = hammer; c.rewards = rewards; c.bunny = c.bunnyParticle = null; });
 			}
 

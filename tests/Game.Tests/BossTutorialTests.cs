@@ -41,7 +41,7 @@ namespace Game.Tests
 				Assert.Equal("B", Find("bossText").GetComponent<Text>().text);
 				Assert.Equal("bossSong", Find("musicManager").GetComponent<AudioSource>().clip.name);
 				Assert.Equal(384, Find("bossBar(Clone)").transform.Find("bar").GetComponent<RectTransform>().sizeDelta.x, 1);
-				Assert.True(Find("entranceDoor").GetComponent<Collider>().enabled);
+				Assert.True(Find("entranceDoor").GetComponent<Collider>().enabled && Find("exitDoor").GetComponent<Collider>().enabled);
 				if (b == 0)
 				{
 					Do("press chest callEvent", "wait 0.5", "press chest callEvent");
@@ -72,6 +72,10 @@ namespace Game.Tests
 			int loads = Log.Split("boss set").Length;
 			Do("press reviveManager watchAdForRevive", "wait 1.5");
 			Assert.Equal(loads + 1, Log.Split("boss set").Length);
+			// Loaded again after a win, the room has no boss and its exit door is open.
+			PlayerPrefs.SetInt("bossDead", 1);
+			Boss("snowCell", 0);
+			Assert.False(Find("exitDoor").GetComponent<Collider>().enabled);
 			Assert.DoesNotContain("Error", Log);
 		}
 

@@ -118,6 +118,10 @@ namespace Game.Tests
 			Assert.True(Player.position.z >= 2 && Player.position.x == 0, "walked up from x0z0: " + Player.position);
 			Assert.True(Ahead() < (dpadOption > 0 ? 1.5f : 1.15f), "stopped by a wall at " + Player.position);
 			Assert.Equal(headbobOption == 0, top > 0.05f);
+			// A sword swung at the wall leaves the player there.
+			Find("Player").GetComponent<weaponsManager>().updateWeaponChoice(3, 5);
+			Do("key space");
+			Walk(1);
 			foreach (string turn in dpadOption > 0 ? new[] { "press dpadRight Enter", "press dpadLeft Enter" } : new[] { "swipe right", "key a" })
 			{
 				float yaw = Player.eulerAngles.y;

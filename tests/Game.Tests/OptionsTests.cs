@@ -55,6 +55,7 @@ namespace Game.Tests
 			Do("wait 1.5");
 			ToGame();
 			Assert.False(Music.isPlaying);
+			Assert.False(Find("Player").GetComponent<AudioSource>().enabled);
 			Do("wait 1", "tap 540 300");
 			Assert.StartsWith("gameSong", Music.lastOneShot.name);
 		}
