@@ -18,11 +18,11 @@ public class RewardedAds : MonoBehaviour
 	public void checkShopStatus(GameObject caller) => caller.SendMessage("returnShopStatus", true, SendMessageOptions.DontRequireReceiver);
 }
 
-/// <summary>Billing ("iapManagerAndroid"): every purchase answers unpaid; only a test's own call to SetPaidForTest lets a coin pack pay.</summary>
+/// <summary>Billing ("iapManagerAndroid"): every purchase answers unpaid; only a test's own code setting paidForTest (a field, out of a
+/// message's reach) lets a coin pack pay.</summary>
 public class Billing : MonoBehaviour
 {
-	bool paid;
-	public void SetPaidForTest(bool value) => paid = value;
+	public bool paidForTest;
 
 	public void purchaseCoinSack() => Buy("coin sack", 1000);
 	public void purchaseCoinChest() => Buy("coin chest", 5000);
@@ -31,7 +31,7 @@ public class Billing : MonoBehaviour
 
 	void Buy(string item, int coins)
 	{
-		if (!paid) { Debug.Log("[billing] " + item + ": unpaid, nothing granted"); return; }
+		if (!paidForTest) { Debug.Log("[billing] " + item + ": unpaid, nothing granted"); return; }
 		Debug.Log("[billing] " + item + ": paid");
 		GameObject shop = GameObject.Find("shopManager");
 		if (coins > 0 && shop != null) shop.SendMessage("iapAddCoins", coins, SendMessageOptions.DontRequireReceiver);

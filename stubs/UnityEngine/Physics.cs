@@ -54,14 +54,28 @@ namespace UnityEngine
 
 		static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
 
+		/// <summary>The box in the world: its centre, rotation and half size.</summary>
+		(Vector3 center, Quaternion rot, Vector3 half) Box()
+		{
+			Transform t = transform;
+			Vector3 lossy = t.lossyScale;
+			return (t.position + t.rotation * Vector3.Scale(lossy, LocalCenter), t.rotation, Vector3.Scale(LocalSize, Abs(lossy)) * 0.5f);
+		}
+
+		/// <summary>The point of this collider nearest to <paramref name="p"/> (<paramref name="p"/> itself when inside).</summary>
+		internal virtual Vector3 ClosestPoint(Vector3 p)
+		{
+			var (center, rot, half) = Box();
+			Vector3 o = Quaternion.Inverse(rot) * (p - center);
+			for (int i = 0; i < 3; i++) o[i] = Mathf.Clamp(o[i], -half[i], half[i]);
+			return center + rot * o;
+		}
+
 		/// <summary>Distance along the ray to this collider, or null; a ray that starts inside does not hit it.</summary>
 		internal virtual float? Hit(Vector3 origin, Vector3 dir, out Vector3 normal)
 		{
-			Transform t = transform;
-			Quaternion rot = t.rotation, inv = Quaternion.Inverse(rot);
-			Vector3 lossy = t.lossyScale, scale = Abs(lossy);
-			Vector3 half = Vector3.Scale(LocalSize, scale) * 0.5f;
-			Vector3 center = t.position + rot * Vector3.Scale(lossy, LocalCenter);
+			var (center, rot, half) = Box();
+			Quaternion inv = Quaternion.Inverse(rot);
 			Vector3 o = inv * (origin - center), d = inv * dir;
 			normal = Vector3.zero;
 			if (Math.Abs(o.x) < half.x && Math.Abs(o.y) < half.y && Math.Abs(o.z) < half.z) return null;
@@ -97,11 +111,26 @@ namespace UnityEngine
 		public float radius = 0.5f;
 		internal override Vector3 LocalCenter => center;
 		internal override Vector3 LocalSize => Vector3.one * radius * 2;
+		float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); } }
+
+		internal override Vector3 ClosestPoint(Vector3 p)
+		{
+			Vector3 c = transform.TransformPoint(center), d = p - c;
+			float r = WorldRadius;
+			return d.sqrMagnitude <= r * r ? p : c + d.normalized * r;
+		}
+
+		/// <summary>Whether <paramref name="other"/> reaches into this sphere (a sphere against a sphere by centre distance).</summary>
+		internal bool Touches(Collider other)
+		{
+			Vector3 c = transform.TransformPoint(center);
+			float r = WorldRadius;
+			return (other.ClosestPoint(c) - c).sqrMagnitude < r * r;
+		}
 
 		internal override float? Hit(Vector3 origin, Vector3 dir, out Vector3 normal)
 		{
-			Vector3 s = transform.lossyScale;
-			float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+			float r = WorldRadius;
 			Vector3 c = transform.TransformPoint(center);
 			Vector3 oc = origin - c;
 			normal = Vector3.zero;
@@ -239,7 +268,7 @@ namespace UnityEngine
 					if (a == b || ignored.Contains((a, b))) continue;
 					if (ra != null && b.attachedRigidbody == ra) continue;
 					var key = Key(a, b);
-					if (now.ContainsKey(key) || !ba.Intersects(box[b])) continue;
+					if (now.ContainsKey(key) || !ba.Intersects(box[b]) || a is SphereCollider sa && !sa.Touches(b) || b is SphereCollider sb && !sb.Touches(a)) continue;
 					now[key] = a.isTrigger || b.isTrigger;
 				}
 			}

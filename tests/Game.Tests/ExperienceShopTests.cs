@@ -92,7 +92,7 @@ namespace Game.Tests
 			Do("press shopManager openCoinPanel", "press shopManager buyCoinSack", "press shopManager buyEpicWeapons", "press shopManager watchAdForCoins", "wait 1");
 			Assert.Contains("[billing] coin sack: unpaid, nothing granted", Log);
 			Assert.Equal(210, PlayerPrefs.GetInt("coins"));
-			Find("iapManagerAndroid").GetComponent<Billing>().SetPaidForTest(true);
+			Find("iapManagerAndroid").GetComponent<Billing>().paidForTest = true;
 			Do("press shopManager buyCoinSack", "wait 1");
 			Assert.Equal(1210, PlayerPrefs.GetInt("coins"));
 

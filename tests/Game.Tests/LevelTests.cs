@@ -168,7 +168,7 @@ namespace Game.Tests
 			foreach (enemyBehaviour m in monsters)
 			{
 				Vector3 d = m.transform.position - Player.position;
-				if (Math.Max(Math.Abs(d.x), Math.Abs(d.z)) > 17) Assert.False(m.mapIcon.activeSelf);
+				if (new Vector2(d.x, d.z).magnitude > 17) Assert.False(m.mapIcon.activeSelf);
 			}
 		}
 
@@ -203,7 +203,7 @@ namespace Game.Tests
 			Level(8);
 			Do("key escape");
 			float paused = Time.time;
-			Do("frames 10", "press pauseManager purchaseRemoveAds");
+			Do("frames 10", "press iapManagerAndroid SetPaidForTest 1", "press pauseManager purchaseRemoveAds"); // no command sets billing paid
 			Assert.Equal((0f, paused), (Time.timeScale, Time.time));
 			Assert.True(Find("resumeText").GetComponent<Text>().enabled && Find("removeAdsText").GetComponent<Text>().enabled);
 			Assert.Equal(PlayerPrefs.GetString("lastLevelName"), Text("levelText"));
