@@ -301,21 +301,28 @@ namespace UnityEngine
 			to.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 		}
 
+		/// <summary>Moves a body by its velocity. Only colliders with no Rigidbody of their own stop it: a body inside one is first pushed
+		/// out of it the shortest way, and one that it moves into stops it; another body does not stop it in mid-air.</summary>
 		static void Move(Rigidbody rb, float dt, Collider[] live, Dictionary<Collider, Bounds> box)
 		{
 			if (rb.useGravity) rb.velocity += gravity * dt;
 			if (rb.drag > 0) rb.velocity *= Math.Max(0, 1 - rb.drag * dt);
-			if (rb.velocity == Vector3.zero && rb.angularVelocity == Vector3.zero) return;
 			Collider[] own = live.Where(c => !c.isTrigger && c.attachedRigidbody == rb).ToArray();
-			Collider[] solid = live.Where(c => !c.isTrigger && !own.Contains(c) && own.Any(o => !ignored.Contains((o, c)))).ToArray();
+			Collider[] solid = live.Where(c => !c.isTrigger && c.attachedRigidbody == null && own.Any(o => !ignored.Contains((o, c)))).ToArray();
+			foreach (Collider o in own)
+				foreach (Collider s in solid)
+					if (!ignored.Contains((o, s)) && o.bounds.Intersects(box[s])) PushOut(rb, o.bounds, box[s]);
+			if (rb.velocity == Vector3.zero && rb.angularVelocity == Vector3.zero) return;
 			Vector3 old = rb.transform.position;
 			Quaternion oldRotation = rb.transform.rotation;
+			Bounds[] was = own.Select(o => o.bounds).ToArray();
 			rb.transform.position = old + rb.velocity * dt;
 			if (rb.angularVelocity != Vector3.zero) rb.transform.rotation = Quaternion.Euler(rb.angularVelocity * (dt * Mathf.Rad2Deg)) * oldRotation;
-			foreach (Collider o in own)
+			for (int i = 0; i < own.Length; i++)
 			{
-				Bounds was = box[o], moved = o.bounds;
-				if (solid.Any(s => !ignored.Contains((o, s)) && !was.Intersects(box[s]) && moved.Intersects(box[s])))
+				Collider o = own[i];
+				Bounds moved = o.bounds;
+				if (solid.Any(s => !ignored.Contains((o, s)) && !was[i].Intersects(box[s]) && moved.Intersects(box[s])))
 				{
 					rb.transform.position = old;
 					rb.transform.rotation = oldRotation;
@@ -325,6 +332,21 @@ namespace UnityEngine
 				}
 			}
 			foreach (Collider o in live.Where(c => c.attachedRigidbody == rb)) box[o] = o.bounds;
+		}
+
+		/// <summary>Moves the body along the axis where <paramref name="inside"/> overlaps <paramref name="solid"/> least (up first on a tie)
+		/// until they only touch, and stops its motion into the solid.</summary>
+		static void PushOut(Rigidbody rb, Bounds inside, Bounds solid)
+		{
+			Vector3 d = inside.center - solid.center, depth = inside.extents + solid.extents;
+			int axis = 1;
+			foreach (int i in new[] { 0, 2 }) if (depth[i] - Math.Abs(d[i]) < depth[axis] - Math.Abs(d[axis])) axis = i;
+			float sign = d[axis] < 0 ? -1 : 1;
+			Vector3 push = Vector3.zero;
+			push[axis] = sign * (depth[axis] - Math.Abs(d[axis]));
+			rb.transform.position += push;
+			Vector3 v = rb.velocity;
+			if (v[axis] * sign < 0) { v[axis] = 0; rb.velocity = v; }
 		}
 	}
 }

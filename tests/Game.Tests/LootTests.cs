@@ -54,6 +54,8 @@ namespace Game.Tests
 			Assert.InRange(Clones("coin").Count(c => Near(c, gold.transform.position, 1.5f)), 15, 30);
 			Assert.Single(Clones("key"), k => Near(k, gold.transform.position, 1.5f));
 			Assert.Single(Clones("heart"), h => Near(h, gold.transform.position, 1.5f));
+			// Thrown out of the chest, they come to rest on the floor, not inside the chest nor on each other in the air.
+			Assert.All(new[] { "coin", "key", "heart" }.SelectMany(Clones).Where(c => Near(c, gold.transform.position, 1.5f)), c => Assert.Equal(-0.95f, c.transform.position.y, 2));
 
 			chestManager armed = chests.First(c => c.weapons.Any(w => w.@object.activeSelf));
 			string weapon = armed.weapons.First(w => w.@object.activeSelf).@object.name.Replace("Model", "Icon");
