@@ -1,4 +1,4 @@
-// Stand-ins for the outside services the game messages by object name: game services (leaderboard, events, achievements), rewarded ads, billing (always unpaid unless a test sets it paid), social share, Play-service sign-in. Each logs what it got.
+// Stand-ins for the outside services the game messages by object name: game services (leaderboard, events, achievements), rewarded ads, billing (always unpaid unless a test sets it), social share, Play-service sign-in. Each logs what it got.
 using UnityEngine;
 
 /// <summary>Game services ("AndroidLeaderboard"): logs each submission.</summary>
