@@ -93,7 +93,9 @@ namespace Host
 				Add<MeshRenderer>(wall, r => r.sharedMaterial = Material(name + "Wall"));
 				wall.SetActive(false);
 				walls[i] = new[] { wall };
-				broken[i] = Obj("brokenWall" + i, t, sidePos[i] * 0.8f + new Vector3(0, 0.2f, 0));
+				// A cracked wall stands inside its dead end, its face 1.13 from the middle of the next cell: a player walking up
+				// stops there, since it steps on only while the wall ahead is farther than 1.15.
+				broken[i] = Obj("brokenWall" + i, t, sidePos[i] * 0.82f + new Vector3(0, 0.2f, 0));
 				broken[i].tag = "Door";
 				Box(broken[i], i < 2 ? new Vector3(0.1f, 2.4f, 2) : new Vector3(2, 2.4f, 0.1f));
 				Add<MeshRenderer>(broken[i]);

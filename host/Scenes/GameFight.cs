@@ -68,14 +68,15 @@ namespace Host
 			Transform shotAt = Obj("projectilePosition", rig.Player.transform, new Vector3(0, -0.2f, 0.6f)).transform;
 
 			// Melee weapons: a trigger cube ahead of the player (a cube, since meleeManager sets a fixed world rotation when idle), on
-			// only while a swing lasts; its own kinematic body lets it meet walls. Like the hammer, out of the player's rays.
+			// only while a swing lasts; its own kinematic body lets it meet walls. 0.8 wide like the hammer's, so it reaches a
+			// cracked wall met in any direction; like the hammer, out of the player's rays.
 			weapon Melee(string name, int damage, string prefs)
 			{
 				GameObject w = Obj(name, holder, new Vector3(0, 0, 0.5f));
 				w.layer = 2;
 				Add<MeshRenderer>(w, r => r.sharedMaterial = Material(name));
 				Add<Animator>(w);
-				Box(w, new Vector3(0.6f, 0.6f, 0.6f), true).enabled = false;
+				Box(w, new Vector3(0.8f, 0.8f, 0.8f), true).enabled = false;
 				Body(w, true, false);
 				Add<meleeManager>(w, m => { m.id = name; m.damage = damage; m.animationName = "attack"; if (name == "Mace") m.quantityObj = rig.Player; });
 				return Weapon(name, w, prefs, w2 => { w2.animation = true; w2.quantityOnHit = name == "Mace"; });

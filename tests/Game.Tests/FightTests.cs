@@ -71,20 +71,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J17_ABombOpensTheCrackedWallOfAGoldChestDeadEnd()
+		public void J17_ABombOrAMaceOpensTheCrackedWallOfAGoldChestDeadEnd()
 		{
 			GameObject wall = null;
-			for (int seed = 31; wall == null && seed < 41; seed++) // a maze whose specials put up a cracked wall
+			int seed = 31;
+			for (; wall == null && seed < 61; seed++) // a maze whose specials put up a cracked wall on a left or right side
 			{
 				Level(seed, ("currentLevel", 3));
-				wall = Find("mazeManager").GetComponentsInChildren<breakableWall>().FirstOrDefault()?.gameObject;
+				wall = Find("mazeManager").GetComponentsInChildren<breakableWall>().FirstOrDefault(w => w.name[^1] < '2')?.gameObject;
 			}
 			int side = wall.name[^1] - '0';
 			Weapons.updateWeaponChoice(7, 1);
-			// Brought to the middle of the wall's cell facing it, the way a portal moves the player (sides left, right, up, down
-			// are directions 3, 1, 4, 2); the first tap starts the run, the next throws the bomb.
+			// Brought to the middle of the wall's cell facing it, the way a portal moves the player (sides left, right are
+			// directions 3, 1); the first tap starts the run, the next throws the bomb.
 			Vector3 cell = wall.transform.parent.position;
-			Find("Player").SendMessage("moveToPosition", new Vector3(cell.x, cell.z, new[] { 3, 1, 4, 2 }[side]));
+			Find("Player").SendMessage("moveToPosition", new Vector3(cell.x, cell.z, new[] { 3, 1 }[side]));
 			Do("wait 2.1", "key space", "key space");
 			Assert.Contains("Tap hit: " + wall.name, Log);
 			Do("wait 4.5");
@@ -92,6 +93,14 @@ namespace Game.Tests
 			// The next tap lets the player go on, into the dead end.
 			Do("key space", "wait 1");
 			Assert.True(Vector3.Distance(Player.position, cell) > 1.5f, "walked into the dead end: " + Player.position);
+
+			// A mace swung from the middle of the next cell, where a player walking up to the wall stops, breaks it too.
+			Level(seed - 1, ("currentLevel", 3)); // the same maze again
+			wall = Find("mazeManager").GetComponentsInChildren<breakableWall>().First(w => w.name[^1] < '2').gameObject;
+			Weapons.updateWeaponChoice(4, 3);
+			Find("Player").SendMessage("moveToPosition", new Vector3(cell.x + (side == 0 ? -2 : 2), cell.z, new[] { 1, 3 }[side]));
+			Do("wait 2.1", "key space", "wait 1", "key space", "wait 1");
+			Assert.True(wall == null, "the mace broke the wall");
 		}
 
 		[Fact]
