@@ -141,7 +141,7 @@ public partial class bossManager : MonoBehaviour
 			PlayerPrefs.SetInt("depth",PlayerPrefs.GetInt("currentLevel")+1);
 		}
 		GameObject getAch = GameObject.Find("AndroidLeaderboard");
-		getAch.SendMessage("submitAchievement","beataboss");
+		if(getAch)getAch.SendMessage("submitAchievement","beataboss");
 		GameObject getBoard = GameObject.Find("AndroidLeaderboard");
 		if(getBoard)
 		{

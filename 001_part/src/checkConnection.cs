@@ -185,7 +185,7 @@ public class checkConnection : MonoBehaviour {
 				// The start cell x0z0 never gets an item.
 				if(!isForMenu && transform.parent.transform.name != "x0z0") {
 					// 1 in 7 chance of a special dead end, split evenly between prisoner and gold
-					// chest; level 0 forces the special branch.
+					// chest; level 0 never takes it, so its dead ends keep their chests and crystals.
 					int getRand = Random.Range(0,7);
 					/*for tutorial always ON*/
 					if(PlayerPrefs.GetInt("currentLevel") == 0) getRand = 1;

@@ -133,7 +133,7 @@ public class chestManager : MonoBehaviour
 			this.questBook.transform.localPosition += new Vector3(0f, Mathf.Lerp(this.questBook.transform.localPosition.y, 1.4f, dropTime) - this.questBook.transform.localPosition.y, 0f);
 		}
 		else
-			if (this.questBook)
+			if (this.questBook && !showReward)
 			{
 				dropTime += Time.deltaTime * 0.5f;
 				this.questBook.transform.localPosition += new Vector3(0f, Mathf.Lerp(this.questBook.transform.localPosition.y, -0.2f, dropTime) - this.questBook.transform.localPosition.y, 0f);
@@ -379,6 +379,7 @@ public class chestManager : MonoBehaviour
 		if (bossChest)
 		{
 			showReward = false;
+			canGrabReward = false;
 			for (int i = 0; i < weapons.Length; i++)
 			{
 				UnityEngine.Object.Destroy(weapons[i].@object);

@@ -113,7 +113,7 @@ public class dpadControls : MonoBehaviour
 		startAngle = this.transform.eulerAngles;
 		endAngle = this.transform.eulerAngles;
 		weaponsScript = this.GetComponent<weaponsManager>();
-		origWeaponPos = weaponsPos.transform.position.y;
+		origWeaponPos = weaponsPos.transform.localPosition.y;
 		int currHealth = PlayerPrefs.GetInt("currentHealth");
 		int end1 = PlayerPrefs.GetInt("endure1");
 		int end2 = PlayerPrefs.GetInt("endure2");
@@ -424,6 +424,9 @@ public class dpadControls : MonoBehaviour
 				this.transform.position = tempPos;
 				if (!(jumpTime < 1f))
 				{
+					// Lands back on the take-off height, which the last frame's arc can overshoot.
+					tempPos.y = lastJumpPos;
+					this.transform.position = tempPos;
 					jumpTime = 0;
 					canJump = false;
 				}

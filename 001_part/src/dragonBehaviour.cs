@@ -349,6 +349,8 @@ public class dragonBehaviour : MonoBehaviour
 
     public virtual void startBoss()
     {
+        // The first turn's lerp starts and ends at the facing the boss has now, which dir set in Start.
+        oldPos = newPos = transform.eulerAngles.y;
         canControl = true;
     }
 

@@ -450,7 +450,7 @@ else
   {
   	// Quest enemies and frozen enemies ignore normal damage. A frozen enemy dies only by
   	// shattering.
-  	if(!questItem && !frozen)
+  	if(!questItem && !frozen && !toad)
   	{
     health -= amount;
     if(health <= 0)
@@ -465,8 +465,7 @@ else
       StartCoroutine(hitAnimation());
     }
     }
-    // Toads take damage here in addition to the branch above unless questItem or frozen, so a toad
-    // can lose health twice per hit. Every hit also sprays 25 coins.
+    // Toads take damage only here, and every hit also sprays 25 coins.
     if(toad)
   	{
   	health -= amount;
@@ -599,8 +598,7 @@ else
     BroadcastMessage("turnOffShadow",SendMessageOptions.DontRequireReceiver);
     GetComponent<Collider>().enabled = false;
     // The object is kept alive, hidden and without a collider, until the death sound ends.
-    // deathSound must be assigned or this throws.
-    yield return new WaitForSeconds(deathSound.length + 0.05f);
+    yield return new WaitForSeconds((deathSound ? deathSound.length : 0) + 0.05f);
     Destroy(gameObject);
   }
 
@@ -617,7 +615,7 @@ else
     spawnRewards();
     BroadcastMessage("turnOffShadow",SendMessageOptions.DontRequireReceiver);
     GetComponent<Collider>().enabled = false;
-    yield return new WaitForSeconds(deathSound.length + 0.05f);
+    yield return new WaitForSeconds((deathSound ? deathSound.length : 0) + 0.05f);
     // Kill is saved only after the wait, so destroying the object earlier skips the save.
     PlayerPrefs.SetInt("enemyId"+enemyNum,2);
     if(returnTarget)returnTarget.SendMessage("enemyDefeated",SendMessageOptions.DontRequireReceiver);
@@ -631,7 +629,7 @@ else
     destroyExtraObjects();
     addExperience();
     Instantiate(frozenParticle, transform.position, Quaternion.Euler(270,0,0));
-    if(deathSound)audioSrc.PlayOneShot(frozenSound);
+    if(frozenSound)audioSrc.PlayOneShot(frozenSound);
     for(int i = 0; i < models.Length; i++)
     {models[i].enabled = false;}
     spawnRewards();
@@ -644,7 +642,7 @@ else
     	GameObject getAch = GameObject.Find("AndroidLeaderboard");
     	getAch.SendMessage("submitAchievement","10enemies");
     }
-    yield return new WaitForSeconds(deathSound.length + 0.05f);
+    yield return new WaitForSeconds((frozenSound ? frozenSound.length : 0) + 0.05f);
     PlayerPrefs.SetInt("enemyId"+enemyNum,2);
     if(returnTarget)returnTarget.SendMessage("enemyDefeated",SendMessageOptions.DontRequireReceiver);
     Destroy(gameObject);

@@ -108,8 +108,8 @@ public class lightManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Range stays at 16 after the torch is put away, because refreshLight restores only colour and
-	/// intensity.
+	/// Range stays at 16 after the torch is put away, because refreshLight restores only colour,
+	/// intensity, camera background and fog.
 	/// </summary>
 	public virtual void setTorchLight()
 	{
@@ -124,6 +124,12 @@ public class lightManager : MonoBehaviour
 		this.usingTorch = false;
 		this.GetComponent<Light>().color = this.biomeColors[this.lastType].color;
 		this.GetComponent<Light>().intensity = this.biomeColors[this.lastType].intensity;
+		// The area may have changed while the torch was lit, and updateLight then left these.
+		if (this.cam)
+		{
+			this.cam.backgroundColor = this.biomeColors[this.lastType].cameraColor;
+		}
+		RenderSettings.fogColor = this.biomeColors[this.lastType].fogColor;
 	}
 
 	public virtual void startHammerTime()

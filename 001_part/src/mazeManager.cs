@@ -604,6 +604,7 @@ public class mazeManager : MonoBehaviour {
 	public void setRandomEnemies(){
 		var enemyCounter = 0;
 		var enemiesCheck = 0;
+		var enemyTries = 0;
 
 		if(currentLevel >= enemyRange.startLevel){
 			var randPlus = Random.Range(0, 2);
@@ -621,8 +622,9 @@ public class mazeManager : MonoBehaviour {
 
 			numEnemies = Mathf.Clamp(numEnemies, enemyRange.min, enemyRange.max);
 
-			// Only refusals from spawnEnemy count toward the limit of 20 failures.
-			while(enemyCounter < numEnemies){
+			// Only refusals from spawnEnemy count toward the limit of 20 failures. With no player, or
+			// no active hall far enough, no draw spawns, so the loop also ends after 100 draws.
+			while(enemyCounter < numEnemies && enemyTries++ < 100){
 				var rand = Random.Range(0, allHalls.length);
 				GameObject spawnCell = allHalls[rand] as GameObject;
 
@@ -652,13 +654,14 @@ public class mazeManager : MonoBehaviour {
 	public void setRandomTraps(){
 		var trapCounter = 0;
 		var trapCheck = 0;
+		var trapTries = 0;
 
 		if(currentLevel >= trapRange.startLevel){
 			// Traps grow by one per level, with no halving above 10.
 			var numTraps = currentLevel - trapRange.startLevel + trapRange.min;
 			numTraps = Mathf.Clamp(numTraps, trapRange.min, trapRange.max);
 
-			while(trapCounter < numTraps){
+			while(trapCounter < numTraps && trapTries++ < 100){
 				var rand = Random.Range(0, allHalls.length);
 				GameObject spawnCell = allHalls[rand] as GameObject;
 
@@ -687,12 +690,13 @@ public class mazeManager : MonoBehaviour {
 	public void setRandomTrapEnemies(){
 		var trapEnemyCounter = 0;
 		var trapEnemyCheck = 0;
+		var trapEnemyTries = 0;
 
 		if(currentLevel >= enemyTrapRange.startLevel){
 			var numTrapEnemies = currentLevel - enemyTrapRange.startLevel + enemyTrapRange.min;
 			numTrapEnemies = Mathf.Clamp(numTrapEnemies, enemyTrapRange.min, enemyTrapRange.max);
 
-			while(trapEnemyCounter < numTrapEnemies){
+			while(trapEnemyCounter < numTrapEnemies && trapEnemyTries++ < 100){
 				var rand = Random.Range(0, allHalls.length);
 				GameObject spawnCell = allHalls[rand] as GameObject;
 

@@ -177,6 +177,8 @@ public class medusaBehaviour : MonoBehaviour
             if (!enemyLimit[i])
             {
                 yield return new WaitForSeconds(0.5f);
+                // A boss beaten meanwhile spawns no more minions.
+                if (!canControl) yield break;
                 GetComponent<AudioSource>().PlayOneShot(spitSound);
                 Instantiate(spitParticle, particlePos.position, particlePos.rotation);
                 // Spawns at the point for the new facing, so spawnTargets needs four entries, one

@@ -39,8 +39,8 @@ public class moveUI : MonoBehaviour
 
 	public virtual void moveByRatio()
 	{
-		var num1 = (float) ((double) Screen.width * 16.0);
-		var num2 = (float) ((double) Screen.height * 9.0);
+		var num1 = (float) ((double) Screen.height * 16.0);
+		var num2 = (float) ((double) Screen.width * 9.0);
 		// a is 1 at 16:9; on a 4:3 screen a is 0.75, so x is pushed out by 1/0.75 times strength.
 		var a = num2 / num1;
 		if ((double) a == 1.0)

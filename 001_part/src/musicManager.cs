@@ -113,9 +113,9 @@ public partial class musicManager : MonoBehaviour
 		usingGameSongs=true;
 		audioSrc.loop = false;
 		int randSong = getRandSong();
-		// Retries by recursion until the pick differs from the last song; with only one game song
-		// this never ends.
-		if(randSong==lastSong)
+		// Retries by recursion until the pick differs from the last song; a single game song
+		// plays again.
+		if(randSong==lastSong && ((Array)gameSongs).Length > 1)
 		{
 			startNewGameSong();
 		}else

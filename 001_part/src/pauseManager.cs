@@ -43,10 +43,10 @@ public class pauseManager : MonoBehaviour {
 	public virtual void  Update ()
 	{
 		if (Input.GetKeyDown(KeyCode.Escape)) {
-			// A second Escape while paused leaves for the menu without restoring Time.timeScale.
+			// A second Escape while paused leaves for the menu as the menu button does.
 			if (!paused) togglePause(); else {
 				Debug.Log("called");
-				Application.LoadLevel("menu");
+				goToMenu();
 			}
 		}
 	}

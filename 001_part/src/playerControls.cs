@@ -122,7 +122,7 @@ public class playerControls : MonoBehaviour
 		
 		weaponsScript = GetComponent<weaponsManager>();
 		
-		origWeaponPos = weaponsPos.transform.position.y;
+		origWeaponPos = weaponsPos.transform.localPosition.y;
 		
 		int savedHealth = PlayerPrefs.GetInt("currentHealth");
 		
@@ -431,6 +431,9 @@ public class playerControls : MonoBehaviour
 				transform.position = pos;
 				
 				if(jumpTime >= 1){
+					// Lands back on the take-off height, which the last frame's arc can overshoot.
+					pos.y = lastJumpPos;
+					transform.position = pos;
 					jumpTime = 0;
 					canJump = false;}
 				

@@ -17,14 +17,15 @@ public class questUI : MonoBehaviour {
 	public virtual void  showQuest ( string  description   )
 	{
 		txt.text = RuntimeServices.op_Addition("New Quest!\n", description);
-		// Overlapping calls each start their own timer, so an earlier timer can hide a newer
-		// message early.
+		// A newer message restarts the timer, so an earlier one cannot hide it early.
+		StopAllCoroutines();
 		StartCoroutine(showText());
 	}
 	
 	public virtual void  showCompleteQuest ()
 	{
 		txt.text = "Quest Complete!";
+		StopAllCoroutines();
 		StartCoroutine(showText());
 	}
 	

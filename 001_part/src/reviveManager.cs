@@ -216,9 +216,8 @@ public class reviveManager : MonoBehaviour
             else
             {
                 var num3 = PlayerPrefs.GetInt("coins");
-                // The coin count must be strictly greater: with exactly 500 coins, a 500 revive
-                // shows as unaffordable.
-                if (num3 > purchaseCost)
+                // Exactly the price is enough: with 500 coins, a 500 revive can be bought.
+                if (num3 >= purchaseCost)
                 {
                     priceText.color = Color.white;
                     var color = priceText.color;
@@ -299,7 +298,7 @@ public class reviveManager : MonoBehaviour
             adIcon.raycastTarget = false;
             var num2 = PlayerPrefs.GetInt("coins");
             // If the coin revive can't be afforded either, the game ends.
-            if (num2 <= purchaseCost)
+            if (num2 < purchaseCost)
             {
                 canShow = false;
                 cancelRevive();

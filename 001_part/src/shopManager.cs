@@ -540,9 +540,10 @@ public class shopManager : MonoBehaviour {
 						priceText.enabled = true;
 						priceText.color = Color.red;
 						priceText.text = shopItems[i].price.ToString();
-						// The "Unlocks at level" text is added whenever the player cannot buy,
-						// including when the level is reached but coins are short.
-						description.text = getDesc + " Unlocks at level " + shopItems[i].requiredLevel +".";
+						// The "Unlocks at level" text is added only while the level is not reached.
+						description.text = getDesc;
+						if(shopItems[i].requiredLevel > playerLevel)
+							description.text += " Unlocks at level " + shopItems[i].requiredLevel +".";
 					}
 				}
 			}

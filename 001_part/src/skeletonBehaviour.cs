@@ -164,6 +164,8 @@ public class skeletonBehaviour : MonoBehaviour {
 	}
 
 	public virtual void startBoss() {
+		// The first turn's lerp starts and ends at the facing the boss has now, which dir set in Start.
+		oldPos = newPos = transform.eulerAngles.y;
 		canControl = true;
 	}
 

@@ -97,10 +97,10 @@ public class survivalPortal : MonoBehaviour
 		if (exitPipe) {
 			Debug.Log("Exit Pipe received exit direction");
 			int exitDir = dir + 2;
-			if (dir > 4) {
-				dir -= 4;
+			if (exitDir > 4) {
+				exitDir -= 4;
 			}
-			targetDir = dir;
+			targetDir = exitDir;
 		}
 	}
 }

@@ -54,6 +54,7 @@ rightArrow.SendMessage("turnOff");
 downArrow.SendMessage("turnOff");
 upArrow.SendMessage("turnOff");
 mapArrow.SendMessage("turnOff");
+showingMap = false;
 
 txt.text = "";
 }

@@ -248,6 +248,7 @@ public class uiManager : MonoBehaviour {
 		}
 		levelUI.text = tempString;
 		levelUI.color = Color.white;
+		levelCounter = 0;
 		fadeLevel = true;
 		PlayerPrefs.SetInt("currentLevel", currentLevel);
 		PlayerPrefs.SetString("lastLevelName", tempString);

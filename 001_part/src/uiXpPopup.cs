@@ -9,6 +9,7 @@ public class uiXpPopup : MonoBehaviour {
 	public float sizeSpeed = 60;
 	public float fadeSpeed = 1.5f;
 	float counter;
+	float growth;
 	bool canUse;
 	
 	public virtual void  Start (){
@@ -23,9 +24,10 @@ public class uiXpPopup : MonoBehaviour {
 			Vector3 pos = rect.localPosition;
 			pos.y += Time.deltaTime * travelSpeed;
 			rect.localPosition = pos;
-			// The int cast drops fractions. At 60 units per second, a frame of about 16 ms adds
-			// 0.96 and truncates to no growth.
-			txt.fontSize = (int)(txt.fontSize + Time.deltaTime * sizeSpeed);
+			// Fractions of a size unit are kept in growth until they add up to whole units.
+			growth += Time.deltaTime * sizeSpeed;
+			txt.fontSize += (int)growth;
+			growth -= (int)growth;
 			Color txtColor = txt.color;
 		    txtColor.a -= Time.deltaTime * fadeSpeed;
 			txt.color = txtColor;

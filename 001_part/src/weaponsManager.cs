@@ -315,6 +315,7 @@ public class weaponsManager : MonoBehaviour
 				quantity = 1;
 				
 			slot1.quantity += quantity;
+			PlayerPrefs.SetInt("slot1Quantity", slot1.quantity);
 			
 			playEquipSound();
 			return true;
@@ -325,6 +326,7 @@ public class weaponsManager : MonoBehaviour
 				quantity = 1;
 				
 			slot2.quantity += quantity;
+			PlayerPrefs.SetInt("slot2Quantity", slot2.quantity);
 				
 			playEquipSound();
 			return true;

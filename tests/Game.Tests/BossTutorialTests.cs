@@ -76,6 +76,27 @@ namespace Game.Tests
 			PlayerPrefs.SetInt("bossDead", 1);
 			Boss("snowCell", 0);
 			Assert.False(Find("exitDoor").GetComponent<Collider>().enabled);
+
+			// The bosses that turn, placed facing dir 1, keep that facing as their fight starts. With no game services the
+			// boss still dies, and the boss chest opened in the fight then gives nothing.
+			PlayerPrefs.SetInt("bossDead", 0);
+			Object.Destroy(Find("AndroidLeaderboard"));
+			foreach (int b in new[] { 0, 3, 4, 6 })
+			{
+				Boss(biomes[b], b);
+				GameObject boss = Find(Host.Scenes.BossNames[b]);
+				foreach (MonoBehaviour m in boss.GetComponents<MonoBehaviour>()) m.GetType().GetField("dir")?.SetValue(m, 1);
+				boss.transform.eulerAngles = new Vector3(0, 90, 0);
+				Do("tap 540 500");
+				for (int t = 0; t < 600 && Find("bossBar(Clone)") == null; t++) Do("frames 1");
+				Do("frames 10");
+				Assert.Equal(90, boss.transform.eulerAngles.y, 0.01);
+			}
+			Do("press chest callEvent", "wait 1", "press stoneStatue gotHit 100", "wait 2.5");
+			Assert.Null(Find("stoneStatue"));
+			var saved = Engine.Prefs.ToArray();
+			Do("press chest callEvent");
+			Assert.Equal(saved, Engine.Prefs.ToArray());
 			Assert.DoesNotContain("Error", Log);
 		}
 

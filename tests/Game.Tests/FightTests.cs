@@ -68,6 +68,9 @@ namespace Game.Tests
 			Assert.Equal("HAMMER TIME", Text("weaponQuantity"));
 			Assert.True(d == null);
 			Assert.Equal(4, PlayerPrefs.GetInt("enemiesKilled"));
+			// A bow picked up while the reserve slot holds the bow adds its arrows there, and they are saved.
+			weapons.updateWeaponChoice(5, 3);
+			Assert.Equal(5, PlayerPrefs.GetInt("slot1Quantity"));
 		}
 
 		[Fact]
@@ -117,12 +120,14 @@ namespace Game.Tests
 			archer.SendMessage("gotHit", 1);
 			Do("wait 3");
 			Assert.Equal((1, 2), (archer.health, PlayerPrefs.GetInt("currentHealth")));
-			// A kill, a frozen monster shattering and a burnt one each count once and give 15 experience, and are saved.
+			// A kill (of a monster with no death sound), a frozen monster shattering and a burnt one each count once and give
+			// 15 experience, and are saved.
 			enemyBehaviour frozen = monsters[0], burnt = monsters[1];
+			archer.deathSound = null;
 			archer.SendMessage("gotHit", 1);
 			frozen.SendMessage("gotFrozen");
 			burnt.SendMessage("setFire");
-			Do("wait 6");
+			Do("wait 6.5"); // the frozen one thaws to shatter after 5 s and is gone when its 1 s shatter sound ends
 			Assert.True(archer == null && frozen == null && burnt == null);
 			Assert.Equal((3, 45 + int.Parse(Text("coinQuantity"))), (PlayerPrefs.GetInt("enemiesKilled"), int.Parse(Text("xpQuantity")))); // a coin picked up gives 1
 			Assert.Equal(3, Engine.Prefs.Count(p => p.Key.StartsWith("enemyId") && p.Value is 2));

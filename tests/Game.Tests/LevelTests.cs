@@ -24,8 +24,14 @@ namespace Game.Tests
 		public void J9_MazeIsBuiltFromTheSeedConnectedAndLit()
 		{
 			Start(null, ("currentLevel", 7));
-			Do("frames 2", "wait 6");
-			Assert.Contains("Walkable Size:", Log);
+			// The backdrop maze has no player; with monsters, traps and trap enemies due, it gives up placing them.
+			Do("frames 2");
+			mazeManager backdrop = Find("menuMaze").GetComponent<mazeManager>();
+			backdrop.enemyRange = backdrop.trapRange = backdrop.enemyTrapRange = new spawnFrequency { startLevel = 1, min = 1, max = 1 };
+			var build = new System.Threading.Thread(() => Do("wait 6")) { IsBackground = true };
+			build.Start();
+			Assert.True(build.Join(60000), "the menu maze hangs placing monsters");
+			Assert.Contains("corners found", Log);
 			Assert.NotEmpty(Find("menuMaze").transform.Cast<Transform>());
 			int from = Log.Length;
 			PlayerPrefs.SetInt("lastSeed", 72);
@@ -131,6 +137,11 @@ namespace Game.Tests
 				Assert.NotEqual(yaw, Player.eulerAngles.y);
 			}
 			Assert.NotNull(Cell(Mathf.RoundToInt(Player.position.x / 2), Mathf.RoundToInt(Player.position.z / 2)));
+			if (headbobOption == 0) return;
+			// With no head bob a jump (the d-pad's corner) lands back on the take-off height.
+			float height = Player.position.y;
+			Do("tap 1000 100", "wait 1");
+			Assert.Equal(height, Player.position.y);
 		}
 
 		[Fact]

@@ -58,6 +58,11 @@ namespace Game.Tests
 			Assert.False(Find("Player").GetComponent<AudioSource>().enabled);
 			Do("wait 1", "tap 540 300");
 			Assert.StartsWith("gameSong", Music.lastOneShot.name);
+			// A single game song plays again when its turn comes round.
+			AudioClip song = Music.lastOneShot;
+			Find("musicManager").GetComponent<musicManager>().gameSongs = new[] { song };
+			Do("press musicManager startNewGameSong", "press musicManager startNewGameSong");
+			Assert.Same(song, Music.lastOneShot);
 		}
 
 		[Fact]
