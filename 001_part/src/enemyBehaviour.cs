@@ -640,7 +640,7 @@ else
     if(enemyTotal >= 10)
     {
     	GameObject getAch = GameObject.Find("AndroidLeaderboard");
-    	getAch.SendMessage("submitAchievement","10enemies");
+    	if(getAch)getAch.SendMessage("submitAchievement","10enemies");
     }
     yield return new WaitForSeconds((frozenSound ? frozenSound.length : 0) + 0.05f);
     PlayerPrefs.SetInt("enemyId"+enemyNum,2);

@@ -938,7 +938,7 @@ public class experienceManager : MonoBehaviour
 		
 		// The call is sent without needing a receiver, so it does nothing when the object has no
 		// submitScore handler.
-		androidLeaderboard.SendMessage("submitScore", getLastScore, SendMessageOptions.DontRequireReceiver);
+		if (androidLeaderboard) androidLeaderboard.SendMessage("submitScore", getLastScore, SendMessageOptions.DontRequireReceiver);
 		
 		// check if we should activate or not activate the twitter button
 		var getTwitterSent = PlayerPrefs.GetInt("usedTwitter");

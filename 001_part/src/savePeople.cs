@@ -121,7 +121,7 @@ public class savePeople : MonoBehaviour
 			if (num >= 5)
 			{
 				GameObject target2 = GameObject.Find("AndroidLeaderboard");
-				target2.SendMessage("submitAchievement", "5soldiers");
+				if (target2) target2.SendMessage("submitAchievement", "5soldiers");
 			}
 			this.doQuest();
 		}
