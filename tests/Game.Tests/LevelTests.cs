@@ -31,6 +31,7 @@ namespace Game.Tests
 			var build = new System.Threading.Thread(() => Do("wait 6")) { IsBackground = true };
 			build.Start();
 			Assert.True(build.Join(60000), "the menu maze hangs placing monsters");
+			Assert.Contains("Walkable Size:", Log);
 			Assert.Contains("corners found", Log);
 			Assert.NotEmpty(Find("menuMaze").transform.Cast<Transform>());
 			int from = Log.Length;
