@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Security.AccessControl;
 using System.Collections.Generic;
 
 public class androidPermissions : MonoBehaviour
