@@ -11,6 +11,6 @@ public partial class androidText : MonoBehaviour
 	/// </summary>
 	public  void Start()
 	{
-		((Text)this.GetComponent<Text>()).text = txt;
+		this.GetComponent<Text>().text = txt;
 	}
 }

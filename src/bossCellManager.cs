@@ -46,7 +46,7 @@ public partial class bossCellManager : MonoBehaviour
 		if(leftWall)
 		{
 			leftCollider.enabled = true;
-			int index = UnityEngine.Random.Range(0,((Array)leftWalls[id].walls).Length);
+			int index = UnityEngine.Random.Range(0,leftWalls[id].walls.Length);
 			leftWalls[id].walls[index].SetActive(true);
 		}else
 		{
@@ -55,8 +55,8 @@ public partial class bossCellManager : MonoBehaviour
 		if(rightWall)
 		{
 			rightCollider.enabled = true;
-			int index_2 = UnityEngine.Random.Range(0,((Array)rightWalls[id].walls).Length);
-			rightWalls[id].walls[index_2].SetActive(true);
+			int index = UnityEngine.Random.Range(0,rightWalls[id].walls.Length);
+			rightWalls[id].walls[index].SetActive(true);
 		}else
 		{
 			rightCollider.enabled = false;
@@ -64,8 +64,8 @@ public partial class bossCellManager : MonoBehaviour
 		if(upWall)
 		{
 			upCollider.enabled = true;
-			int index_3 = UnityEngine.Random.Range(0,((Array)upWalls[id].walls).Length);
-			upWalls[id].walls[index_3].SetActive(true);
+			int index = UnityEngine.Random.Range(0,upWalls[id].walls.Length);
+			upWalls[id].walls[index].SetActive(true);
 		}else
 		{
 			upCollider.enabled = false;
@@ -73,8 +73,8 @@ public partial class bossCellManager : MonoBehaviour
 		if(downWall)
 		{
 			downCollider.enabled = true;
-			int index_4 = UnityEngine.Random.Range(0,((Array)downWalls[id].walls).Length);
-			downWalls[id].walls[index_4].SetActive(true);
+			int index = UnityEngine.Random.Range(0,downWalls[id].walls.Length);
+			downWalls[id].walls[index].SetActive(true);
 		}else
 		{
 			downCollider.enabled = false;

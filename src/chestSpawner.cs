@@ -45,7 +45,7 @@ public partial class chestSpawner : MonoBehaviour
 	public  IEnumerator spawnNewChest()
 	{
 		openedChest = false;
-		GameObject getChest = (GameObject)UnityEngine.Object.Instantiate(spawnObj,setPos,Quaternion.Euler(setRot));
+		GameObject getChest = UnityEngine.Object.Instantiate(spawnObj,setPos,Quaternion.Euler(setRot));
 		getChest.BroadcastMessage("getBossSpawner",this.gameObject,SendMessageOptions.DontRequireReceiver);
 		// Waits one frame so the new chest is in place before the old one is destroyed.
 		yield return typeof(WaitForEndOfFrame);

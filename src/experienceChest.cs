@@ -179,7 +179,7 @@ public class experienceChest : MonoBehaviour {
 
         for(int i=0; i<coinBonus; i++)
         {
-            GameObject getCoin = (GameObject)Instantiate(coin, transform.position + new Vector3(Random.Range(-0.25f, 0.25f), 0, Random.Range(-0.1f, 0.1f)), transform.rotation);
+            GameObject getCoin = Instantiate(coin, transform.position + new Vector3(Random.Range(-0.25f, 0.25f), 0, Random.Range(-0.1f, 0.1f)), transform.rotation);
             getCoin.GetComponent<Rigidbody>().AddForce(Random.Range(-75, 75), Random.Range(150, 300), Random.Range(-75, 75));
             getCoin.GetComponent<Rigidbody>().angularVelocity = new Vector3(Random.Range(-50, 50), 0, Random.Range(-100, 100));
 
@@ -192,7 +192,7 @@ public class experienceChest : MonoBehaviour {
             yield return new WaitForSeconds(0.025f);
         }
 
-		GameObject getHeart = (GameObject)Instantiate(heart, transform.position + new Vector3(Random.Range(-0.25f, 0.25f), 0, Random.Range(-0.1f, 0.1f)), transform.rotation);
+		GameObject getHeart = Instantiate(heart, transform.position + new Vector3(Random.Range(-0.25f, 0.25f), 0, Random.Range(-0.1f, 0.1f)), transform.rotation);
 		getHeart.GetComponent<Rigidbody>().AddForce(Random.Range(-75, 75), Random.Range(150, 300), Random.Range(-75, 75));
 		getHeart.GetComponent<Rigidbody>().angularVelocity = new Vector3(Random.Range(-50, 50), 0, Random.Range(-100, 100));
 

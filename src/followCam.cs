@@ -7,9 +7,9 @@ public class followCam : MonoBehaviour {
 	
 	// Only x tracks the camera; y and z keep their own local values.
 	var x = cam.transform.localPosition.x;
-	var y = transform.localPosition;
-	y.x = x;
-	transform.localPosition = y;
+	var pos = transform.localPosition;
+	pos.x = x;
+	transform.localPosition = pos;
 	
 	}
 }

@@ -39,8 +39,8 @@ public class manageParticles : MonoBehaviour
 	/// </summary>
 	public virtual void OnEnable()
 	{
-		Vector3 vector = new Vector3(UnityEngine.Random.Range(-this.offset, this.offset), UnityEngine.Random.Range(-this.offset, this.offset), 0f);
-		this.transform.position = this.transform.position + vector;
+		Vector3 shift = new Vector3(UnityEngine.Random.Range(-this.offset, this.offset), UnityEngine.Random.Range(-this.offset, this.offset), 0f);
+		this.transform.position = this.transform.position + shift;
 		for (int i = 0; i < this.particles.Length; i++)
 		{
 			this.particles[i].Play();

@@ -22,11 +22,11 @@ public class menuEye : MonoBehaviour
 	{
 		if (PlayerPrefs.GetInt("firstTimePlaying") == 0)
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object) ((Component) this).gameObject);
+			UnityEngine.Object.Destroy(this.gameObject);
 		}
 		else
 		{
-			((Component) this).GetComponent<Animator>().speed = 0f;
+			this.GetComponent<Animator>().speed = 0f;
 			StartCoroutine_Auto(doAnimation());
 		}
 	}
@@ -36,21 +36,21 @@ public class menuEye : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator doAnimation()
 	{
-		((Component) this).GetComponent<Animator>().speed = 1f;
-		var num = UnityEngine.Random.Range(0, animations.Length);
+		this.GetComponent<Animator>().speed = 1f;
+		var animIndex = UnityEngine.Random.Range(0, animations.Length);
 		// The reroll is skipped with a single clip, which would loop forever.
 		if (animations.Length > 1)
 		{
-			while (num == lastAnim)
+			while (animIndex == lastAnim)
 			{
-				num = UnityEngine.Random.Range(0, animations.Length);
+				animIndex = UnityEngine.Random.Range(0, animations.Length);
 			}
 		}
-		lastAnim = num;
-		((Component) this).GetComponent<Animator>().Play(animations[num].name);
-		yield return (object) new WaitForSeconds(animations[num].length);
-		((Component) this).GetComponent<Animator>().speed = 0f;
-		yield return (object) new WaitForSeconds(2f);
+		lastAnim = animIndex;
+		this.GetComponent<Animator>().Play(animations[animIndex].name);
+		yield return new WaitForSeconds(animations[animIndex].length);
+		this.GetComponent<Animator>().speed = 0f;
+		yield return new WaitForSeconds(2f);
 		resetAnimation();
 	}
 

@@ -222,7 +222,7 @@ public class shopManager : MonoBehaviour {
 		Debug.Log("add shopping list called");
 		itemArray = new UnityScript.Lang.Array();
 		for(int i = 0; i < shopItems.Length; i++){
-			RectTransform thisCard = (RectTransform)Instantiate(shopCard,shopCard.transform.position + new Vector3(0,0,100),Quaternion.Euler(0,0,0));
+			RectTransform thisCard = Instantiate(shopCard,shopCard.transform.position + new Vector3(0,0,100),Quaternion.Euler(0,0,0));
 			// itemArray indices match shopItems indices, and updateShoppingList and
 			// updateConnection rely on that.
 			itemArray.Add(thisCard.gameObject);
@@ -237,12 +237,12 @@ public class shopManager : MonoBehaviour {
 	//update list info when purchase
 	public void updateShoppingList(int i){
 
-		GameObject x = itemArray[i] as GameObject;
-		Transform thisName = x.transform.Find("name");
-		Transform thisPrice = x.transform.Find("price");
-		Transform thisIcon = x.transform.Find("icon");
-		Transform signButton = x.transform.Find("sign");
-		Transform getPurchased = x.transform.Find("purchased");
+		GameObject card = itemArray[i] as GameObject;
+		Transform thisName = card.transform.Find("name");
+		Transform thisPrice = card.transform.Find("price");
+		Transform thisIcon = card.transform.Find("icon");
+		Transform signButton = card.transform.Find("sign");
+		Transform getPurchased = card.transform.Find("purchased");
 
 		// The icon is hidden by default and shown again only in the locked branch, where it shows
 		// the lock sprite.
@@ -255,8 +255,8 @@ public class shopManager : MonoBehaviour {
 				// spawned is kept on the shared item data, so a model is created only once, even
 				// though updateShoppingList runs again after each purchase and coin gain.
 				shopItems[i].spawned = true;
-				GameObject model = (GameObject)Instantiate(shopItems[i].model,x.transform.position,Quaternion.Euler(270,0,0));
-				model.transform.parent = x.transform;
+				GameObject model = Instantiate(shopItems[i].model,card.transform.position,Quaternion.Euler(270,0,0));
+				model.transform.parent = card.transform;
 				model.transform.localPosition = new Vector3(0,-60,100);
 			}
 			if(!checkPurchase(shopItems[i].price)){
@@ -554,10 +554,10 @@ public class shopManager : MonoBehaviour {
 	public void updateConnection(string id){
 		for(int i = 0; i < shopItems.Length; i++){
 
-			GameObject x = itemArray[i] as GameObject;
-			Transform thisBack = x.transform.Find("background");
+			GameObject card = itemArray[i] as GameObject;
+			Transform thisBack = card.transform.Find("background");
 
-			if(x.name == id){
+			if(card.name == id){
 				thisBack.GetComponent<UnityEngine.UI.Image>().color = Color.white;
 			}
 			else{
@@ -762,10 +762,10 @@ public class shopManager : MonoBehaviour {
 	public IEnumerator textAnimation(UnityEngine.UI.Text txt){
 		// Only the alpha is saved, so any color change made during the 0.1 second flash is kept
 		// while the alpha is restored.
-		float origColor = txt.color.a;
+		float origAlpha = txt.color.a;
 		txt.color = new Color(txt.color.r,txt.color.g,txt.color.b,0.25f);
 		yield return new WaitForSeconds(0.1f);
-		txt.color = new Color(txt.color.r,txt.color.g,txt.color.b,origColor);
+		txt.color = new Color(txt.color.r,txt.color.g,txt.color.b,origAlpha);
 		yield break;
 	}
 }
