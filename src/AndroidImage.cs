@@ -11,6 +11,6 @@ public partial class AndroidImage : MonoBehaviour
 	/// </summary>
 	public  void Start()
 	{
-		((Image)this.GetComponent<Image>()).sprite = sprite;
+		this.GetComponent<Image>().sprite = sprite;
 	}
 }

@@ -128,9 +128,9 @@ public class TVOSRevive : MonoBehaviour {
 			GetComponent<RectTransform>().localPosition = tempPos;
 		}
 		if(column == 2){
-			int y = 470;
+			int x = 470;
 			Vector3 tempPos2 = GetComponent<RectTransform>().localPosition;
-			tempPos2.x = y;
+			tempPos2.x = x;
 			GetComponent<RectTransform>().localPosition = tempPos2;
 		}
 	}

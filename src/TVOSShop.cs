@@ -187,44 +187,38 @@ public class TVOSShop : MonoBehaviour {
 			if(column == 2){
 				shopSelector.enabled = true;
 				// Items are 200 units apart: column 2 is at -500 and column 7 at 500.
-				int x = -500;
 				Vector3 tempPos = selectorRect.localPosition;
-				tempPos.x = x;
+				tempPos.x = -500;
 				selectorRect.localPosition = tempPos;
 			}
 			if(column == 3){
 				shopSelector.enabled = true;
-				int y = -300;
 				Vector3 tempPos2 = selectorRect.localPosition;
-				tempPos2.x = y;
+				tempPos2.x = -300;
 				selectorRect.localPosition = tempPos2;
 			}
 			if(column == 4){
 				shopSelector.enabled = true;
-				int z = -100;
 				Vector3 tempPos3 = selectorRect.localPosition;
-				tempPos3.x = z;
+				tempPos3.x = -100;
 				selectorRect.localPosition = tempPos3;
 			}
 			if(column == 5){
 				shopSelector.enabled = true;
-				int aa = 100;
 				Vector3 tempPos4 = selectorRect.localPosition;
-				tempPos4.x = aa;
+				tempPos4.x = 100;
 				selectorRect.localPosition = tempPos4;
 			}
 			if(column == 6){
 				shopSelector.enabled = true;
-				int ab = 300;
 				Vector3 tempPos5 = selectorRect.localPosition;
-				tempPos5.x = ab;
+				tempPos5.x = 300;
 				selectorRect.localPosition = tempPos5;
 			}
 			if(column == 7){
 				shopSelector.enabled = true;
-				int ac = 500;
 				Vector3 tempPos6 = selectorRect.localPosition;
-				tempPos6.x = ac;
+				tempPos6.x = 500;
 				selectorRect.localPosition = tempPos6;
 			}
 			if(column == 8) rightArrow.color = selectColor;
@@ -265,8 +259,8 @@ public class TVOSShop : MonoBehaviour {
 	/// <summary>
 	/// A value of 8 marks the end of scrolling and pulls the selection back within column 4.
 	/// </summary>
-	public virtual void  scrollStatus ( int num  ){
-		if(num == 8){
+	public virtual void  scrollStatus ( int scrollPos  ){
+		if(scrollPos == 8){
 			atEnd = true;
 			if(row == 1 && column > 4) column = 4;
 		}else{

@@ -35,9 +35,9 @@ public partial class bossBar : MonoBehaviour
 			float goSize = Mathf.Lerp(oldPos,newPos,goTime);
 			Vector2 newSize = bar.sizeDelta;
 			newSize.x = goSize;
-			Vector2 deltaSize = (bar.sizeDelta = newSize);
-			((RectTransform)this.GetComponent<RectTransform>()).localPosition = new Vector2(0,yPos);
-			((Image)this.GetComponent<Image>()).enabled = true;
+			bar.sizeDelta = newSize;
+			this.GetComponent<RectTransform>().localPosition = new Vector2(0,yPos);
+			this.GetComponent<Image>().enabled = true;
 			// Once health is zero and the shrink finishes, the bar removes itself.
 			if(newPos==0)
 			{

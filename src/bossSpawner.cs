@@ -29,11 +29,10 @@ public partial class bossSpawner : MonoBehaviour
 	{
 		if(fadeIn)
 		{
-			float newAlpha = ((Graphic)levelText).color.a + Time.deltaTime;
-			Color newAlpha2 = ((Graphic)levelText).color;
-			newAlpha2.a = newAlpha;
-			Color deltaAlpha = (((Graphic)levelText).color = newAlpha2);
-			if(((Graphic)levelText).color.a>=1)
+			Color textColor = levelText.color;
+			textColor.a = levelText.color.a + Time.deltaTime;
+			levelText.color = textColor;
+			if(levelText.color.a>=1)
 			{
 				fadeIn=false;
 				StartCoroutine(setFadeOut());
@@ -41,11 +40,10 @@ public partial class bossSpawner : MonoBehaviour
 		}
 		if(fadeOut)
 		{
-			float newAlpha_2 = ((Graphic)levelText).color.a - Time.deltaTime;
-			Color newAlpha2_2 = ((Graphic)levelText).color;
-			newAlpha2_2.a = newAlpha_2;
-			Color deltaAlpha_2 = (((Graphic)levelText).color = newAlpha2_2);
-			if(((Graphic)levelText).color.a<=0)
+			Color textColor = levelText.color;
+			textColor.a = levelText.color.a - Time.deltaTime;
+			levelText.color = textColor;
+			if(levelText.color.a<=0)
 			{
 				fadeOut=false;
 			}
@@ -64,9 +62,9 @@ public partial class bossSpawner : MonoBehaviour
 	public  IEnumerator beatBoss()
 	{
 		yield return new WaitForSeconds(2);
-		((Behaviour)beatBossText).enabled = true;
+		beatBossText.enabled = true;
 		yield return new WaitForSeconds(2.5f);
-		((Behaviour)beatBossText).enabled = false;
+		beatBossText.enabled = false;
 	}
 	
 	/// <summary>

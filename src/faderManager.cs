@@ -27,12 +27,12 @@ public class faderManager : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator Start()
 	{
-		img = ((Component) this).GetComponent<Image>();
+		img = this.GetComponent<Image>();
 		if (autoFadeIn)
 		{
 			if (!(delay <= 0))
 			{
-				yield return (object) new WaitForSeconds(delay);
+				yield return new WaitForSeconds(delay);
 			}
 			doFadeIn();
 		}
@@ -46,81 +46,57 @@ public class faderManager : MonoBehaviour
 		// Every ramp moves alpha by Time.deltaTime, so a full 1-to-0 fade takes about one second.
 		if (this.fadingIn)
 		{
-			float a;
-			var color = ((Graphic)this.img).color;
-			ref float local = ref color.a;
-			double num = (double) (a = ((Graphic)this.img).color.a - Time.deltaTime);
-			local = (float) num;
+			var color = this.img.color;
+			color.a = this.img.color.a - Time.deltaTime;
 			img.color = color;
 			// Clamp so the overshoot below zero never stays on the colour.
-			if ((double) ((Graphic)this.img).color.a <= 0.0)
+			if (this.img.color.a <= 0.0f)
 			{
-				float num2;
-				var color2 = ((Graphic)this.img).color;
-				ref float local2 = ref color2.a;
-				var num3 = (double) (num2 = 0);
-				local2 = (float) num3;
-				((Graphic)this.img).color = color2;
+				var clampedColor = this.img.color;
+				clampedColor.a = 0;
+				this.img.color = clampedColor;
 				fadingIn = false;
 			}
 		}
 		if (this.fadingOut)
 		{
-			float a2;
-			var color3 = ((Graphic)this.img).color;
-			ref float local3 = ref color3.a;
-			double num4 = (double) (a2 = ((Graphic)this.img).color.a + Time.deltaTime);
-			local3 = (float) num4;
-			((Graphic)this.img).color = color3;
-			if ((double) ((Graphic)this.img).color.a >= 1.0)
+			var color = this.img.color;
+			color.a = this.img.color.a + Time.deltaTime;
+			this.img.color = color;
+			if (this.img.color.a >= 1f)
 			{
-				float num5;
-				var color4 = ((Graphic)this.img).color;
-				ref float local4 = ref color4.a;
-				var num6 = (double) (num5 = 1f);
-				local4 = (float) num6;
-				((Graphic)this.img).color = color4;
+				var clampedColor = this.img.color;
+				clampedColor.a = 1f;
+				this.img.color = clampedColor;
 				fadingOut = false;
 			}
 		}
 		if (this.deathFade)
 		{
-			float a3;
-			var color5 = ((Graphic)this.img).color;
-			ref float local5 = ref color5.a;
-			double num7 = (double) (a3 = ((Graphic)this.img).color.a - Time.deltaTime);
-			local5 = (float) num7;
-			((Graphic)this.img).color = color5;
+			var color = this.img.color;
+			color.a = this.img.color.a - Time.deltaTime;
+			this.img.color = color;
 			// The death overlay stops at half alpha, leaving the blood visible until
 			// reverseDeathFade.
-			if ((double) ((Graphic)this.img).color.a <= 0.5)
+			if (this.img.color.a <= 0.5f)
 			{
-				float num8;
-				var color6 = ((Graphic)this.img).color;
-				ref float local6 = ref color6.a;
-				var num9 = (double) (num8 = 0.5f);
-				local6 = (float) num9;
-				((Graphic)this.img).color = color6;
+				var clampedColor = this.img.color;
+				clampedColor.a = 0.5f;
+				this.img.color = clampedColor;
 				deathFade = false;
 			}
 		}
 		// Continues down from wherever deathFade left alpha, normally 0.5, to zero.
 		if (this.reverseFade)
 		{
-			float a4;
-			var color7 = ((Graphic)this.img).color;
-			ref float local7 = ref color7.a;
-			double num10 = (double) (a4 = ((Graphic)this.img).color.a - Time.deltaTime);
-			local7 = (float) num10;
-			((Graphic)this.img).color = color7;
-			if ((double) ((Graphic)this.img).color.a <= 0.0)
+			var color = this.img.color;
+			color.a = this.img.color.a - Time.deltaTime;
+			this.img.color = color;
+			if (this.img.color.a <= 0.0f)
 			{
-				float num11;
-				var color8 = ((Graphic)this.img).color;
-				ref float local8 = ref color8.a;
-				var num12 = (double) (num11 = 0);
-				local8 = (float) num12;
-				((Graphic)this.img).color = color8;
+				var clampedColor = this.img.color;
+				clampedColor.a = 0;
+				this.img.color = clampedColor;
 				reverseFade = false;
 			}
 		}
@@ -128,22 +104,16 @@ public class faderManager : MonoBehaviour
 		{
 			return;
 		}
-		float a5;
-		var color9 = ((Graphic)this.img).color;
-		ref float local9 = ref color9.a;
-		double num13 = (double) (a5 = ((Graphic)this.img).color.a - Time.deltaTime);
-		local9 = (float) num13;
-		((Graphic)this.img).color = color9;
-		if ((double) ((Graphic)this.img).color.a > 0.0)
+		var hurtColor = this.img.color;
+		hurtColor.a = this.img.color.a - Time.deltaTime;
+		this.img.color = hurtColor;
+		if (this.img.color.a > 0.0f)
 		{
 			return;
 		}
-		float num14;
-		var color10 = ((Graphic)this.img).color;
-		ref float local10 = ref color10.a;
-		var num15 = (double) (num14 = 0);
-		local10 = (float) num15;
-		((Graphic)this.img).color = color10;
+		var clampedHurtColor = this.img.color;
+		clampedHurtColor.a = 0;
+		this.img.color = clampedHurtColor;
 		hurtFade = false;
 	}
 
@@ -159,11 +129,11 @@ public class faderManager : MonoBehaviour
 		// is present.
 		gameLoaded = true;
 		fadingIn = true;
-		if (!((UnityEngine.Object) this.img))
+		if (!this.img)
 		{
 			return;
 		}
-		((Graphic) this.img).color = (Color) new Vector4(0.0f, 0.0f, 0.0f, 1f);
+		this.img.color = (Color) new Vector4(0.0f, 0.0f, 0.0f, 1f);
 	}
 
 	public virtual void doFadeOut()
@@ -173,7 +143,7 @@ public class faderManager : MonoBehaviour
 			return;
 		}
 		fadingOut = true;
-		((Graphic) this.img).color = (Color) new Vector4(0.0f, 0.0f, 0.0f, 0.0f);
+		this.img.color = (Color) new Vector4(0.0f, 0.0f, 0.0f, 0.0f);
 		checkMusicFade();
 	}
 
@@ -184,12 +154,9 @@ public class faderManager : MonoBehaviour
 			return;
 		}
 		deathFade = true;
-		float num;
-		var color = ((Graphic)this.img).color;
-		ref float local = ref color.a;
-		var num2 = (double) (num = 1f);
-		local = (float) num2;
-		((Graphic)this.img).color = color;
+		var color = this.img.color;
+		color.a = 1f;
+		this.img.color = color;
 	}
 
 	public virtual void reverseDeathFade()
@@ -222,12 +189,9 @@ public class faderManager : MonoBehaviour
 			return;
 		}
 		hurtFade = true;
-		float num;
-		var color = ((Graphic)this.img).color;
-		ref float local = ref color.a;
-		var num2 = (double) (num = 0.5f);
-		local = (float) num2;
-		((Graphic)this.img).color = color;
+		var color = this.img.color;
+		color.a = 0.5f;
+		this.img.color = color;
 	}
 
 	/// <summary>
@@ -238,7 +202,7 @@ public class faderManager : MonoBehaviour
 		if (!bloodFader)
 		{
 			fadingOut = true;
-			yield return (object) new WaitForSeconds(1f);
+			yield return new WaitForSeconds(1f);
 			fadingOut = false;
 			fadingIn = true;
 		}
@@ -246,13 +210,13 @@ public class faderManager : MonoBehaviour
 
 	public virtual void checkMusicFade()
 	{
-		GameObject gameObject = GameObject.Find("musicManager");
-		if (!((UnityEngine.Object) gameObject))
+		GameObject musicObj = GameObject.Find("musicManager");
+		if (!musicObj)
 		{
 		}
 		else
 		{
-			gameObject.SendMessage("fadeMusic");
+			musicObj.SendMessage("fadeMusic");
 		}
 	}
 
@@ -262,7 +226,7 @@ public class faderManager : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator checkImpossible()
 	{
-		yield return (object) new WaitForSeconds(3f);
+		yield return new WaitForSeconds(3f);
 		if (!(Application.loadedLevelName == "game") || gameLoaded || bloodFader)
 		{
 			yield break;

@@ -14,11 +14,11 @@ public class frameRate : MonoBehaviour
 	public virtual void Update()
 	{
 		counter -= Time.deltaTime;
-		if (!((double) counter < 0.0))
+		if (!(counter < 0f))
 		{
 			return;
 		}
-		((Component) this).GetComponent<Text>().text = (1f / Time.deltaTime).ToString("0");
+		this.GetComponent<Text>().text = (1f / Time.deltaTime).ToString("0");
 		counter = 0.1f;
 	}
 }

@@ -10,7 +10,7 @@ public class loaderManager : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		Application.targetFrameRate = (int) 60.0;
+		Application.targetFrameRate = 60;
 		Debug.Log((object) RuntimeServices.op_Addition("System Language: ", (object) Application.systemLanguage));
 		loadGame();
 	}

@@ -9,6 +9,6 @@ public class mapManager : MonoBehaviour
 	/// </summary>
 	public virtual void updateSize(int scale)
 	{
-		((Component) this).GetComponent<Camera>().orthographicSize = (float) (scale * 3.3f);
+		this.GetComponent<Camera>().orthographicSize = scale * 3.3f;
 	}
 }

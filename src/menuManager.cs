@@ -39,16 +39,16 @@ public class menuManager : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		Time.timeScale = 1f;
-		yield return (object) new WaitForSeconds(1f);
-		((Behaviour) readyButton).enabled = true;
+		yield return new WaitForSeconds(1f);
+		readyButton.enabled = true;
 		mainMenu = true;
-		GameObject gameObject = GameObject.Find("AndroidLeaderboard");
-		if (!((UnityEngine.Object) gameObject))
+		GameObject getBoard = GameObject.Find("AndroidLeaderboard");
+		if (!getBoard)
 		{
 		}
 		else
 		{
-			gameObject.SendMessage("submitEvent", (object) "appLoaded", SendMessageOptions.DontRequireReceiver);
+			getBoard.SendMessage("submitEvent", "appLoaded", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -80,13 +80,10 @@ public class menuManager : MonoBehaviour
 		}
 		// Fade lasts a third of a second: goTime reaches 1 after 1/3 s.
 		goTime += Time.deltaTime * 3f;
-		var a = Mathf.Lerp(0.0f, 1f, goTime);
-		var color = ((Graphic)this.fader).color;
-		ref var local = ref color.a;
-		var num = (double) (a);
-		local = (float) num;
-		((Graphic)this.fader).color = color;
-		if (!((double) goTime >= 1.0))
+		var color = this.fader.color;
+		color.a = Mathf.Lerp(0.0f, 1f, goTime);
+		this.fader.color = color;
+		if (!(goTime >= 1f))
 		{
 			return;
 		}
@@ -115,11 +112,11 @@ public class menuManager : MonoBehaviour
 
 	public virtual void backToMenu()
 	{
-		Debug.Log((object) "back to menu called");
+		Debug.Log("back to menu called");
 		mainMenu = true;
 		chooseContinue = false;
 		chooseDepth = false;
-		if ((UnityEngine.Object) tvosController)
+		if (tvosController)
 		{
 			tvosController.SendMessage("setMenu");
 		}
@@ -150,7 +147,7 @@ public class menuManager : MonoBehaviour
 		}
 		else
 		{
-			if ((UnityEngine.Object) tvosController)
+			if (tvosController)
 			{
 				tvosController.SendMessage("setContinue");
 			}
@@ -170,18 +167,18 @@ public class menuManager : MonoBehaviour
 		continueButton.SetActive(false);
 		playButton.SetActive(false);
 		depthObj.SetActive(true);
-		if ((UnityEngine.Object) tvosController)
+		if (tvosController)
 		{
 			tvosController.SendMessage("setDepth");
 		}
 	}
 
-	public virtual void setDepth(int num)
+	public virtual void setDepth(int depth)
 	{
 		playButtonSound();
 		// Depth 0 starts from the top; any other choice starts at the stored depth and marks it so
 		// startGame keeps it.
-		if (num == 0)
+		if (depth == 0)
 		{
 			PlayerPrefs.SetInt("currentLevel", 0);
 		}
@@ -197,7 +194,7 @@ public class menuManager : MonoBehaviour
 	public virtual void newGameSelected()
 	{
 		playButtonSound();
-		Debug.Log((object) "new game selected called");
+		Debug.Log("new game selected called");
 		Debug.Log((object) RuntimeServices.op_Addition("Depth Level: ", (object) PlayerPrefs.GetInt("depth")));
 		if (PlayerPrefs.GetInt("depth") == 0)
 		{
@@ -215,7 +212,7 @@ public class menuManager : MonoBehaviour
 	public virtual void loadGameSelected()
 	{
 		playButtonSound();
-		Debug.Log((object) "load game selected called");
+		Debug.Log("load game selected called");
 		StartCoroutine_Auto(doFastIntro());
 	}
 
@@ -246,7 +243,7 @@ public class menuManager : MonoBehaviour
 	/// </summary>
 	public virtual void clearPrefs(string level)
 	{
-		Debug.Log((object) "clear prefs called");
+		Debug.Log("clear prefs called");
 		PlayerPrefs.SetInt("currentLevel", 0);
 		PlayerPrefs.SetInt("experience", 0);
 		PlayerPrefs.SetInt("keys", 0);
@@ -287,22 +284,21 @@ public class menuManager : MonoBehaviour
 		}
 		else if (PlayerPrefs.GetInt("lastSeed") == -1)
 		{
-			Debug.Log((object) "Loading Saved boss!");
+			Debug.Log("Loading Saved boss!");
 			Application.LoadLevel("boss");
 		}
 		else
 		{
-			GameObject gameObject = GameObject.Find("seedManager");
-			if ((UnityEngine.Object) gameObject)
+			GameObject getSeed = GameObject.Find("seedManager");
+			if (getSeed)
 			{
-				gameObject.BroadcastMessage("setSavedSeed");
+				getSeed.BroadcastMessage("setSavedSeed");
 			}
-			Debug.Log((object) "Loading Saved game!");
+			Debug.Log("Loading Saved game!");
 			// One is taken off, with 0 as floor, presumably since the game scene counts the level
 			// up on load; e.g. saved 5 loads as 4.
-			var a = PlayerPrefs.GetInt("currentLevel") - 1;
-			var num = Mathf.Clamp(a, 0, a);
-			PlayerPrefs.SetInt("currentLevel", num);
+			var level = PlayerPrefs.GetInt("currentLevel") - 1;
+			PlayerPrefs.SetInt("currentLevel", Mathf.Clamp(level, 0, level));
 			Application.LoadLevel("game");
 		}
 	}
@@ -322,7 +318,7 @@ public class menuManager : MonoBehaviour
 		StartCoroutine_Auto(moveIcons());
 		intro.SendMessage("startFastScene", SendMessageOptions.DontRequireReceiver);
 		// Gives the fast intro scene 2.5 s before the fade to black starts.
-		yield return (object) new WaitForSeconds(2.5f);
+		yield return new WaitForSeconds(2.5f);
 		checkMusic();
 		doingAnim = true;
 	}
@@ -352,8 +348,8 @@ public class menuManager : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator doOptions()
 	{
-		((Component) this.fader).gameObject.SendMessage("doFadeOut", SendMessageOptions.DontRequireReceiver);
-		yield return (object) new WaitForSeconds(1f);
+		this.fader.gameObject.SendMessage("doFadeOut", SendMessageOptions.DontRequireReceiver);
+		yield return new WaitForSeconds(1f);
 		Application.LoadLevel("options");
 	}
 
@@ -365,8 +361,8 @@ public class menuManager : MonoBehaviour
 
 	public virtual IEnumerator doShop()
 	{
-		((Component) this.fader).gameObject.SendMessage("doFadeOut", SendMessageOptions.DontRequireReceiver);
-		yield return (object) new WaitForSeconds(1f);
+		this.fader.gameObject.SendMessage("doFadeOut", SendMessageOptions.DontRequireReceiver);
+		yield return new WaitForSeconds(1f);
 		// Tells the shop which scene to return to.
 		PlayerPrefs.SetString("shopLoadScene", "menu");
 		Application.LoadLevel("shop");
@@ -375,43 +371,30 @@ public class menuManager : MonoBehaviour
 	public virtual IEnumerator moveIcons()
 	{
 		var transTime = 0.0f;
-		while ((double) transTime < 1.0)
+		while (transTime < 1f)
 		{
 			transTime += Time.deltaTime;
 			
-			float b;
             // The lerp starts from the current position each frame, so icons ease out fast then
             // slow; they reach the target once transTime hits 1.
-            var num1 = b = Mathf.Lerp(shopIcon.transform.position.y, -9f, transTime);
-            var position1 = shopIcon.transform.position;
-            ref var local1 = ref position1.y;
-            var num2 = (double) num1;
-            local1 = (float) num2;
-            shopIcon.transform.position = position1;
+            var shopIconPos = shopIcon.transform.position;
+            shopIconPos.y = Mathf.Lerp(shopIcon.transform.position.y, -9f, transTime);
+            shopIcon.transform.position = shopIconPos;
 
             
-            var num3 = Mathf.Lerp(shopButton.localPosition.y, -1000f, transTime);
-            var localPosition1 = shopButton.localPosition;
-            ref var local2 = ref localPosition1.y;
-            var num4 = (double) num3;
-            local2 = (float) num4;
-            shopButton.localPosition = localPosition1;
+            var shopButtonPos = shopButton.localPosition;
+            shopButtonPos.y = Mathf.Lerp(shopButton.localPosition.y, -1000f, transTime);
+            shopButton.localPosition = shopButtonPos;
 
             
-            var num5 = Mathf.Lerp(crescentIcon.localPosition.y, -1000f, transTime);
-            var localPosition2 = crescentIcon.localPosition;
-            ref var local3 = ref localPosition2.y;
-            var num6 = (double) num5;
-            local3 = (float) num6;
-            crescentIcon.localPosition = localPosition2;
+            var crescentIconPos = crescentIcon.localPosition;
+            crescentIconPos.y = Mathf.Lerp(crescentIcon.localPosition.y, -1000f, transTime);
+            crescentIcon.localPosition = crescentIconPos;
 
             
-            var num7 = Mathf.Lerp(optionsIcon.localPosition.y, -1000f, transTime);
-            var localPosition3 = optionsIcon.localPosition;
-            ref var local4 = ref localPosition3.y;
-            var num8 = (double) num7;
-            local4 = (float) num8;
-            optionsIcon.localPosition = localPosition3;
+            var optionsIconPos = optionsIcon.localPosition;
+            optionsIconPos.y = Mathf.Lerp(optionsIcon.localPosition.y, -1000f, transTime);
+            optionsIcon.localPosition = optionsIconPos;
 
 			yield return typeof(WaitForEndOfFrame);
 		}
@@ -419,18 +402,18 @@ public class menuManager : MonoBehaviour
 
 	public virtual void playButtonSound()
 	{
-		((Component) this).GetComponent<AudioSource>().PlayOneShot(buttonSound);
+		this.GetComponent<AudioSource>().PlayOneShot(buttonSound);
 	}
 
 	public virtual void checkMusic()
 	{
-		GameObject gameObject = GameObject.Find("musicManager");
-		if (!((UnityEngine.Object) gameObject))
+		GameObject getMusic = GameObject.Find("musicManager");
+		if (!getMusic)
 		{
 		}
 		else
 		{
-			gameObject.SendMessage("fadeMusic");
+			getMusic.SendMessage("fadeMusic");
 		}
 	}
 

@@ -13,7 +13,7 @@ public class modelIcon : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		((Component) this).transform.localEulerAngles = ((Component) this).transform.localEulerAngles +
+		this.transform.localEulerAngles = this.transform.localEulerAngles +
 		                                                new Vector3(0.0f, 0.0f, 45f) * Time.deltaTime;
 	}
 }

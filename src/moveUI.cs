@@ -20,7 +20,7 @@ public class moveUI : MonoBehaviour
 	/// </summary>
 	public virtual void Awake()
 	{
-		rect = (RectTransform) ((Component) this).GetComponent("RectTransform");
+		rect = (RectTransform) GetComponent("RectTransform");
 		origPos = rect.localPosition;
 		moveByRatio();
 	}
@@ -39,20 +39,18 @@ public class moveUI : MonoBehaviour
 
 	public virtual void moveByRatio()
 	{
-		var num1 = (float) ((double) Screen.height * 16.0);
-		var num2 = (float) ((double) Screen.width * 9.0);
-		// a is 1 at 16:9; on a 4:3 screen a is 0.75, so x is pushed out by 1/0.75 times strength.
-		var a = num2 / num1;
-		if ((double) a == 1.0)
+		var scaledHeight = (float) ((double) Screen.height * 16.0);
+		var scaledWidth = (float) ((double) Screen.width * 9.0);
+		// ratio is 1 at 16:9; on a 4:3 screen ratio is 0.75, so x is pushed out by 1/0.75 times
+		// strength.
+		var ratio = scaledWidth / scaledHeight;
+		if (ratio == 1f)
 		{
 			// At exactly 16:9 the offset is unscaled and strength is reset for later resizes.
 			strength = 1f;
 		}
-		var num3 = origPos.x / a * strength;
 		var localPosition = rect.localPosition;
-		ref var local = ref localPosition.x;
-		var num4 = (double) num3;
-		local = (float) num4;
+		localPosition.x = origPos.x / ratio * strength;
 		rect.localPosition = localPosition;
 		lastSize = new Vector2((float) Screen.width, (float) Screen.height);
 	}

@@ -22,7 +22,7 @@ public partial class musicManager : MonoBehaviour
 	{
 		UnityEngine.Object.DontDestroyOnLoad(this.gameObject);
 		updateMusic();
-		audioSrc = (AudioSource)this.GetComponent<AudioSource>();
+		audioSrc = this.GetComponent<AudioSource>();
 	}
 	
 	/// <summary>
@@ -115,7 +115,7 @@ public partial class musicManager : MonoBehaviour
 		int randSong = getRandSong();
 		// Retries by recursion until the pick differs from the last song; a single game song
 		// plays again.
-		if(randSong==lastSong && ((Array)gameSongs).Length > 1)
+		if(randSong==lastSong && gameSongs.Length > 1)
 		{
 			startNewGameSong();
 		}else
@@ -135,7 +135,7 @@ public partial class musicManager : MonoBehaviour
 	
 	public  int getRandSong()
 	{
-		return UnityEngine.Random.Range(0,((Array)gameSongs).Length);
+		return UnityEngine.Random.Range(0,gameSongs.Length);
 	}
 	
 	/// <summary>
@@ -146,10 +146,10 @@ public partial class musicManager : MonoBehaviour
 		int music = PlayerPrefs.GetInt("musicOption");
 		if(music==0)
 		{
-			((AudioSource)this.GetComponent<AudioSource>()).volume = 1;
+			this.GetComponent<AudioSource>().volume = 1;
 		}else
 		{
-			((AudioSource)this.GetComponent<AudioSource>()).volume = 0;
+			this.GetComponent<AudioSource>().volume = 0;
 		}
 	}
 	
@@ -166,7 +166,7 @@ public partial class musicManager : MonoBehaviour
 	{
 		if(mute)
 		{
-			((AudioSource)this.GetComponent<AudioSource>()).volume = 0;
+			this.GetComponent<AudioSource>().volume = 0;
 		}else
 		{
 			updateMusic();

@@ -40,8 +40,8 @@ public class optionsManager : MonoBehaviour
 		// One second matches the fader's full fade-out before the scene switches.
 		IEnumerator doBack()
 		{
-			((Component) this.fader).gameObject.SendMessage("doFadeOut", SendMessageOptions.DontRequireReceiver);
-			yield return (object) new WaitForSeconds(1f);
+			this.fader.gameObject.SendMessage("doFadeOut", SendMessageOptions.DontRequireReceiver);
+			yield return new WaitForSeconds(1f);
 			Application.LoadLevel("menu");
 		}
 	}

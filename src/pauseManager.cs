@@ -37,7 +37,7 @@ public class pauseManager : MonoBehaviour {
 		// Resets the time scale in case a previous scene left the game frozen at 0.
 		Time.timeScale = 1;
 		GameObject qManagerObject = GameObject.Find("questManager");
-		if ((bool) qManagerObject) qManager = qManagerObject.GetComponent<questManager>();
+		if (qManagerObject) qManager = qManagerObject.GetComponent<questManager>();
 	}
 	
 	public virtual void  Update ()
@@ -120,7 +120,7 @@ public class pauseManager : MonoBehaviour {
 	public virtual void  goToMenu ()
 	{
 		GameObject uiManager = GameObject.Find("uiManager");
-		if ((bool) uiManager) uiManager.SendMessage("saveContent", SendMessageOptions.DontRequireReceiver);
+		if (uiManager) uiManager.SendMessage("saveContent", SendMessageOptions.DontRequireReceiver);
 		Time.timeScale = 1;
 		Application.LoadLevel("menu");
 	}
@@ -130,7 +130,7 @@ public class pauseManager : MonoBehaviour {
 		// Every pause or unpause starts the selection on the resume row.
 		row = 1;
 		GameObject uiManager = GameObject.Find("uiManager");
-		if ((bool) uiManager) uiManager.SendMessage("saveContent", SendMessageOptions.DontRequireReceiver);
+		if (uiManager) uiManager.SendMessage("saveContent", SendMessageOptions.DontRequireReceiver);
 		if (paused) pauseOff(); else pauseOn();
 	}
 	
@@ -145,7 +145,7 @@ public class pauseManager : MonoBehaviour {
 			resumeButton.enabled = true;
 			menuButton.enabled = true;
 			if (PlayerPrefs.GetInt("dsrmvd1") == 0) removeButton.enabled = true;
-			if ((bool) qManager) {
+			if (qManager) {
 				int progress = qManager.getProgress();
 				int total = qManager.getProgressTotal();
 				string progressString = string.Empty;
@@ -157,7 +157,7 @@ public class pauseManager : MonoBehaviour {
 			levelUI.text = PlayerPrefs.GetString("lastLevelName");
 			levelUI.enabled = true;
 			GameObject dpadManager = GameObject.Find("dpadManager");
-			if ((bool) dpadManager) dpadManager.SendMessage("hideDpad", SendMessageOptions.DontRequireReceiver);
+			if (dpadManager) dpadManager.SendMessage("hideDpad", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 	
@@ -178,7 +178,7 @@ public class pauseManager : MonoBehaviour {
 		GameObject player = GameObject.Find("Player");
 		player.BroadcastMessage("enableTap", SendMessageOptions.DontRequireReceiver);
 		GameObject dpadManager = GameObject.Find("dpadManager");
-		if ((bool) dpadManager) dpadManager.SendMessage("showDpad", SendMessageOptions.DontRequireReceiver);
+		if (dpadManager) dpadManager.SendMessage("showDpad", SendMessageOptions.DontRequireReceiver);
 		weaponSlot1.GetComponent<Image>().color = Color.white;
 		weaponSlot2.GetComponent<Image>().color = Color.white;
 	}
@@ -261,7 +261,7 @@ public class pauseManager : MonoBehaviour {
 		if (row == 2) goToMenu();
 		if (row == 3) {
 			GameObject player = GameObject.Find("Player");
-			if ((bool) player)
+			if (player)
 			player.BroadcastMessage("switchWeapon", column, SendMessageOptions.DontRequireReceiver);
 		}
 	}

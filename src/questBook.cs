@@ -40,51 +40,43 @@ public class questBook : MonoBehaviour
 		if (this.isOpen && !this.close)
 		{
 			this.goTime += Time.deltaTime * 0.5f;
-			float num = Mathf.LerpAngle(this.transform.localEulerAngles.y, this.origAngle + 90f, this.goTime);
+			float bookAngle = Mathf.LerpAngle(this.transform.localEulerAngles.y, this.origAngle + 90f, this.goTime);
 			Vector3 localEulerAngles = this.transform.localEulerAngles;
-			float num2;
-			localEulerAngles.y = (num2 = num);
+			localEulerAngles.y = bookAngle;
 			this.transform.localEulerAngles = localEulerAngles;
-			float num3 = Mathf.LerpAngle(this.leftHinge.localEulerAngles.y, 60f, this.goTime);
-			Vector3 localEulerAngles2 = this.leftHinge.localEulerAngles;
-			float num4;
-			localEulerAngles2.y = (num4 = num3);
-			this.leftHinge.localEulerAngles = localEulerAngles2;
-			float num5 = Mathf.LerpAngle(this.rightHinge.localEulerAngles.y, -60f, this.goTime);
-			Vector3 localEulerAngles3 = this.rightHinge.localEulerAngles;
-			float num6;
-			localEulerAngles3.y = (num6 = num5);
-			this.rightHinge.localEulerAngles = localEulerAngles3;
-			float num7 = Mathf.Lerp(this.transform.localPosition.z, this.origPos - 1.2f, this.goTime);
+			float leftAngle = Mathf.LerpAngle(this.leftHinge.localEulerAngles.y, 60f, this.goTime);
+			Vector3 leftEulerAngles = this.leftHinge.localEulerAngles;
+			leftEulerAngles.y = leftAngle;
+			this.leftHinge.localEulerAngles = leftEulerAngles;
+			float rightAngle = Mathf.LerpAngle(this.rightHinge.localEulerAngles.y, -60f, this.goTime);
+			Vector3 rightEulerAngles = this.rightHinge.localEulerAngles;
+			rightEulerAngles.y = rightAngle;
+			this.rightHinge.localEulerAngles = rightEulerAngles;
+			float bookZ = Mathf.Lerp(this.transform.localPosition.z, this.origPos - 1.2f, this.goTime);
 			Vector3 localPosition = this.transform.localPosition;
-			float num8;
-			localPosition.z = (num8 = num7);
+			localPosition.z = bookZ;
 			this.transform.localPosition = localPosition;
 		}
 		// close takes priority, since the opening branch is skipped once it is set.
 		if (this.close)
 		{
 			this.goTime += Time.deltaTime * 0.5f;
-			float num9 = Mathf.LerpAngle(this.transform.localEulerAngles.y, this.origAngle, this.goTime);
-			Vector3 localEulerAngles4 = this.transform.localEulerAngles;
-			float num10;
-			localEulerAngles4.y = (num10 = num9);
-			this.transform.localEulerAngles = localEulerAngles4;
-			float num11 = Mathf.LerpAngle(this.leftHinge.localEulerAngles.y, 0f, this.goTime);
-			Vector3 localEulerAngles5 = this.leftHinge.localEulerAngles;
-			float num12;
-			localEulerAngles5.y = (num12 = num11);
-			this.leftHinge.localEulerAngles = localEulerAngles5;
-			float num13 = Mathf.LerpAngle(this.rightHinge.localEulerAngles.y, 0f, this.goTime);
-			Vector3 localEulerAngles6 = this.rightHinge.localEulerAngles;
-			float num14;
-			localEulerAngles6.y = (num14 = num13);
-			this.rightHinge.localEulerAngles = localEulerAngles6;
-			float num15 = Mathf.Lerp(this.transform.localPosition.z, this.origPos, this.goTime);
-			Vector3 localPosition2 = this.transform.localPosition;
-			float num16;
-			localPosition2.z = (num16 = num15);
-			this.transform.localPosition = localPosition2;
+			float bookAngle = Mathf.LerpAngle(this.transform.localEulerAngles.y, this.origAngle, this.goTime);
+			Vector3 localEulerAngles = this.transform.localEulerAngles;
+			localEulerAngles.y = bookAngle;
+			this.transform.localEulerAngles = localEulerAngles;
+			float leftAngle = Mathf.LerpAngle(this.leftHinge.localEulerAngles.y, 0f, this.goTime);
+			Vector3 leftEulerAngles = this.leftHinge.localEulerAngles;
+			leftEulerAngles.y = leftAngle;
+			this.leftHinge.localEulerAngles = leftEulerAngles;
+			float rightAngle = Mathf.LerpAngle(this.rightHinge.localEulerAngles.y, 0f, this.goTime);
+			Vector3 rightEulerAngles = this.rightHinge.localEulerAngles;
+			rightEulerAngles.y = rightAngle;
+			this.rightHinge.localEulerAngles = rightEulerAngles;
+			float bookZ = Mathf.Lerp(this.transform.localPosition.z, this.origPos, this.goTime);
+			Vector3 localPosition = this.transform.localPosition;
+			localPosition.z = bookZ;
+			this.transform.localPosition = localPosition;
 		}
 	}
 
@@ -96,7 +88,7 @@ public class questBook : MonoBehaviour
 	{
 		this.isOpen = true;
 		GameObject getManager = GameObject.Find("questManager");
-		if ((bool)getManager)
+		if (getManager)
 		{
 			questManager manager = getManager.GetComponent<questManager>();
 			base.StartCoroutine(manager.startNewQuest());

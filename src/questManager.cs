@@ -155,7 +155,7 @@ public class questManager : MonoBehaviour
 		GetComponent<AudioSource>().PlayOneShot(completedSound);
 		
 		//Add xp: each completed quest adds a fixed 30 experience
-		GameObject getUI = GameObject.Find("uiManager") as GameObject;
+		GameObject getUI = GameObject.Find("uiManager");
 		//Safety block
 		if(getUI)
 		getUI.SendMessage("addExperience", 30, SendMessageOptions.DontRequireReceiver);
@@ -206,7 +206,7 @@ public class questManager : MonoBehaviour
 				if(quests[i].active && quests[i].specialSpawn)
 				{
 					//MAKES CELL MANAGER SELECT A RANDOM CELL FOR SPAWN
-					GameObject getMaze = GameObject.Find("mazeManager") as GameObject;
+					GameObject getMaze = GameObject.Find("mazeManager");
 					if(getMaze) getMaze.BroadcastMessage("setRandomQuestCell");
 					break;
 				}

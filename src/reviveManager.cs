@@ -64,12 +64,12 @@ public class reviveManager : MonoBehaviour
     {
         // Order is title, ad-revive caption, boss no-ad title, free-revive caption; every
         // translation must keep the same order and length.
-        var array = new string[] { "Try again?", "Revive!", "Watch ad to retry?", "Free revive!" };
-        var text = Application.systemLanguage.ToString();
-        if (text == "French") { array = new string[] { "Réessayer?", "Revivre!", "Recommencez?", "Ravivent gratuit!" }; }
-        if (text == "German") { array = new string[] { "Versuch es noch einmal?", "Wiederbeleben!", "Wiederholen?", "Freie beleben!" }; }
-        if (text == "Spanish") { array = new string[] { "Inténtalo de nuevo?", "Resucitar!", "Rever?", "Revivir gratuito!" }; }
-        if (text == "Italian") { array = new string[] { "Riprova?", "Resuscita!", "Riprova?", "Rivivere libero!" }; }
+        var captions = new string[] { "Try again?", "Revive!", "Watch ad to retry?", "Free revive!" };
+        var language = Application.systemLanguage.ToString();
+        if (language == "French") { captions = new string[] { "Réessayer?", "Revivre!", "Recommencez?", "Ravivent gratuit!" }; }
+        if (language == "German") { captions = new string[] { "Versuch es noch einmal?", "Wiederbeleben!", "Wiederholen?", "Freie beleben!" }; }
+        if (language == "Spanish") { captions = new string[] { "Inténtalo de nuevo?", "Resucitar!", "Rever?", "Revivir gratuito!" }; }
+        if (language == "Italian") { captions = new string[] { "Riprova?", "Resuscita!", "Riprova?", "Rivivere libero!" }; }
         // This local hides the field and reads "dsrmvd1", not the "adRevives" key that setAd
         // reads.
         var adRevives = PlayerPrefs.GetInt("dsrmvd1");
@@ -80,28 +80,26 @@ public class reviveManager : MonoBehaviour
             buyIcon.enabled = false;
             // With the buy button hidden, the ad controls move to x = 0 so they sit alone in the
             // middle.
-            var vector = adTextRect.localPosition;
-            var num = 0;
-            vector.x = num;
-            adTextRect.localPosition = vector;
-            var vector2 = adIconRect.localPosition;
-            var num2 = 0;
-            vector2.x = num2;
-            adIconRect.localPosition = vector2;
+            var adTextPos = adTextRect.localPosition;
+            adTextPos.x = 0;
+            adTextRect.localPosition = adTextPos;
+            var adIconPos = adIconRect.localPosition;
+            adIconPos.x = 0;
+            adIconRect.localPosition = adIconPos;
             if (adRevives > 0)
             {
-                title.text = array[0];
-                adText.text = array[1];
+                title.text = captions[0];
+                adText.text = captions[1];
                 adIcon.sprite = heartIcon;
             }
             else
             {
-                title.text = array[2];
+                title.text = captions[2];
             }
         }
         else if (adRevives > 0)
         {
-            adText.text = array[3];
+            adText.text = captions[3];
             adIcon.sprite = heartIcon;
         }
         // The panel starts hidden and only appears through openReviveMenu.
@@ -117,12 +115,12 @@ public class reviveManager : MonoBehaviour
     public virtual void watchAdForRevive()
     {
         Debug.Log("Watch ad revive.");
-        var gameObject = GameObject.Find("adManager");
-        if (gameObject != null)
+        var adManager = GameObject.Find("adManager");
+        if (adManager != null)
         {
             // The ad manager is expected to call adFinished back on this object when the ad
             // completes.
-            gameObject.SendMessage("ForceRewardedAd", this.gameObject);
+            adManager.SendMessage("ForceRewardedAd", this.gameObject);
             return;
         }
         // With no ad manager in the scene, the revive is granted at once.
@@ -132,9 +130,9 @@ public class reviveManager : MonoBehaviour
     public virtual void buyRevive()
     {
         Debug.Log("Bought revive.");
-        var gameObject = GameObject.Find("uiManager");
+        var getUI = GameObject.Find("uiManager");
         // Coins are taken off through the UI manager, not written to PlayerPrefs here.
-        gameObject.SendMessage("addCoins", -purchaseCost);
+        getUI.SendMessage("addCoins", -purchaseCost);
         purchaseRevives = PlayerPrefs.GetInt("purchaseRevives") + 1;
         PlayerPrefs.SetInt("purchaseRevives", purchaseRevives);
         doRevive();
@@ -204,14 +202,12 @@ public class reviveManager : MonoBehaviour
                 priceText.enabled = false;
                 coinIcon.enabled = false;
                 buyIcon.enabled = false;
-                var vector = adTextRect.localPosition;
-                var num = 0;
-                vector.x = num;
-                adTextRect.localPosition = vector;
-                var vector2 = adIconRect.localPosition;
-                var num2 = 0;
-                vector2.x = num2;
-                adIconRect.localPosition = vector2;
+                var adTextPos = adTextRect.localPosition;
+                adTextPos.x = 0;
+                adTextRect.localPosition = adTextPos;
+                var adIconPos = adIconRect.localPosition;
+                adIconPos.x = 0;
+                adIconRect.localPosition = adIconPos;
             }
             else
             {
@@ -220,35 +216,29 @@ public class reviveManager : MonoBehaviour
                 if (num3 >= purchaseCost)
                 {
                     priceText.color = Color.white;
-                    var color = priceText.color;
-                    var num4 = 1;
-                    color.a = num4;
-                    priceText.color = color;
-                    var color2 = coinIcon.color;
-                    var num5 = 1;
-                    color2.a = num5;
-                    coinIcon.color = color2;
-                    var color3 = buyIcon.color;
-                    var num6 = 1;
-                    color3.a = num6;
-                    buyIcon.color = color3;
+                    var priceColor = priceText.color;
+                    priceColor.a = 1;
+                    priceText.color = priceColor;
+                    var coinColor = coinIcon.color;
+                    coinColor.a = 1;
+                    coinIcon.color = coinColor;
+                    var buyColor = buyIcon.color;
+                    buyColor.a = 1;
+                    buyIcon.color = buyColor;
                     buyIcon.raycastTarget = true;
                 }
                 else
                 {
                     priceText.color = Color.red;
-                    var color4 = priceText.color;
-                    var num7 = 0.25f;
-                    color4.a = num7;
-                    priceText.color = color4;
-                    var color5 = coinIcon.color;
-                    var num8 = 0.25f;
-                    color5.a = num8;
-                    coinIcon.color = color5;
-                    var color6 = buyIcon.color;
-                    var num9 = 0.25f;
-                    color6.a = num9;
-                    buyIcon.color = color6;
+                    var priceColor = priceText.color;
+                    priceColor.a = 0.25f;
+                    priceText.color = priceColor;
+                    var coinColor = coinIcon.color;
+                    coinColor.a = 0.25f;
+                    coinIcon.color = coinColor;
+                    var buyColor = buyIcon.color;
+                    buyColor.a = 0.25f;
+                    buyIcon.color = buyColor;
                     buyIcon.raycastTarget = false;
                     canBuy = false;
                 }
@@ -261,14 +251,12 @@ public class reviveManager : MonoBehaviour
             priceText.enabled = false;
             coinIcon.enabled = false;
             buyIcon.enabled = false;
-            var vector3 = adTextRect.localPosition;
-            var num10 = 0;
-            vector3.x = num10;
-            adTextRect.localPosition = vector3;
-            var vector4 = adIconRect.localPosition;
-            var num11 = 0;
-            vector4.x = num11;
-            adIconRect.localPosition = vector4;
+            var adTextPos = adTextRect.localPosition;
+            adTextPos.x = 0;
+            adTextRect.localPosition = adTextPos;
+            var adIconPos = adIconRect.localPosition;
+            adIconPos.x = 0;
+            adIconRect.localPosition = adIconPos;
         }
     }
 
@@ -291,10 +279,9 @@ public class reviveManager : MonoBehaviour
             var textColor = adText.color;
             textColor.a = 0.25f;
             adText.color = textColor;
-            var color = adIcon.color;
-            var num = 0.25f;
-            color.a = num;
-            adIcon.color = color;
+            var iconColor = adIcon.color;
+            iconColor.a = 0.25f;
+            adIcon.color = iconColor;
             adIcon.raycastTarget = false;
             var num2 = PlayerPrefs.GetInt("coins");
             // If the coin revive can't be afforded either, the game ends.

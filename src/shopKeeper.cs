@@ -65,29 +65,26 @@ public class shopKeeper : MonoBehaviour
 				this.goTime += Time.deltaTime * 4;
 				if (this.spin)
 				{
-					float num = Mathf.LerpAngle(0f, 180f, this.goTime);
+					float spinAngle = Mathf.LerpAngle(0f, 180f, this.goTime);
 					Vector3 eulerAngles = this.transform.eulerAngles;
-					float num2;
-					eulerAngles.y = (num2 = num);
+					eulerAngles.y = spinAngle;
 					this.transform.eulerAngles = eulerAngles;
 				}
 				else
 				{
-					float num3 = Mathf.LerpAngle(180f, 0f, this.goTime);
-					Vector3 eulerAngles2 = this.transform.eulerAngles;
-					float num4;
-					eulerAngles2.y = (num4 = num3);
-					this.transform.eulerAngles = eulerAngles2;
+					float spinAngle = Mathf.LerpAngle(180f, 0f, this.goTime);
+					Vector3 eulerAngles = this.transform.eulerAngles;
+					eulerAngles.y = spinAngle;
+					this.transform.eulerAngles = eulerAngles;
 				}
 			}
 			// When following, it copies the player's yaw and overrides the spin set above.
-			if ((bool)this.target)
+			if (this.target)
 			{
 				float y = this.target.transform.eulerAngles.y;
-				Vector3 eulerAngles3 = this.transform.eulerAngles;
-				float num5;
-				eulerAngles3.y = (num5 = y);
-				this.transform.eulerAngles = eulerAngles3;
+				Vector3 eulerAngles = this.transform.eulerAngles;
+				eulerAngles.y = y;
+				this.transform.eulerAngles = eulerAngles;
 			}
 		}
 	}

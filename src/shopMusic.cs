@@ -12,7 +12,7 @@ public partial class shopMusic : MonoBehaviour
 		int music = PlayerPrefs.GetInt("musicOption");
 		if(music>0)
 		{
-			((AudioSource)this.GetComponent<AudioSource>()).enabled = false;
+			this.GetComponent<AudioSource>().enabled = false;
 		}
 	}
 }

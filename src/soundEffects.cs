@@ -10,7 +10,7 @@ public partial class soundEffects : MonoBehaviour
 	public  void Start()
 	{
 		int mute = PlayerPrefs.GetInt("soundsOption");
-		AudioSource audioSrc = (AudioSource)this.GetComponent<AudioSource>();
+		AudioSource audioSrc = this.GetComponent<AudioSource>();
 		if(audioSrc)
 		{
 			if(mute>0)

@@ -145,14 +145,12 @@ public class uiManager : MonoBehaviour {
 			weaponSlots[slotNum].slotIcon.sprite = weaponIcons[type];
 			// Alpha is forced to 1 so that an icon left transparent by an earlier clear becomes
 			// visible again.
-			int a = 1;
 			Color iconColor = weaponSlots[slotNum].slotIcon.color;
-			iconColor.a = a;
+			iconColor.a = 1;
 			weaponSlots[slotNum].slotIcon.color = iconColor;
 		}else{
-			int a = 0;
 			Color iconColor = weaponSlots[slotNum].slotIcon.color;
-			iconColor.a = a;
+			iconColor.a = 0;
 			weaponSlots[slotNum].slotIcon.color = iconColor;
 			weaponSlots[slotNum].slotIcon.sprite = null;
             weaponSlots[slotNum].slotRect.gameObject.SetActive(false);
