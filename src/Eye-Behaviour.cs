@@ -13,10 +13,8 @@ public class eyeLaser : MonoBehaviour
     {
         var angle = (transform.localEulerAngles.y + ((540 * Time.deltaTime)));
         var euler = transform.localEulerAngles;
-        float assigned;
-        euler.y = (assigned = angle);
-        Vector3 result;
-        transform.localEulerAngles = (result = euler);
+        euler.y = angle;
+        transform.localEulerAngles = euler;
     }
 
     public virtual void OnTriggerEnter(Collider other)
@@ -65,45 +63,35 @@ public class eyeballBehaviour : MonoBehaviour
         {
             var angle = 0;
             var euler = transform.eulerAngles;
-            float assigned;
-            euler.y = (assigned = angle);
-            Vector3 result;
-            transform.eulerAngles = (result = euler);
+            euler.y = angle;
+            transform.eulerAngles = euler;
         }
         if (dir == 1)
         {
             var angle = 90;
             var euler = transform.eulerAngles;
-            float assigned;
-            euler.y = (assigned = angle);
-            Vector3 result;
-            transform.eulerAngles = (result = euler);
+            euler.y = angle;
+            transform.eulerAngles = euler;
         }
         if (dir == 2)
         {
             var angle = 180;
             var euler = transform.eulerAngles;
-            float assigned;
-            euler.y = (assigned = angle);
-            Vector3 result;
-            transform.eulerAngles = (result = euler);
+            euler.y = angle;
+            transform.eulerAngles = euler;
         }
         if (dir == 3)
         {
             var angle = 270;
             var euler = transform.eulerAngles;
-            float assigned;
-            euler.y = (assigned = angle);
-            Vector3 result;
-            transform.eulerAngles = (result = euler);
+            euler.y = angle;
+            transform.eulerAngles = euler;
         }
         // The eye starts 5 units high and descends after startBoss.
         var height = 5.0f;
         var position = transform.position;
-        float assignedHeight;
-        position.y = (assignedHeight = height);
-        Vector3 newPosition;
-        transform.position = (newPosition = position);
+        position.y = height;
+        transform.position = position;
     }
 
     public virtual void Update()
@@ -129,10 +117,8 @@ public class eyeballBehaviour : MonoBehaviour
                 goTime = (goTime + (Time.deltaTime / 4.5f));
                 angle = Mathf.LerpAngle(oldPos, newPos, goTime);
                 var euler = transform.eulerAngles;
-                float assigned;
-                euler.y = (assigned = angle);
-                Vector3 result;
-                transform.eulerAngles = (result = euler);
+                euler.y = angle;
+                transform.eulerAngles = euler;
                 if (!(goTime <= 1.0f))
                 {
                     canMove = true;
@@ -152,10 +138,8 @@ public class eyeballBehaviour : MonoBehaviour
                 downTime = (downTime + (Time.deltaTime / 2));
                 height = Mathf.Lerp(5.0f, 1.0f, downTime);
                 var position = transform.position;
-                float assignedHeight;
-                position.y = (assignedHeight = height);
-                Vector3 newPosition;
-                transform.position = (newPosition = position);
+                position.y = height;
+                transform.position = position;
                 if (!(downTime < 1.0f))
                 {
                     goingDown = false;

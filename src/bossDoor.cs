@@ -33,14 +33,14 @@ public partial class bossDoor : MonoBehaviour
 			float newPos = Mathf.LerpAngle(doorHinge.transform.eulerAngles.y,openPos,goTime);
 			Vector3 newAngle = doorHinge.transform.eulerAngles;
 			newAngle.y = newPos;
-			Vector3 deltaAngle = (doorHinge.transform.eulerAngles = newAngle);
+			doorHinge.transform.eulerAngles = newAngle;
 		}else
 		{
 			goTime+=Time.deltaTime;
-			float newPos_2 = Mathf.LerpAngle(doorHinge.transform.eulerAngles.y,closePos,goTime);
-			Vector3 newAngle_2 = doorHinge.transform.eulerAngles;
-			newAngle_2.y = newPos_2;
-			Vector3 deltaAngle_2 = (doorHinge.transform.eulerAngles = newAngle_2);
+			float newPos = Mathf.LerpAngle(doorHinge.transform.eulerAngles.y,closePos,goTime);
+			Vector3 newAngle = doorHinge.transform.eulerAngles;
+			newAngle.y = newPos;
+			doorHinge.transform.eulerAngles = newAngle;
 		}
 	}
 	
@@ -51,16 +51,16 @@ public partial class bossDoor : MonoBehaviour
 	{
 		open = true;
 		goTime=0;
-		((AudioSource)this.GetComponent<AudioSource>()).PlayOneShot(openSound);
-		((Collider)this.GetComponent<Collider>()).enabled = false;
+		this.GetComponent<AudioSource>().PlayOneShot(openSound);
+		this.GetComponent<Collider>().enabled = false;
 	}
 	
 	public  void closeDoor()
 	{
 		open = false;
 		goTime=0;
-		((AudioSource)this.GetComponent<AudioSource>()).PlayOneShot(closeSound);
-		((Collider)this.GetComponent<Collider>()).enabled = true;
+		this.GetComponent<AudioSource>().PlayOneShot(closeSound);
+		this.GetComponent<Collider>().enabled = true;
 	}
 	
 	public  void doStart()

@@ -77,7 +77,7 @@ public partial class bossManager : MonoBehaviour
 			}else
 			{
 				StartCoroutine(resetHurt());
-				((AudioSource)this.GetComponent<AudioSource>()).PlayOneShot(hurtSound);
+				this.GetComponent<AudioSource>().PlayOneShot(hurtSound);
 				target.BroadcastMessage("doCameraShake",0.5f,SendMessageOptions.DontRequireReceiver);
 				target.BroadcastMessage("breakHammer",SendMessageOptions.DontRequireReceiver);
 			}
@@ -91,13 +91,13 @@ public partial class bossManager : MonoBehaviour
 	public  IEnumerator hitAnimation()
 	{
 		int i = 0;
-		for(i=0; i<((Array)bossModels).Length; i++)
+		for(i=0; i<bossModels.Length; i++)
 		{
 			bossModels[i].obj.GetComponent<Renderer>().material = enemyHit;
 		}
 		yield return new WaitForSeconds(0.15f);
 		i=0;
-		for(i=0; i<((Array)bossModels).Length; i++)
+		for(i=0; i<bossModels.Length; i++)
 		{
 			bossModels[i].obj.GetComponent<Renderer>().material = bossModels[i].mat;
 		}
@@ -118,7 +118,7 @@ public partial class bossManager : MonoBehaviour
 		PlayerPrefs.SetInt("bossDead",1);
 		((this.transform.parent)).BroadcastMessage("beatBoss",SendMessageOptions.DontRequireReceiver);
 		this.target.BroadcastMessage("doCameraShake",2f,SendMessageOptions.DontRequireReceiver);
-		((AudioSource)this.GetComponent<AudioSource>()).PlayOneShot(deathSound);
+		this.GetComponent<AudioSource>().PlayOneShot(deathSound);
 		yield return new WaitForSeconds(0.75f);
 		scaleDown=true;
 		yield return new WaitForSeconds(0.25f);
@@ -127,14 +127,14 @@ public partial class bossManager : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		GameObject getObjs = GameObject.Find("Objects");
 		getObjs.BroadcastMessage("beatBoss",SendMessageOptions.DontRequireReceiver);
-		GameObject target = GameObject.Find("uiManager");
-		target.SendMessage("addExperience",50,SendMessageOptions.DontRequireReceiver);
+		GameObject uiManager = GameObject.Find("uiManager");
+		uiManager.SendMessage("addExperience",50,SendMessageOptions.DontRequireReceiver);
 		PlayerPrefs.SetInt("defeatedBoss",1);
 		GameObject getCanvas = GameObject.Find("Canvas");
 		RectTransform getCanvasRect = getCanvas.GetComponent<RectTransform>();
-		GameObject getPopup = (GameObject)UnityEngine.Object.Instantiate(xpPopup,xpPopup.transform.position,Quaternion.Euler(0,0,0));
+		GameObject getPopup = UnityEngine.Object.Instantiate(xpPopup,xpPopup.transform.position,Quaternion.Euler(0,0,0));
 		RectTransform getRect = getPopup.GetComponent<RectTransform>();
-		((Transform)getRect).SetParent((Transform)getCanvasRect,false);
+		getRect.SetParent(getCanvasRect,false);
 		getPopup.SendMessage("getAmount",50);
 		// depth only grows, to currentLevel plus one.
 		if(PlayerPrefs.GetInt("currentLevel")+1>PlayerPrefs.GetInt("depth")){
@@ -157,10 +157,10 @@ public partial class bossManager : MonoBehaviour
 	public  IEnumerator startBoss()
 	{
 		this.BroadcastMessage("totalHealth",health,SendMessageOptions.DontRequireReceiver);
-		RectTransform getBar = (RectTransform)UnityEngine.Object.Instantiate(barObj,barObj.transform.position,Quaternion.Euler(0,0,0));
-		this.bossBar = ((RectTransform)getBar.GetComponent<RectTransform>());
+		RectTransform getBar = UnityEngine.Object.Instantiate(barObj,barObj.transform.position,Quaternion.Euler(0,0,0));
+		this.bossBar = getBar.GetComponent<RectTransform>();
 		GameObject getCanvas = GameObject.Find("Canvas");
-		((Transform)this.bossBar).SetParent((Transform)getCanvas.GetComponent<RectTransform>(),false);
+		this.bossBar.SetParent(getCanvas.GetComponent<RectTransform>(),false);
 		((this.bossBar.transform)).SendMessage("setupBar",health);
 		yield return new WaitForSeconds(1);
 		canHurt = true;

@@ -10,6 +10,6 @@ public partial class bossMapColor : MonoBehaviour
 	/// </summary>
 	public  void Start()
 	{
-		((Renderer)this.GetComponent<Renderer>()).material.color = color;
+		this.GetComponent<Renderer>().material.color = color;
 	}
 }

@@ -98,7 +98,7 @@ public partial class bossWallManager : MonoBehaviour
 		// eight entries.
 		biomeObjects[biome].SetActive(true);
 		int i=0;
-		for(i=0; i<((Array)cells).Length; i++)
+		for(i=0; i<cells.Length; i++)
 		{
 			cells[i].obj.GetComponent<bossCellManager>().spawnWalls(cells[i].left,cells[i].right,cells[i].up,cells[i].down,cells[i].exit,biome);
 		}

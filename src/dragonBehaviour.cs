@@ -59,37 +59,29 @@ public class dragonBehaviour : MonoBehaviour
         {
             var angle = 0;
             var euler = transform.eulerAngles;
-            float assigned;
-            euler.y = (assigned = angle);
-            Vector3 result;
-            transform.eulerAngles = (result = euler);
+            euler.y = angle;
+            transform.eulerAngles = euler;
         }
         if (dir == 1)
         {
             var angle = 90;
             var euler = transform.eulerAngles;
-            float assigned;
-            euler.y = (assigned = angle);
-            Vector3 result;
-            transform.eulerAngles = (result = euler);
+            euler.y = angle;
+            transform.eulerAngles = euler;
         }
         if (dir == 2)
         {
             var angle = 180;
             var euler = transform.eulerAngles;
-            float assigned;
-            euler.y = (assigned = angle);
-            Vector3 result;
-            transform.eulerAngles = (result = euler);
+            euler.y = angle;
+            transform.eulerAngles = euler;
         }
         if (dir == 3)
         {
             var angle = 270;
             var euler = transform.eulerAngles;
-            float assigned;
-            euler.y = (assigned = angle);
-            Vector3 result;
-            transform.eulerAngles = (result = euler);
+            euler.y = angle;
+            transform.eulerAngles = euler;
         }
     }
 
@@ -108,10 +100,8 @@ public class dragonBehaviour : MonoBehaviour
                     goTime = (goTime + (Time.deltaTime / 4.0f));
                     float angle = Mathf.LerpAngle(oldPos, newPos, goTime);
                     var euler = transform.eulerAngles;
-                    float assigned;
-                    euler.y = (assigned = angle);
-                    Vector3 result;
-                    transform.eulerAngles = (result = euler);
+                    euler.y = angle;
+                    transform.eulerAngles = euler;
                     // Once the lerp passes 1 the turn has finished, and the boss attacks instead
                     // of turning again unless a flame attack is already running.
                     if (!(goTime <= 1.0f))
@@ -137,7 +127,7 @@ public class dragonBehaviour : MonoBehaviour
             backHit = new RaycastHit();
             // Player behind means turning left; a hit in front overrides this below, and a hit on
             // the left side overrides both.
-            if (Physics.Raycast((transform.position - new Vector3(0.0f, 0.0f, 0.0f)), -transform.forward, out backHit) && ((backHit.transform as Component).tag == "Player"))
+            if (Physics.Raycast((transform.position - new Vector3(0.0f, 0.0f, 0.0f)), -transform.forward, out backHit) && (backHit.transform.tag == "Player"))
             {
                 lastLeft = true;
                 lastRight = false;
@@ -145,7 +135,7 @@ public class dragonBehaviour : MonoBehaviour
             }
             RaycastHit frontHit;
             frontHit = new RaycastHit();
-            if (Physics.Raycast((transform.position - new Vector3(0.0f, 0.0f, 0.0f)), transform.forward, out frontHit) && ((frontHit.transform as Component).tag == "Player"))
+            if (Physics.Raycast((transform.position - new Vector3(0.0f, 0.0f, 0.0f)), transform.forward, out frontHit) && (frontHit.transform.tag == "Player"))
             {
                 lastLeft = false;
                 lastRight = true;
@@ -155,7 +145,7 @@ public class dragonBehaviour : MonoBehaviour
             sideHit = new RaycastHit();
             // The side the boss attacks along is -transform.right, which is why a hit here counts
             // as "forward".
-            if (Physics.Raycast((transform.position - new Vector3(0.0f, 0.0f, 0.0f)), -transform.right, out sideHit) && ((sideHit.transform as Component).tag == "Player"))
+            if (Physics.Raycast((transform.position - new Vector3(0.0f, 0.0f, 0.0f)), -transform.right, out sideHit) && (sideHit.transform.tag == "Player"))
             {
                 Debug.Log("got last forward");
                 lastLeft = false;
@@ -248,7 +238,7 @@ public class dragonBehaviour : MonoBehaviour
         // Cast one unit below the pivot, along the same side axis the sight rays use.
         if (Physics.Raycast((transform.position - new Vector3(0.0f, 1.0f, 0.0f)), -transform.right, out hit))
         {
-            if ((hit.transform as Component).tag == "Player")
+            if (hit.transform.tag == "Player")
             {
                 Debug.Log("found player");
                 doAttack();

@@ -14,10 +14,10 @@ public class hammerAnimator : MonoBehaviour {
 	
 	public void  Start (){
 	float x;
-	var y  =  transform.eulerAngles;
+	var euler  =  transform.eulerAngles;
 	x  =  0;
-	y.x  =  x;
-	transform.eulerAngles  =  y;
+	euler.x  =  x;
+	transform.eulerAngles  =  euler;
 	
 	goingDown  =  true;
 	}
@@ -33,9 +33,9 @@ public class hammerAnimator : MonoBehaviour {
 				// Lerp clamps goTime at 1, so an overshoot frame still lands at -90 before the
 				// phase flips.
 				var x  =  Mathf.Lerp(0, -90, goTime);
-				var y  =  transform.eulerAngles;
-				y.x  =  x;
-				transform.eulerAngles  =  y;
+				var euler  =  transform.eulerAngles;
+				euler.x  =  x;
+				transform.eulerAngles  =  euler;
 				
 				if (goTime >= 1){
 					goingDown = false;
@@ -43,10 +43,10 @@ public class hammerAnimator : MonoBehaviour {
 				}
 			}else{
 				// LerpAngle is used on the way up because eulerAngles reads -90 back as 270.
-				var x2  =  Mathf.LerpAngle(-90, 0, goTime);
-				var y2  =  transform.eulerAngles;
-				y2.x  =  x2;
-				transform.eulerAngles  =  y2;
+				var x  =  Mathf.LerpAngle(-90, 0, goTime);
+				var euler  =  transform.eulerAngles;
+				euler.x  =  x;
+				transform.eulerAngles  =  euler;
 				
 				if (goTime >= 1){
 					goingDown = true;
@@ -57,9 +57,9 @@ public class hammerAnimator : MonoBehaviour {
 		}else{
 			// While idle the hammer is held at -20 degrees instead of resting flat.
 			var x  =  -20f;
-			var y  =  transform.eulerAngles;
-			y.x  =  x;
-			transform.eulerAngles  =  y;
+			var euler  =  transform.eulerAngles;
+			euler.x  =  x;
+			transform.eulerAngles  =  euler;
 		}
 	}
 	
@@ -77,10 +77,10 @@ public class hammerAnimator : MonoBehaviour {
 	}
 	
 	if (other.tag  ==  "Boss"){
-		bossManager script2  =  other.transform.GetComponent<bossManager>();
-		script2.gotHit(3);
-		GameObject player2  =  GameObject.Find("Player");
-		player2.BroadcastMessage("doCameraShake", 0.5f);
+		bossManager bossScript  =  other.transform.GetComponent<bossManager>();
+		bossScript.gotHit(3);
+		GameObject player  =  GameObject.Find("Player");
+		player.BroadcastMessage("doCameraShake", 0.5f);
 	
 	}
 	

@@ -55,37 +55,29 @@ public class medusaBehaviour : MonoBehaviour
         {
             var angle = 0;
             var euler = transform.eulerAngles;
-            float assigned;
-            euler.y = (assigned = angle);
-            Vector3 result;
-            transform.eulerAngles = (result = euler);
+            euler.y = angle;
+            transform.eulerAngles = euler;
         }
         if (dir == 1)
         {
             var angle = 90;
             var euler = transform.eulerAngles;
-            float assigned;
-            euler.y = (assigned = angle);
-            Vector3 result;
-            transform.eulerAngles = (result = euler);
+            euler.y = angle;
+            transform.eulerAngles = euler;
         }
         if (dir == 2)
         {
             var angle = 180;
             var euler = transform.eulerAngles;
-            float assigned;
-            euler.y = (assigned = angle);
-            Vector3 result;
-            transform.eulerAngles = (result = euler);
+            euler.y = angle;
+            transform.eulerAngles = euler;
         }
         if (dir == 3)
         {
             var angle = 270;
             var euler = transform.eulerAngles;
-            float assigned;
-            euler.y = (assigned = angle);
-            Vector3 result;
-            transform.eulerAngles = (result = euler);
+            euler.y = angle;
+            transform.eulerAngles = euler;
         }
     }
 
@@ -104,10 +96,8 @@ public class medusaBehaviour : MonoBehaviour
                 goTime = (goTime + (Time.deltaTime / 3.0f));
                 angle = Mathf.LerpAngle(oldPos, newPos, goTime);
                 var euler = transform.eulerAngles;
-                float assigned;
-                euler.y = (assigned = angle);
-                Vector3 result;
-                transform.eulerAngles = (result = euler);
+                euler.y = angle;
+                transform.eulerAngles = euler;
                 if (!(goTime <= 1.0f))
                 {
                     canMove = true;
@@ -183,7 +173,7 @@ public class medusaBehaviour : MonoBehaviour
                 Instantiate(spitParticle, particlePos.position, particlePos.rotation);
                 // Spawns at the point for the new facing, so spawnTargets needs four entries, one
                 // per dir.
-                GameObject getEnemy = (Instantiate(enemyPrefab, spawnTargets[dir].position, Quaternion.Euler(0, 0, 0)) as GameObject);
+                GameObject getEnemy = Instantiate(enemyPrefab, spawnTargets[dir].position, Quaternion.Euler(0, 0, 0));
                 Debug.Log(spawnTargets[dir].name);
                 enemyLimit[i] = getEnemy;
                 yield break;
@@ -198,7 +188,7 @@ public class medusaBehaviour : MonoBehaviour
     {
         yield return new WaitForSeconds(0.5f);
         GetComponent<AudioSource>().PlayOneShot(stoneSound);
-        GameObject getProjectile = (Instantiate(projectile, spawnPos.position, Quaternion.Euler(0, 0, 0)) as GameObject);
+        GameObject getProjectile = Instantiate(projectile, spawnPos.position, Quaternion.Euler(0, 0, 0));
         // The stone is thrown along -transform.right, the direction the medusa attacks in.
         getProjectile.GetComponent<Rigidbody>().AddForce((-transform.right * 400.0f));
     }

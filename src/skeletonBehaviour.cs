@@ -223,14 +223,14 @@ public class skeletonBehaviour : MonoBehaviour {
 			Instantiate (spawnParticle, spawnPos.position, Quaternion.Euler (-90, 0, 0));
 			GetComponent<AudioSource> ().PlayOneShot (boneSound);
 			target.BroadcastMessage ("doCameraShake", 1f, SendMessageOptions.DontRequireReceiver);
-			GameObject proj1 = (GameObject)Instantiate (projectile, spawnPos.position, Quaternion.Euler (0, 0, 0));
+			GameObject proj1 = Instantiate (projectile, spawnPos.position, Quaternion.Euler (0, 0, 0));
 			proj1.GetComponent<Rigidbody> ().AddForce (-transform.right * 400);
 
-			GameObject proj2 = (GameObject)Instantiate (projectile, spawnPos.position, Quaternion.Euler (0, 0, 0));
+			GameObject proj2 = Instantiate (projectile, spawnPos.position, Quaternion.Euler (0, 0, 0));
 			Vector3 leftDiagonal = (-transform.right + transform.forward).normalized * 400;
 			proj2.GetComponent<Rigidbody> ().AddForce (leftDiagonal);
 
-			GameObject proj3 = (GameObject)Instantiate (projectile, spawnPos.position, Quaternion.Euler (0, 0, 0));
+			GameObject proj3 = Instantiate (projectile, spawnPos.position, Quaternion.Euler (0, 0, 0));
 			Vector3 rightDiagonal = (-transform.right - transform.forward).normalized * 400;
 			proj3.GetComponent<Rigidbody> ().AddForce (rightDiagonal);
 		}

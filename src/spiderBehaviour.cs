@@ -49,31 +49,31 @@ public class spiderBehaviour : MonoBehaviour
 	{
 		if (dir == 0)
 		{
-			int num = 0;
+			int angle = 0;
 			Vector3 eulerAngles = transform.eulerAngles;
-			float num2 = (eulerAngles.y = (float)num);
-			Vector3 vector3 = (transform.eulerAngles = eulerAngles);
+			eulerAngles.y = angle;
+			transform.eulerAngles = eulerAngles;
 		}
 		if (dir == 1)
 		{
-			int num3 = 90;
-			Vector3 eulerAngles2 = transform.eulerAngles;
-			float num4 = (eulerAngles2.y = (float)num3);
-			Vector3 vector4 = (transform.eulerAngles = eulerAngles2);
+			int angle = 90;
+			Vector3 eulerAngles = transform.eulerAngles;
+			eulerAngles.y = angle;
+			transform.eulerAngles = eulerAngles;
 		}
 		if (dir == 2)
 		{
-			int num5 = 180;
-			Vector3 eulerAngles3 = transform.eulerAngles;
-			float num6 = (eulerAngles3.y = (float)num5);
-			Vector3 vector5 = (transform.eulerAngles = eulerAngles3);
+			int angle = 180;
+			Vector3 eulerAngles = transform.eulerAngles;
+			eulerAngles.y = angle;
+			transform.eulerAngles = eulerAngles;
 		}
 		if (dir == 3)
 		{
-			int num7 = 270;
-			Vector3 eulerAngles4 = transform.eulerAngles;
-			float num8 = (eulerAngles4.y = (float)num7);
-			Vector3 vector6 = (transform.eulerAngles = eulerAngles4);
+			int angle = 270;
+			Vector3 eulerAngles = transform.eulerAngles;
+			eulerAngles.y = angle;
+			transform.eulerAngles = eulerAngles;
 		}
 	}
 
@@ -88,10 +88,10 @@ public class spiderBehaviour : MonoBehaviour
 					// goTime reaches 1 after about a third of a second, so a turn takes roughly
 					// 0.33 s.
 					goTime += Time.deltaTime * 3f;
-					float num = Mathf.LerpAngle(oldPos, newPos, goTime);
+					float angle = Mathf.LerpAngle(oldPos, newPos, goTime);
 					Vector3 eulerAngles = transform.eulerAngles;
-					float num2 = (eulerAngles.y = num);
-					Vector3 vector = (transform.eulerAngles = eulerAngles);
+					eulerAngles.y = angle;
+					transform.eulerAngles = eulerAngles;
 					// Only once the lerp passes its end does the boss settle and look for the
 					// player; checkAttack then either attacks or starts another turn.
 					if (!(goTime <= 1f))
@@ -118,25 +118,25 @@ public class spiderBehaviour : MonoBehaviour
 		if (goingUp)
 		{
 			upTime += Time.deltaTime / 4f;
-			float num3 = Mathf.Lerp(transform.position.y, 8f, upTime);
-			Vector3 position = transform.position;
-			float num4 = (position.y = num3);
-			Vector3 vector2 = (transform.position = position);
+			float upHeight = Mathf.Lerp(transform.position.y, 8f, upTime);
+			Vector3 upPosition = transform.position;
+			upPosition.y = upHeight;
+			transform.position = upPosition;
 			return;
 		}
 		// upTime keeps growing after the rise ends, so the descent starts with a larger t than the
 		// rise did.
 		upTime += Time.deltaTime / 4f;
-		float num5 = Mathf.Lerp(transform.position.y, 1f, upTime);
-		Vector3 position2 = transform.position;
-		float num6 = (position2.y = num5);
-		Vector3 vector3 = (transform.position = position2);
+		float downHeight = Mathf.Lerp(transform.position.y, 1f, upTime);
+		Vector3 downPosition = transform.position;
+		downPosition.y = downHeight;
+		transform.position = downPosition;
 	}
 
 	public virtual IEnumerator turnRight()
 	{
 		// The one-second pause lets an attack that starts meanwhile cancel the turn.
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		if (!attacking)
 		{
 			canMove = false;
@@ -152,7 +152,7 @@ public class spiderBehaviour : MonoBehaviour
 
 	public virtual IEnumerator turnLeft()
 	{
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		if (!attacking)
 		{
 			canMove = false;
@@ -169,9 +169,9 @@ public class spiderBehaviour : MonoBehaviour
 	{
 		if (!attacking)
 		{
-			// Range with integer bounds excludes the maximum, so num is 0 or 1 with equal chance.
-			int num = UnityEngine.Random.Range(0, 2);
-			if (num == 0)
+			// Range with integer bounds excludes the maximum, so randTurn is 0 or 1 with equal chance.
+			int randTurn = UnityEngine.Random.Range(0, 2);
+			if (randTurn == 0)
 			{
 				StartCoroutine_Auto(turnRight());
 			}
@@ -206,14 +206,14 @@ public class spiderBehaviour : MonoBehaviour
 	{
 		// Set before the wait so Update does not start a second attack during it.
 		attacking = true;
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		if (canControl)
 		{
 			StartCoroutine_Auto(spawnProjectile());
 			bossAnimator.SetBool("attacking", true);
-			yield return (object)new WaitForSeconds(0.25f);
+			yield return new WaitForSeconds(0.25f);
 			bossAnimator.SetBool("attacking", false);
-			yield return (object)new WaitForSeconds(0.75f);
+			yield return new WaitForSeconds(0.75f);
 		}
 		attacking = false;
 		canMove = false;
@@ -240,13 +240,13 @@ public class spiderBehaviour : MonoBehaviour
 
 	public virtual IEnumerator spawnProjectile()
 	{
-		yield return (object)new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(0.5f);
 		GetComponent<AudioSource>().PlayOneShot(attackSound);
 		// Checked after the wind-up so a boss beaten during it still plays the sound but fires
 		// nothing.
 		if (canControl)
 		{
-			GameObject getProjectile = UnityEngine.Object.Instantiate(this.projectile, spawnPos.position, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+			GameObject getProjectile = UnityEngine.Object.Instantiate(this.projectile, spawnPos.position, Quaternion.Euler(0f, 0f, 0f));
 			getProjectile.GetComponent<Rigidbody>().AddForce(-transform.right * 400f);
 		}
 	}
@@ -265,7 +265,7 @@ public class spiderBehaviour : MonoBehaviour
 			GetComponent<AudioSource>().PlayOneShot(upSound);
 			goingUp = true;
 			upTime = 0f;
-			yield return (object)new WaitForSeconds(4f);
+			yield return new WaitForSeconds(4f);
 			goingUp = false;
 			upTime = 0f;
 			// Clears any attack in progress so chooseTurn is not blocked after the four-second

@@ -22,10 +22,10 @@ public class startTrigger : MonoBehaviour
 				{
 					startObjs[i].SendMessage("doStart", SendMessageOptions.DontRequireReceiver);
 				}
-				GameObject gameObject = GameObject.Find("musicManager");
-				if ((bool)gameObject)
+				GameObject musicManager = GameObject.Find("musicManager");
+				if (musicManager)
 				{
-					gameObject.BroadcastMessage("startBossSong", SendMessageOptions.DontRequireReceiver);
+					musicManager.BroadcastMessage("startBossSong", SendMessageOptions.DontRequireReceiver);
 				}
 				// Destroying the trigger keeps the fight and music from starting again on
 				// re-entry.

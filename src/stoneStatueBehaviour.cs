@@ -54,31 +54,27 @@ public class stoneStatueBehaviour : MonoBehaviour
 		}
 		if (dir == 0)
 		{
-			int num = 0;
 			Vector3 eulerAngles = transform.eulerAngles;
-			float num2 = (eulerAngles.y = (float)num);
-			Vector3 vector = (transform.eulerAngles = eulerAngles);
+			eulerAngles.y = 0f;
+			transform.eulerAngles = eulerAngles;
 		}
 		if (dir == 1)
 		{
-			int num3 = 90;
-			Vector3 eulerAngles2 = transform.eulerAngles;
-			float num4 = (eulerAngles2.y = (float)num3);
-			Vector3 vector2 = (transform.eulerAngles = eulerAngles2);
+			Vector3 eulerAngles = transform.eulerAngles;
+			eulerAngles.y = 90f;
+			transform.eulerAngles = eulerAngles;
 		}
 		if (dir == 2)
 		{
-			int num5 = 180;
-			Vector3 eulerAngles3 = transform.eulerAngles;
-			float num6 = (eulerAngles3.y = (float)num5);
-			Vector3 vector3 = (transform.eulerAngles = eulerAngles3);
+			Vector3 eulerAngles = transform.eulerAngles;
+			eulerAngles.y = 180f;
+			transform.eulerAngles = eulerAngles;
 		}
 		if (dir == 3)
 		{
-			int num7 = 270;
-			Vector3 eulerAngles4 = transform.eulerAngles;
-			float num8 = (eulerAngles4.y = (float)num7);
-			Vector3 vector4 = (transform.eulerAngles = eulerAngles4);
+			Vector3 eulerAngles = transform.eulerAngles;
+			eulerAngles.y = 270f;
+			transform.eulerAngles = eulerAngles;
 		}
 		// Cleared by the rotation branch below into the direction the boss faces.
 		lastDir = dir;
@@ -94,10 +90,10 @@ public class stoneStatueBehaviour : MonoBehaviour
 		{
 			// Turns take about three seconds, since goTime grows by a third per second.
 			goTime += Time.deltaTime / 3f;
-			float num = Mathf.LerpAngle(oldPos, newPos, goTime);
+			float angle = Mathf.LerpAngle(oldPos, newPos, goTime);
 			Vector3 eulerAngles = transform.eulerAngles;
-			float num2 = (eulerAngles.y = num);
-			Vector3 vector = (transform.eulerAngles = eulerAngles);
+			eulerAngles.y = angle;
+			transform.eulerAngles = eulerAngles;
 			// Every finished turn, including a zero-length one from attackOnly, ends in an attack.
 			if (!(goTime <= 1f))
 			{
@@ -107,22 +103,22 @@ public class stoneStatueBehaviour : MonoBehaviour
 		}
 		// Three rays record where the player was last seen; later rays win when several hit in one
 		// frame. Flags persist until another ray sees the player.
-		RaycastHit hitInfo = default(RaycastHit);
-		if (Physics.Raycast(transform.position - new Vector3(0f, 1f, 0f), -transform.forward, out hitInfo) && hitInfo.transform.tag == "Player")
+		RaycastHit leftHit = default(RaycastHit);
+		if (Physics.Raycast(transform.position - new Vector3(0f, 1f, 0f), -transform.forward, out leftHit) && leftHit.transform.tag == "Player")
 		{
 			lastLeft = true;
 			lastRight = false;
 			lastForward = false;
 		}
-		RaycastHit hitInfo2 = default(RaycastHit);
-		if (Physics.Raycast(transform.position - new Vector3(0f, 1f, 0f), transform.forward, out hitInfo2) && hitInfo2.transform.tag == "Player")
+		RaycastHit rightHit = default(RaycastHit);
+		if (Physics.Raycast(transform.position - new Vector3(0f, 1f, 0f), transform.forward, out rightHit) && rightHit.transform.tag == "Player")
 		{
 			lastLeft = false;
 			lastRight = true;
 			lastForward = false;
 		}
-		RaycastHit hitInfo3 = default(RaycastHit);
-		if (Physics.Raycast(transform.position - new Vector3(0f, 1f, 0f), -transform.right, out hitInfo3) && hitInfo3.transform.tag == "Player")
+		RaycastHit forwardHit = default(RaycastHit);
+		if (Physics.Raycast(transform.position - new Vector3(0f, 1f, 0f), -transform.right, out forwardHit) && forwardHit.transform.tag == "Player")
 		{
 			lastLeft = false;
 			lastRight = false;
@@ -200,21 +196,21 @@ public class stoneStatueBehaviour : MonoBehaviour
 		StartCoroutine_Auto(spawnParticle());
 		attacking = true;
 		bossAnimator.SetBool("attacking", true);
-		yield return (object)new WaitForSeconds(0.25f);
+		yield return new WaitForSeconds(0.25f);
 		bossAnimator.SetBool("attacking", false);
 		// The attack lasts 3 s in all before choosing the next move.
-		yield return (object)new WaitForSeconds(2.75f);
+		yield return new WaitForSeconds(2.75f);
 		attacking = false;
 		chooseTurn();
 	}
 
 	public virtual IEnumerator spawnParticle()
 	{
-		yield return (object)new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(0.5f);
 		target.BroadcastMessage("doCameraShake", 1f, SendMessageOptions.DontRequireReceiver);
 		// The shockwave spawns at a fixed height, whatever the spawn point's height, and is
 		// rotated -90 degrees about x.
-		GameObject getParticle = UnityEngine.Object.Instantiate(this.projectile, new Vector3(spawnPos.position.x, -0.875f, spawnPos.position.z), Quaternion.Euler(-90f, 0f, 0f)) as GameObject;
+		GameObject getParticle = UnityEngine.Object.Instantiate(this.projectile, new Vector3(spawnPos.position.x, -0.875f, spawnPos.position.z), Quaternion.Euler(-90f, 0f, 0f));
 		getParticle.GetComponent<Rigidbody>().AddForce(-transform.right * 400f);
 	}
 
@@ -223,10 +219,10 @@ public class stoneStatueBehaviour : MonoBehaviour
 		// Stopping control halts turning and new attacks, but an attack already running still
 		// finishes and calls chooseTurn.
 		canControl = false;
-		int num;
-		for (num = 0; num < pressurePlates.Length; num++)
+		int i;
+		for (i = 0; i < pressurePlates.Length; i++)
 		{
-			pressurePlates[num].BroadcastMessage("stopSpikes", SendMessageOptions.DontRequireReceiver);
+			pressurePlates[i].BroadcastMessage("stopSpikes", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }
