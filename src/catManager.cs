@@ -63,7 +63,7 @@ public class catManager : MonoBehaviour {
 		
 		// Spawns 25 coins with random upward force and spin.
 		for(var i = 0; i < 25; i++){
-			GameObject spawned = (GameObject)Instantiate(coin, cat.position, transform.rotation);
+			GameObject spawned = Instantiate(coin, cat.position, transform.rotation);
 			spawned.GetComponent<Rigidbody>().AddForce(Random.Range(-50,50), Random.Range(100, 200), Random.Range(-50,50));
 			spawned.GetComponent<Rigidbody>().angularVelocity = new Vector3(Random.Range(-50,50), 0, Random.Range(-100,100));
 		}

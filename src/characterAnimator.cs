@@ -44,13 +44,13 @@ public class characterAnimator : MonoBehaviour {
 				// Each axis is written back through eulerAngles one at a time, so Unity may
 				// re-normalise the angles between steps.
 				Vector3 tempRot = transform.eulerAngles;
-				transform.eulerAngles = tempRot = new Vector3(newX, tempRot.y, tempRot.z);
+				transform.eulerAngles = new Vector3(newX, tempRot.y, tempRot.z);
 				float newY = Mathf.LerpAngle(startRot.y, endRot.y, goTime);
 				tempRot = transform.eulerAngles;
-				transform.eulerAngles = tempRot = new Vector3(tempRot.x, newY, tempRot.z);
+				transform.eulerAngles = new Vector3(tempRot.x, newY, tempRot.z);
 				float newZ = Mathf.LerpAngle(startRot.z, endRot.z, goTime);
 				tempRot = transform.eulerAngles;
-				transform.eulerAngles = tempRot = new Vector3(tempRot.x, tempRot.y, newZ);
+				transform.eulerAngles = new Vector3(tempRot.x, tempRot.y, newZ);
 			       // do rotation for all axis
 			       if (goTime > 1.0f)
 						animating = false;

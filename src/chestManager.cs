@@ -228,7 +228,7 @@ public class chestManager : MonoBehaviour
 				randCoins = 0;
 			for (int i = 0; i < randCoins; i++)
 			{
-				GameObject getCoin = (GameObject) Instantiate(rewards[0], transform.position + new Vector3(UnityEngine.Random.Range(- 0.2f, 0.2f), 0.25f, UnityEngine.Random.Range(- 0.15f, 0.15f)), transform.rotation);
+				GameObject getCoin = Instantiate(rewards[0], transform.position + new Vector3(UnityEngine.Random.Range(- 0.2f, 0.2f), 0.25f, UnityEngine.Random.Range(- 0.15f, 0.15f)), transform.rotation);
 				// Coins spawn inside the chest, so they ignore its collider to fly out instead of
 				// being pushed sideways.
 				Physics.IgnoreCollision(getCoin.GetComponent<BoxCollider>(), GetComponent<BoxCollider>());
@@ -252,7 +252,7 @@ public class chestManager : MonoBehaviour
 				keyChance = 0;
 			if (randKey < keyChance)
 			{
-				GameObject getKey = (GameObject) Instantiate(rewards[1], transform.position, transform.rotation);
+				GameObject getKey = Instantiate(rewards[1], transform.position, transform.rotation);
 				getKey.GetComponent<Rigidbody>().AddForce((float) UnityEngine.Random.Range(- 50, 50), (float) UnityEngine.Random.Range(150, 300), (float) UnityEngine.Random.Range(- 50, 50));
 				yield return new WaitForSeconds(0.05f);
 			}
@@ -273,7 +273,7 @@ public class chestManager : MonoBehaviour
 				heartChance = 0;
 			if (randHeart < heartChance)
 			{
-				GameObject getHeart = (GameObject) Instantiate(rewards[2], transform.position, transform.rotation);
+				GameObject getHeart = Instantiate(rewards[2], transform.position, transform.rotation);
 				getHeart.GetComponent<Rigidbody>().AddForce((float) UnityEngine.Random.Range(- 50, 50), (float) UnityEngine.Random.Range(150, 300), (float) UnityEngine.Random.Range(- 50, 50));
 				yield return new WaitForSeconds(0.05f);
 			}

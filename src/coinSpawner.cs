@@ -12,7 +12,7 @@ public class coinSpawner : MonoBehaviour
 	/// </summary>
 	public virtual void spawnCoin ()
 	{
-		GameObject getCoin = (GameObject) Instantiate(coinPrefab, coinPos.position, transform.rotation);
+		GameObject getCoin = Instantiate(coinPrefab, coinPos.position, transform.rotation);
 		getCoin.GetComponent<Rigidbody>().AddForce((float) UnityEngine.Random.Range(- 50, 50), (float) UnityEngine.Random.Range(100, 200), (float) UnityEngine.Random.Range(- 50, 50));
 		getCoin.GetComponent<Rigidbody>().angularVelocity = new Vector3((float) UnityEngine.Random.Range(- 50, 50), 0f, (float) UnityEngine.Random.Range(- 100, 100));
 	}

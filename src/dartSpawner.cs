@@ -21,7 +21,7 @@ public class dartSpawner : MonoBehaviour {
 	public virtual IEnumerator shootDart (){
 		yield return new WaitForSeconds(1.25f);
 		((AudioSource) GetComponent(typeof(AudioSource))).PlayOneShot(shotSound);
-		GameObject getDart = (GameObject) Instantiate(dartProjectile, transform.position, transform.rotation);
+		GameObject getDart = Instantiate(dartProjectile, transform.position, transform.rotation);
 		getDart.GetComponent<Rigidbody>().AddForce(transform.forward * 300);
 	}
 }

@@ -375,28 +375,28 @@ public class dpadControls : MonoBehaviour
 							tempPos.y = y;
 							this.transform.position = tempPos;
 						}
-						float s = origWeaponPos + (Mathf.Sin(-goTime * Mathf.PI) / 24);
+						float weaponY = origWeaponPos + (Mathf.Sin(-goTime * Mathf.PI) / 24);
 						Vector3 tempWeaponPos = weaponsPos.transform.localPosition;
-						tempWeaponPos.y = s;
+						tempWeaponPos.y = weaponY;
 						weaponsPos.transform.localPosition = tempWeaponPos;
 					}
 					else
 					{
-						float s = origWeaponPos + (Mathf.Sin(-jumpTime * Mathf.PI) / 24);
+						float weaponY = origWeaponPos + (Mathf.Sin(-jumpTime * Mathf.PI) / 24);
 						Vector3 tempWeaponPos = weaponsPos.transform.localPosition;
-						tempWeaponPos.y = s;
+						tempWeaponPos.y = weaponY;
 						weaponsPos.transform.localPosition = tempWeaponPos;
 					}
 					if (movingForward)
 					{
 						float x = Mathf.Lerp(start.x, end.x, goTime);
-						Vector3 tempWeaponPos = this.transform.position;
-						tempWeaponPos.x = x;
-						this.transform.position = tempWeaponPos;
+						Vector3 tempPos = this.transform.position;
+						tempPos.x = x;
+						this.transform.position = tempPos;
 						float z = Mathf.Lerp(start.z, end.z, goTime);
-						Vector3 tempWeaponPos2 = this.transform.position;
-						tempWeaponPos2.z = z;
-						this.transform.position = tempWeaponPos2;
+						Vector3 tempPos2 = this.transform.position;
+						tempPos2.z = z;
+						this.transform.position = tempPos2;
 					}
 					if (isTurning)
 					{
@@ -858,13 +858,13 @@ public class dpadControls : MonoBehaviour
 	public virtual void  startInvincible()
 	{
 		invincible = true;
-		int n1 = PlayerPrefs.GetInt("sprint1");
-		int n2 = PlayerPrefs.GetInt("sprint2");
-		if (n1 > 0)
+		int sprint1 = PlayerPrefs.GetInt("sprint1");
+		int sprint2 = PlayerPrefs.GetInt("sprint2");
+		if (sprint1 > 0)
 		{
 			hammerSpeed = 1.5f;
 		}
-		if (n2 > 0)
+		if (sprint2 > 0)
 		{
 			hammerSpeed = 2f;
 		}

@@ -159,21 +159,21 @@ public class enemyBehaviour : MonoBehaviour
     if(!isTurning)
     {
       float myX = Mathf.Lerp(start.x, end.x, goTime);
-      Vector3 get3 = transform.position;
-      float _1 = get3.x = myX;
-      Vector3 _2 = transform.position = get3;
+      Vector3 stepPosX = transform.position;
+      stepPosX.x = myX;
+      transform.position = stepPosX;
       float myZ = Mathf.Lerp(start.z, end.z, goTime);
-      Vector3 get4 = transform.position;
-      float _3 = get4.z = myZ;
-      Vector3 _4 = transform.position = get4;
+      Vector3 stepPosZ = transform.position;
+      stepPosZ.z = myZ;
+      transform.position = stepPosZ;
       if(bounceHeight > 0)
       {
       // Hop arc: sine of goTime·π rises from 0 to a peak of bounceHeight/10 halfway and returns to
       // 0. This sets y outright, so enemies assume a floor at y = 0.
       float calcY = Mathf.Sin(goTime * Mathf.PI) * bounceHeight / 10f;
-      Vector3 get5 = transform.position;
-      float _5 = get5.y = calcY;
-      Vector3 _6 = transform.position = get5;
+      Vector3 hopPos = transform.position;
+      hopPos.y = calcY;
+      transform.position = hopPos;
       }
     }
     // Runs for moves as well as turns. moveForward sets startAngle equal to endAngle, so the
@@ -196,9 +196,9 @@ public class enemyBehaviour : MonoBehaviour
 	   if (kickTime < 0.125f)
 	    {
 	    float calcY = Mathf.Sin(kickTime * 8 * Mathf.PI) * 2 / 10f;
-	      Vector3 get5 = transform.position;
-	      float _5 = get5.y = calcY;
-	      Vector3 _6 = transform.position = get5;
+	      Vector3 hopPos = transform.position;
+	      hopPos.y = calcY;
+	      transform.position = hopPos;
 	    }
 	    if(kickTime >= 1)
 	    {
@@ -244,8 +244,8 @@ else
   {
     canChoose = false;
     allDirections dirs = getAllDirections();
-    int num = 0;
-    int num2 = 0;
+    int choice = 0;
+    int coinToss = 0;
     // When boxed in, canChoose is left set so the enemy tries again next frame.
     if((!dirs.left) && (!dirs.right) && (!dirs.up) && (!dirs.down))canChoose = true;
     else if(forceForward && dirs.up)StartCoroutine(moveForward());
@@ -254,10 +254,10 @@ else
     {
     if(dirs.left && dirs.right)
     {
-      num = UnityEngine.Random.Range(0,3);
-      if(num == 0)StartCoroutine(turnLeft());
-      if(num == 1)StartCoroutine(turnRight());
-      if(num == 2)StartCoroutine(moveForward());
+      choice = UnityEngine.Random.Range(0,3);
+      if(choice == 0)StartCoroutine(turnLeft());
+      if(choice == 1)StartCoroutine(turnRight());
+      if(choice == 2)StartCoroutine(moveForward());
     }
     else
     {
@@ -265,14 +265,14 @@ else
       // coroutine starts.
       if(dirs.left)
       {
-        num2 = UnityEngine.Random.Range(0,2);
-        if(num2 == 0)StartCoroutine(moveForward());
+        coinToss = UnityEngine.Random.Range(0,2);
+        if(coinToss == 0)StartCoroutine(moveForward());
         else StartCoroutine(turnLeft());
       }
       if(dirs.right)
       {
-        num2 = UnityEngine.Random.Range(0,2);
-        if(num2 == 0)StartCoroutine(moveForward());
+        coinToss = UnityEngine.Random.Range(0,2);
+        if(coinToss == 0)StartCoroutine(moveForward());
         else StartCoroutine(turnRight());
       }
     }
@@ -281,8 +281,8 @@ else
     {
     if(dirs.left && dirs.right)
     {
-      num2 = UnityEngine.Random.Range(0,2);
-      if(num2 == 0)StartCoroutine(turnLeft());
+      coinToss = UnityEngine.Random.Range(0,2);
+      if(coinToss == 0)StartCoroutine(turnLeft());
       else StartCoroutine(turnRight());
     }
     else
@@ -661,7 +661,7 @@ else
   		int coins = UnityEngine.Random.Range(3,6);
   		for(int i = 0; i < coins; i++)
   		{
-  		GameObject getCoin = (GameObject)Instantiate(coinDrop, transform.position, coinDrop.transform.rotation);
+  		GameObject getCoin = Instantiate(coinDrop, transform.position, coinDrop.transform.rotation);
   		getCoin.GetComponent<Rigidbody>().AddForce(UnityEngine.Random.Range(-50,50),UnityEngine.Random.Range(100,200),UnityEngine.Random.Range(-50,50));
   		}
   		}
@@ -673,7 +673,7 @@ else
   		int dropChance = UnityEngine.Random.Range(0,100);
   		if(dropChance <= 20)
   		{
-  		GameObject getHeart = (GameObject)Instantiate(heartDrop, transform.position, coinDrop.transform.rotation);
+  		GameObject getHeart = Instantiate(heartDrop, transform.position, coinDrop.transform.rotation);
   		getHeart.GetComponent<Rigidbody>().AddForce(UnityEngine.Random.Range(-50,50),UnityEngine.Random.Range(100,200),UnityEngine.Random.Range(-50,50));
   		}
   	}
@@ -686,7 +686,7 @@ else
   			    // The coins come out over 25 × 0.025 s, about 0.6 s, rather than all in one frame.
   			    for(int i = 0; i < 25; i++)
             {
-            	GameObject getCoin = (GameObject)Instantiate(coinDrop, transform.position, coinDrop.transform.rotation);
+            	GameObject getCoin = Instantiate(coinDrop, transform.position, coinDrop.transform.rotation);
   						getCoin.GetComponent<Rigidbody>().AddForce(UnityEngine.Random.Range(-50,50),UnityEngine.Random.Range(100,200),UnityEngine.Random.Range(-50,50));
             yield return new WaitForSeconds(0.025f);
             }
@@ -708,7 +708,7 @@ else
     if(!questItem)
     {
       onFire = true;
-      GameObject firePart = (GameObject)Instantiate(fireParticle, transform.position, Quaternion.Euler(270,0,0));
+      GameObject firePart = Instantiate(fireParticle, transform.position, Quaternion.Euler(270,0,0));
       firePart.transform.parent = transform;
     }
   }
@@ -754,7 +754,7 @@ else
 		yield return new WaitForSeconds(1f);
 		if(canControl)
 		{
-		GameObject getProj = (GameObject)Instantiate(projectile, transform.position + transform.forward, projectile.transform.rotation);
+		GameObject getProj = Instantiate(projectile, transform.position + transform.forward, projectile.transform.rotation);
 		getProj.GetComponent<Rigidbody>().AddForce(transform.forward * projSpeed);
 		if(projHeight > 0)getProj.GetComponent<Rigidbody>().AddForce(transform.up * projHeight);
 		yield return new WaitForSeconds(0.5f);

@@ -6,15 +6,13 @@ public class fireHit : MonoBehaviour {
 	public void Start () {
 	// Snaps x and z to whole units so the fire lands on the grid; y is left as spawned, e.g. x 3.6
 	// becomes 4.
-	var x  =  Mathf.Round(transform.position.x);
-	var y  =  transform.position;
-	y.x  =  x;
-	transform.position  =  y;
+	var tempPos  =  transform.position;
+	tempPos.x  =  Mathf.Round(transform.position.x);
+	transform.position  =  tempPos;
 			
-	var z  =  Mathf.Round(transform.position.z);
-	var v  =  transform.position;
-	v.z  =  z;
-	transform.position  =  v;
+	var tempPos2  =  transform.position;
+	tempPos2.z  =  Mathf.Round(transform.position.z);
+	transform.position  =  tempPos2;
 	}
 	
 	public void OnTriggerEnter(Collider other){

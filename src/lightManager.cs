@@ -84,19 +84,19 @@ public class lightManager : MonoBehaviour
 		}
 		if (this.dirLight)
 		{
-			bool flag = false;
+			bool found = false;
 			for (int i = 0; i < this.directionalColors.Length; i++)
 			{
 				if (this.directionalColors[i].type == type)
 				{
 					this.dirLight.color = this.directionalColors[i].color;
 					this.dirLight.intensity = this.directionalColors[i].intensity;
-					flag = true;
+					found = true;
 				}
 			}
 			// Areas with no matching directionalColors entry turn the directional light off; if
 			// several entries match, the last one wins.
-			if (!flag)
+			if (!found)
 			{
 				this.dirLight.enabled = false;
 			}

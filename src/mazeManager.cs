@@ -172,7 +172,7 @@ public class mazeManager : MonoBehaviour {
 				if(isValid){
 					// Cells sit 2 units apart. The "x<i>z<j>" name is parsed and matched later, so
 					// its format must not change.
-					GameObject cell = (GameObject)Instantiate(obj, new Vector3(i * 2, floorHeight, j * 2), Quaternion.Euler(0, 0, 0));
+					GameObject cell = Instantiate(obj, new Vector3(i * 2, floorHeight, j * 2), Quaternion.Euler(0, 0, 0));
 					cell.transform.parent = transform;
 					cell.transform.name = "x" + i + "z" + j;
 					allCells.Add(cell);
@@ -268,15 +268,15 @@ public class mazeManager : MonoBehaviour {
 	/// <summary>
 	/// Records each reachable cell name once; a repeated name is ignored.
 	/// </summary>
-	public void newConnectedCell(string nme){
+	public void newConnectedCell(string cellName){
 		for(var i = 0; i < newCells.length; ++i){
 			string val = newCells[i] as string;
-			if(nme == val){
+			if(cellName == val){
 				return;
 			}
 		}
 
-		newCells.Add(nme);
+		newCells.Add(cellName);
 	}
 
 	/// <summary>
@@ -392,11 +392,11 @@ public class mazeManager : MonoBehaviour {
 		var mostDistanceCorner = Random.Range(0, allCorners.length);
 		var currDistantCell = allCorners[mostDistanceCorner] as GameObject;
 
-		var dist = GameObject.Find("Player");
+		var player = GameObject.Find("Player");
 		float distance;
-		if (dist)
+		if (player)
 		{
-			distance = Vector3.Distance(dist.transform.position, currDistantCell.transform.position);
+			distance = Vector3.Distance(player.transform.position, currDistantCell.transform.position);
 		}else if (isForMenu){
 			// With no player on the menu, 11 passes the distance test below.
 			distance = 11;
@@ -456,7 +456,7 @@ public class mazeManager : MonoBehaviour {
 						Debug.LogWarning("Portal tried to spawn in entrance. Portal spawn canceled: " + cell.transform.position);
 					}else{
 						toadRoom.SetActive(true);
-						GameObject pipe = (GameObject)Instantiate(portalPipe, cell.transform.position, Quaternion.Euler(0, 0, 0));
+						GameObject pipe = Instantiate(portalPipe, cell.transform.position, Quaternion.Euler(0, 0, 0));
 						pipe.transform.parent = cell.transform;
 
 						cell.BroadcastMessage("forcePortal", SendMessageOptions.DontRequireReceiver);
@@ -485,7 +485,7 @@ public class mazeManager : MonoBehaviour {
 						Debug.LogWarning("Portal tried to spawn in entrance. Portal spawn canceled: " + cell2.transform.position);
 					}else{
 						survivalRoom.SetActive(true);
-						GameObject pipe = (GameObject)Instantiate(survivalPipe, cell2.transform.position, Quaternion.Euler(0, 0, 0));
+						GameObject pipe = Instantiate(survivalPipe, cell2.transform.position, Quaternion.Euler(0, 0, 0));
 						pipe.transform.parent = cell2.transform;
 
 						cell2.BroadcastMessage("forcePortal", SendMessageOptions.DontRequireReceiver);

@@ -376,22 +376,22 @@ public class playerControls : MonoBehaviour
 					if(canBob){
 						// One full sine period every two cells, peaking at 1/12 unit. The weapon
 						// uses the opposite phase at half that amplitude.
-						float bob = (Mathf.Sin((goTime * 3.1415927f))/12);
-						Vector3 posRs = transform.position;
-						posRs.y = bob;
-						transform.position = posRs;
+						float bob = (Mathf.Sin((goTime * Mathf.PI))/12);
+						Vector3 bobPos = transform.position;
+						bobPos.y = bob;
+						transform.position = bobPos;
 					}
 					
-					float pos = origWeaponPos + (Mathf.Sin((-goTime * 3.1415927f))/24);
-					Vector3 posR = weaponsPos.transform.localPosition;
-					posR.y = pos;
-					weaponsPos.transform.localPosition = posR;
+					float pos = origWeaponPos + (Mathf.Sin((-goTime * Mathf.PI))/24);
+					Vector3 weaponPos = weaponsPos.transform.localPosition;
+					weaponPos.y = pos;
+					weaponsPos.transform.localPosition = weaponPos;
 				}
 				else{
-					float pos = origWeaponPos + (Mathf.Sin((-jumpTime * 3.1415927f))/24);
-					Vector3 posR = weaponsPos.transform.localPosition;
-					posR.y = pos;
-					weaponsPos.transform.localPosition = posR;
+					float pos = origWeaponPos + (Mathf.Sin((-jumpTime * Mathf.PI))/24);
+					Vector3 weaponPos = weaponsPos.transform.localPosition;
+					weaponPos.y = pos;
+					weaponsPos.transform.localPosition = weaponPos;
 				}	
 			
 				
@@ -425,7 +425,7 @@ public class playerControls : MonoBehaviour
 				// sine arc of 0.5 above the height at takeoff.
 				jumpTime += Time.deltaTime * speed/2;
 				
-				float jumpHeight = lastJumpPos + (Mathf.Sin((jumpTime * 3.1415927f))/2);
+				float jumpHeight = lastJumpPos + (Mathf.Sin((jumpTime * Mathf.PI))/2);
 				Vector3 pos = transform.position;
 				pos.y = jumpHeight;
 				transform.position = pos;

@@ -55,13 +55,13 @@ public class portalPipe : MonoBehaviour
 		{
 			this.GetComponent<AudioSource>().PlayOneShot(this.pipeSound);
 			GameObject target = GameObject.Find("Player");
-			if ((bool)target)
+			if (target)
 			{
 				this.used = true;
 				if (this.exitPipe)
 				{
 					// The z of the vector carries the facing direction, not a depth.
-					target.SendMessage("moveToPosition", new Vector3(this.exitPos.x, this.exitPos.y, (float)this.targetDir), SendMessageOptions.DontRequireReceiver);
+					target.SendMessage("moveToPosition", new Vector3(this.exitPos.x, this.exitPos.y, this.targetDir), SendMessageOptions.DontRequireReceiver);
 				}
 				else
 				{

@@ -47,20 +47,16 @@ public class pressurePlate : MonoBehaviour
                 goTime = (goTime + (Time.deltaTime * 5));
                 upPos = Mathf.Lerp(startPos, endPos, goTime);
                 var position = spikes.localPosition;
-                float assigned;
-                position.z = (assigned = upPos);
-                Vector3 result;
-                spikes.localPosition = (result = position);
+                position.z = upPos;
+                spikes.localPosition = position;
             }
             if (spikesDown)
             {
                 goTime = (goTime + Time.deltaTime);
                 downPos = Mathf.Lerp(endPos, startPos, goTime);
                 var position = spikes.localPosition;
-                float assigned;
-                position.z = (assigned = downPos);
-                Vector3 result;
-                spikes.localPosition = (result = position);
+                position.z = downPos;
+                spikes.localPosition = position;
             }
         }
     }
@@ -107,10 +103,8 @@ public class pressurePlate : MonoBehaviour
         // new activation.
         var hiddenZ = -30;
         var position = spikes.position;
-        float assigned;
-        position.z = (assigned = hiddenZ);
-        Vector3 result;
-        spikes.position = (result = position);
+        position.z = hiddenZ;
+        spikes.position = position;
         spikesCollider.enabled = false;
         canUse = false;
     }

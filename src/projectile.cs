@@ -158,9 +158,9 @@ public class projectile : MonoBehaviour
 				if(other.tag == "Player")
 				{
 					//xp effect
-					GameObject canvasObj = GameObject.Find("Canvas") as GameObject;
+					GameObject canvasObj = GameObject.Find("Canvas");
 					RectTransform parentCanvasTransform = canvasObj.GetComponent<RectTransform>();
-					GameObject instAnim = Instantiate(xpPopup, xpPopup.transform.position, Quaternion.Euler(0,0,0)) as GameObject;
+					GameObject instAnim = Instantiate(xpPopup, xpPopup.transform.position, Quaternion.Euler(0,0,0));
 					RectTransform animRectT = instAnim.GetComponent<RectTransform>();
 					animRectT.SetParent(parentCanvasTransform, false);
 					instAnim.SendMessage("getString", "+1 Arrow");

@@ -4,7 +4,7 @@ using System;
 [Serializable]
 public class rainbowFader : MonoBehaviour {
 	
-	private bool @using;
+	private bool isUsing;
 	
 	private float goTime;
 	
@@ -12,7 +12,7 @@ public class rainbowFader : MonoBehaviour {
 	
 	public virtual void  Update ()
 	{
-		if (@using) {
+		if (isUsing) {
 			// Spins 270 degrees per second clockwise.
 			float newZ = transform.eulerAngles.z - Time.deltaTime * 270;
 			Vector3 angles = transform.eulerAngles;
@@ -30,6 +30,6 @@ public class rainbowFader : MonoBehaviour {
 	public virtual void  useRainbow ()
 	{
 		// There is no way to turn this off once started; goTime is never reset.
-		@using = true;
+		isUsing = true;
 	}
 }

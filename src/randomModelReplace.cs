@@ -26,9 +26,9 @@ public class randomModelReplace : MonoBehaviour
 		{
 			return;
 		}
-		int num = UnityEngine.Random.Range(0, this.models.Length);
-		this.GetComponent<MeshFilter>().mesh = this.models[num].model;
-		this.GetComponent<Renderer>().material = this.models[num].mat;
+		int index = UnityEngine.Random.Range(0, this.models.Length);
+		this.GetComponent<MeshFilter>().mesh = this.models[index].model;
+		this.GetComponent<Renderer>().material = this.models[index].mat;
 	}
 
 	public virtual void Main()

@@ -37,10 +37,10 @@ public class savePeople : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		int num = UnityEngine.Random.Range(0, this.peopleModels.Length);
+		int chosen = UnityEngine.Random.Range(0, this.peopleModels.Length);
 		for (int i = 0; i < this.peopleModels.Length; i++)
 		{
-			if (i == num)
+			if (i == chosen)
 			{
 				this.peopleModels[i].obj.SetActive(true);
 				this.activeObj = this.peopleModels[i].obj;
@@ -61,7 +61,7 @@ public class savePeople : MonoBehaviour
 	public virtual void setupSoldierId()
 	{
 		GameObject getManager = GameObject.Find("mazeManager");
-		if ((bool)getManager)
+		if (getManager)
 		{
 			this.soldierNum = getManager.GetComponent<mazeManager>().getSoldierId();
 		}
@@ -100,7 +100,7 @@ public class savePeople : MonoBehaviour
 	{
 		if (!this.saved)
 		{
-			if ((bool)this.helpText)
+			if (this.helpText)
 			{
 				this.helpText.SetActive(false);
 			}
@@ -110,18 +110,18 @@ public class savePeople : MonoBehaviour
 			PlayerPrefs.SetInt("familySaved", PlayerPrefs.GetInt("familySaved") + 1);
 			this.saved = true;
 			this.activeAnim.SetBool("saved", true);
-			GameObject target = GameObject.Find("uiManager");
-			target.SendMessage("addExperience", 30, SendMessageOptions.DontRequireReceiver);
-			GameObject xp = (GameObject)UnityEngine.Object.Instantiate(this.xpPopup, this.transform.position + new Vector3(0f, 1f, 0f), Quaternion.Euler(0f, 0f, 0f));
+			GameObject getUI = GameObject.Find("uiManager");
+			getUI.SendMessage("addExperience", 30, SendMessageOptions.DontRequireReceiver);
+			GameObject xp = UnityEngine.Object.Instantiate(this.xpPopup, this.transform.position + new Vector3(0f, 1f, 0f), Quaternion.Euler(0f, 0f, 0f));
 			xp.SendMessage("getAmount", 30);
-			int num = PlayerPrefs.GetInt("achSoldiersSaved");
-			num++;
-			PlayerPrefs.SetInt("achSoldiersSaved", num);
+			int savedCount = PlayerPrefs.GetInt("achSoldiersSaved");
+			savedCount++;
+			PlayerPrefs.SetInt("achSoldiersSaved", savedCount);
 			// Submits every time the count is 5 or more, not only when it first reaches 5.
-			if (num >= 5)
+			if (savedCount >= 5)
 			{
-				GameObject target2 = GameObject.Find("AndroidLeaderboard");
-				if (target2) target2.SendMessage("submitAchievement", "5soldiers");
+				GameObject getBoard = GameObject.Find("AndroidLeaderboard");
+				if (getBoard) getBoard.SendMessage("submitAchievement", "5soldiers");
 			}
 			this.doQuest();
 		}
@@ -130,7 +130,7 @@ public class savePeople : MonoBehaviour
 	public virtual void doQuest()
 	{
 		GameObject getManager = GameObject.Find("questManager");
-		if ((bool)getManager)
+		if (getManager)
 		{
 			getManager.BroadcastMessage("checkQuestTask", "soldier");
 		}

@@ -89,7 +89,7 @@ public class slimeBehaviour : MonoBehaviour {
 			// thrown ball adds the 0.2 second delay.
 			var randSplat = UnityEngine.Random.Range (0, 2);
 			if (randSplat == 1) {
-				GameObject getSplat = (GameObject)Instantiate (slimeBall, transform.position + new Vector3(0,2,0), Quaternion.Euler (0, 0, 0));
+				GameObject getSplat = Instantiate (slimeBall, transform.position + new Vector3(0,2,0), Quaternion.Euler (0, 0, 0));
 				getSplat.SendMessage ("getTargetPos", trapTargets [i].transform.position, SendMessageOptions.DontRequireReceiver);
 				GetComponent<AudioSource> ().PlayOneShot (shootSound);
 				yield return new WaitForSeconds (0.2f);

@@ -31,7 +31,7 @@ public class survivalSpawner : MonoBehaviour
 		yield return new WaitForSeconds(2);
 		particle.Stop();
 		GetComponent<AudioSource>().PlayOneShot(spawnSound);
-		GameObject getEnemy = (GameObject)Instantiate(enemies[type-1], spawnTarget.position, Quaternion.Euler(0, 0, 0));
+		GameObject getEnemy = Instantiate(enemies[type-1], spawnTarget.position, Quaternion.Euler(0, 0, 0));
 		// Tells the enemy which manager to notify on death, so enemyDefeated is called.
 		getEnemy.BroadcastMessage("sendDeathMessage", this.survivalManager);
 	}

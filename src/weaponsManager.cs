@@ -343,10 +343,10 @@ public class weaponsManager : MonoBehaviour
 	{
 		uiManager uiScript = GameObject.Find("uiManager").GetComponent<uiManager>();
 		
-		var quickDraw = PlayerPrefs.GetInt("traveler1");
-		var balance = PlayerPrefs.GetInt("traveler2");
+		var hasTraveler1 = PlayerPrefs.GetInt("traveler1");
+		var hasTraveler2 = PlayerPrefs.GetInt("traveler2");
 		
-		if(quickDraw > 0 && slot1.quantity == 0)
+		if(hasTraveler1 > 0 && slot1.quantity == 0)
 		{							
 			slot1.id = id;
 			slot1.quantity = quantity;
@@ -358,7 +358,7 @@ public class weaponsManager : MonoBehaviour
 		
 			Debug.Log("Filled slot 1 with: " + id + " " + quantity);
 		}
-		else if(balance > 0 && slot2.quantity == 0)
+		else if(hasTraveler2 > 0 && slot2.quantity == 0)
 		{
 			slot2.id = id;
 			slot2.quantity = quantity;
@@ -374,13 +374,13 @@ public class weaponsManager : MonoBehaviour
 	
 	public virtual void tvosWeaponSwitch()
 	{
-		var quickDraw = PlayerPrefs.GetInt("traveler1");
-		var balance = PlayerPrefs.GetInt("traveler2");
+		var hasTraveler1 = PlayerPrefs.GetInt("traveler1");
+		var hasTraveler2 = PlayerPrefs.GetInt("traveler2");
 		
-		if(quickDraw > 0 && balance == 0)
+		if(hasTraveler1 > 0 && hasTraveler2 == 0)
 			switchWeapon(1);
 				
-		if(quickDraw > 0 && balance > 0)
+		if(hasTraveler1 > 0 && hasTraveler2 > 0)
 		{
 			if(tvosSwitch == 1)
 			{				
@@ -501,7 +501,7 @@ public class weaponsManager : MonoBehaviour
 
                     if (weapons[i].projectile != null)
                     {
-                        var weaponObject = Instantiate(weapons[i].projectile, weapons[i].projectilePosition.position, weapons[i].projectilePosition.rotation) as GameObject;
+                        var weaponObject = Instantiate(weapons[i].projectile, weapons[i].projectilePosition.position, weapons[i].projectilePosition.rotation);
                         var rigidBody = weaponObject.GetComponent<Rigidbody>();
 
                         if (rigidBody)
