@@ -122,15 +122,13 @@ public class TVOSRevive : MonoBehaviour {
 	/// </summary>
 	public virtual void  updateSelection (){
 		if(column == 1){
-			int x = -470;
 			Vector3 tempPos = GetComponent<RectTransform>().localPosition;
-			tempPos.x = x;
+			tempPos.x = -470;
 			GetComponent<RectTransform>().localPosition = tempPos;
 		}
 		if(column == 2){
-			int x = 470;
 			Vector3 tempPos2 = GetComponent<RectTransform>().localPosition;
-			tempPos2.x = x;
+			tempPos2.x = 470;
 			GetComponent<RectTransform>().localPosition = tempPos2;
 		}
 	}

@@ -117,7 +117,7 @@ public class chestManager : MonoBehaviour
 			goTime += Time.deltaTime * 1.25f;
 			// goTime grows 1.25 per second and is the lerp factor, so the lid reaches 80 degrees
 			// in about 0.8 s. Setting goTime to 0 snaps nothing; it just restarts the ease.
-			chestHinge.eulerAngles = chestHinge.eulerAngles += new Vector3(Mathf.LerpAngle(chestHinge.eulerAngles.x, 80f, goTime) - chestHinge.eulerAngles.x, 0f, 0f);
+			chestHinge.eulerAngles += new Vector3(Mathf.LerpAngle(chestHinge.eulerAngles.x, 80f, goTime) - chestHinge.eulerAngles.x, 0f, 0f);
 		}
 		if (showReward)
 		{

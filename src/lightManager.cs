@@ -64,7 +64,7 @@ public class lightManager : MonoBehaviour
 	/// </summary>
 	public virtual void updateLight(int type)
 	{
-		UnityEngine.Debug.Log(RuntimeServices.op_Addition("updated type: ", type));
+		UnityEngine.Debug.Log("updated type: " + type);
 		if (this.biomeColors[type].weatherObject)
 		{
 			this.biomeColors[type].weatherObject.SetActive(true);

@@ -11,7 +11,7 @@ public class loaderManager : MonoBehaviour
 	public virtual void Start()
 	{
 		Application.targetFrameRate = 60;
-		Debug.Log((object) RuntimeServices.op_Addition("System Language: ", (object) Application.systemLanguage));
+		Debug.Log("System Language: " + Application.systemLanguage);
 		loadGame();
 	}
 

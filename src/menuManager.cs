@@ -67,7 +67,7 @@ public class menuManager : MonoBehaviour
 		}
 		// Off the main screen, a tap in the upper two thirds of the screen (y measured from the
 		// bottom) returns to the menu.
-		if (this.mainMenu || !Input.GetMouseButtonUp(0) || Input.mousePosition.y <= (double) (Screen.height / 3))
+		if (this.mainMenu || !Input.GetMouseButtonUp(0) || Input.mousePosition.y <= Screen.height / 3)
 		{
 		}
 		else
@@ -135,7 +135,7 @@ public class menuManager : MonoBehaviour
 		if (PlayerPrefs.GetInt("currentLevel") == 0 ||
             PlayerPrefs.GetInt("isGameOver") > 0)
 		{
-			Debug.Log((object) RuntimeServices.op_Addition("Depth Level: ", (object) PlayerPrefs.GetInt("depth")));
+			Debug.Log("Depth Level: " + PlayerPrefs.GetInt("depth"));
 			if (PlayerPrefs.GetInt("depth") == 0)
 			{
 				StartCoroutine_Auto(doFastIntro());
@@ -184,7 +184,7 @@ public class menuManager : MonoBehaviour
 		}
 		else
 		{
-			Debug.Log((object) RuntimeServices.op_Addition("currentLevel set to: ", (object) PlayerPrefs.GetInt("depth")));
+			Debug.Log("currentLevel set to: " + PlayerPrefs.GetInt("depth"));
 			PlayerPrefs.SetInt("currentLevel", PlayerPrefs.GetInt("depth"));
 			setSpecialDepth = true;
 		}
@@ -195,7 +195,7 @@ public class menuManager : MonoBehaviour
 	{
 		playButtonSound();
 		Debug.Log("new game selected called");
-		Debug.Log((object) RuntimeServices.op_Addition("Depth Level: ", (object) PlayerPrefs.GetInt("depth")));
+		Debug.Log("Depth Level: " + PlayerPrefs.GetInt("depth"));
 		if (PlayerPrefs.GetInt("depth") == 0)
 		{
 			// Empty level name clears progress without loading a scene.
@@ -260,10 +260,10 @@ public class menuManager : MonoBehaviour
 		// Per-object keys indexed 1 to 99 are deleted; higher indices are left.
 		for (var index = 1; index < 100; ++index)
 		{
-			PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("chestId", ((int) index).ToString()));
-			PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("crystalId", ((int) index).ToString()));
-			PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("enemyId", ((int) index).ToString()));
-			PlayerPrefs.DeleteKey(RuntimeServices.op_Addition("soldierId", ((int) index).ToString()));
+			PlayerPrefs.DeleteKey("chestId" + index);
+			PlayerPrefs.DeleteKey("crystalId" + index);
+			PlayerPrefs.DeleteKey("enemyId" + index);
+			PlayerPrefs.DeleteKey("soldierId" + index);
 		}
 		PlayerPrefs.SetInt("lastSeed", 0);
 		PlayerPrefs.SetInt("bossDead", 0);

@@ -39,8 +39,8 @@ public class moveUI : MonoBehaviour
 
 	public virtual void moveByRatio()
 	{
-		var scaledHeight = (float) ((double) Screen.height * 16.0);
-		var scaledWidth = (float) ((double) Screen.width * 9.0);
+		var scaledHeight = Screen.height * 16f;
+		var scaledWidth = Screen.width * 9f;
 		// ratio is 1 at 16:9; on a 4:3 screen ratio is 0.75, so x is pushed out by 1/0.75 times
 		// strength.
 		var ratio = scaledWidth / scaledHeight;

@@ -71,7 +71,7 @@ public class pageManager : MonoBehaviour {
 	{
 		// The index text is only refreshed on a page change, so it keeps its scene text until
 		// then.
-		pageIndex.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Page ", page), "/"), totalPages);
+		pageIndex.text = "Page " + page + "/" + totalPages;
 	}
 	
 	public virtual void  doBlipSound ()

@@ -150,8 +150,8 @@ public class pauseManager : MonoBehaviour {
 				int total = qManager.getProgressTotal();
 				string progressString = string.Empty;
 				// Progress is only shown for quests with more than one step, as in " - 2/5".
-				if (total > 1) progressString = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(" - ", progress), "/"), total);
-				questUI.text = RuntimeServices.op_Addition(qManager.getQuestInfo(), progressString);
+				if (total > 1) progressString = " - " + progress + "/" + total;
+				questUI.text = qManager.getQuestInfo() + progressString;
 				questUI.enabled = true;
 			}
 			levelUI.text = PlayerPrefs.GetString("lastLevelName");

@@ -16,7 +16,7 @@ public class questUI : MonoBehaviour {
 	
 	public virtual void  showQuest ( string  description   )
 	{
-		txt.text = RuntimeServices.op_Addition("New Quest!\n", description);
+		txt.text = "New Quest!\n" + description;
 		// A newer message restarts the timer, so an earlier one cannot hide it early.
 		StopAllCoroutines();
 		StartCoroutine(showText());

@@ -69,7 +69,7 @@ public class savePeople : MonoBehaviour
 		{
 			return;
 		}
-		string key = RuntimeServices.op_Addition("soldierId", this.soldierNum.ToString());
+		string key = "soldierId" + this.soldierNum.ToString();
 		// PlayerPrefs value 2 marks this soldier as already saved in an earlier visit; the models
 		// are hidden.
 		if (PlayerPrefs.GetInt(key) == 2)
@@ -104,7 +104,7 @@ public class savePeople : MonoBehaviour
 			{
 				this.helpText.SetActive(false);
 			}
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("soldierId", this.soldierNum.ToString()), 2);
+			PlayerPrefs.SetInt("soldierId" + this.soldierNum.ToString(), 2);
 			this.GetComponent<AudioSource>().PlayOneShot(this.saveSound);
 			this.transform.parent.transform.BroadcastMessage("activateMapSquare", Color.magenta, SendMessageOptions.DontRequireReceiver);
 			PlayerPrefs.SetInt("familySaved", PlayerPrefs.GetInt("familySaved") + 1);
