@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Slides a page strip 1000 units per page, with arrows hidden at the first and last page.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using UnityEngine.UI;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Pause menu with three rows: 1 resume, 2 main menu, 3 weapon slots split into two columns.
