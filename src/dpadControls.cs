@@ -114,22 +114,22 @@ public class dpadControls : MonoBehaviour
 		weaponsScript = this.GetComponent<weaponsManager>();
 		origWeaponPos = weaponsPos.transform.localPosition.y;
 		int currHealth = PlayerPrefs.GetInt("currentHealth");
-		int end1 = PlayerPrefs.GetInt("endure1");
-		int end2 = PlayerPrefs.GetInt("endure2");
+		int endure1 = PlayerPrefs.GetInt("endure1");
+		int endure2 = PlayerPrefs.GetInt("endure2");
 		int totalHealth = 0;
 		// Endurance perks set the maximum: none 3, endure1 gives 4, endure2 gives 5 and wins if
 		// both are owned.
-		if (end1 <= 0 && end2 <= 0)
+		if (endure1 <= 0 && endure2 <= 0)
 		{
 			totalHealth = 3;
 		}
 		else
 		{
-			if (end1 > 0)
+			if (endure1 > 0)
 			{
 				totalHealth = 4;
 			}
-			if (end2 > 0)
+			if (endure2 > 0)
 			{
 				totalHealth = 5;
 			}
@@ -760,18 +760,18 @@ public class dpadControls : MonoBehaviour
 		{
 			if (!canJump)
 			{
-				int t1 = PlayerPrefs.GetInt("trapper1");
-				int t2 = PlayerPrefs.GetInt("trapper2");
+				int trap1 = PlayerPrefs.GetInt("trapper1");
+				int trap2 = PlayerPrefs.GetInt("trapper2");
 				// Trapper perks give a chance to dodge: trapper1 about 25 percent, trapper2 about
 				// 50 (Range(0,100) of r at or below chance). Mid-jump no trap can hit.
-				if (t1 > 0 || t2 > 0)
+				if (trap1 > 0 || trap2 > 0)
 				{
 					int chance = 0;
-					if (t1 > 0)
+					if (trap1 > 0)
 					{
 						chance = 25;
 					}
-					if (t2 > 0)
+					if (trap2 > 0)
 					{
 						chance = 50;
 					}
